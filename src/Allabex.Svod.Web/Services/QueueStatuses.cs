@@ -1,9 +1,7 @@
 namespace Allabex.Svod.Web.Services {
 	using System;
 
-	using Allabex.Core.Diag;
 	using Allabex.Core.Utils;
-	using Allabex.Core.Localization;
 	
 	[Serializable]
 	public enum QueueStatuses {

@@ -21,7 +21,6 @@ namespace Allabex.Svod.Web.Services.RPNSUR {
     using Allabex.Core.DomainModels.Abstract;
 
     using Allabex.Svod.DomainModels.EOD.SUR;
-    using Allabex.Svod.DomainModels.Identifiers;
 
     public class RPNSUR : IHttpHandler {
 

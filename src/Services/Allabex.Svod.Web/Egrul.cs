@@ -1,12 +1,9 @@
 using System.Web.Services;
 
 using Allabex.Core.Collections;
-using Allabex.Core.Parsing;
 using Allabex.Core.Utils;
-using Allabex.Core.Xml;
 using Allabex.Core.Web.Services;
 using Allabex.Core.Serialization;
-using Allabex.Core.DomainObjects.BPMS;
 using Allabex.Svod.DomainPresenters.Tasks;
 using System.Text;
 

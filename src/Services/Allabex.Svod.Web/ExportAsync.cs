@@ -24,7 +24,6 @@ using Allabex.Svod.DomainObjects.ModelIdentifiers.Report.TaskList;
 using Allabex.Svod.Utils;
 using Allabex.Svod.Utils.Enums;
 using Allabex.Svod.Utils.Utils;
-using Allabex.Svod.Utils.Structures.Report.Export;
 using Allabex.Svod.Utils.Structures.Report.SavedForm;
 using Allabex.Svod.Web.Converters;
 

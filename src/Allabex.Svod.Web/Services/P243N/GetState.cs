@@ -1,9 +1,7 @@
 namespace Allabex.Svod.Web.Services.P243N {
     using Allabex.Core;
-    using Allabex.Core.Diag;
     using Allabex.Core.Data;
     using Allabex.Core.Configuration;
-    using Allabex.Core.ApplicationSpecific;
 
     using Allabex.Svod.DomainModels.Abstract;
 

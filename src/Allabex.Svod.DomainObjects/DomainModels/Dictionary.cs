@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainModels.Dictionary
+{
+    public class __Entity { }
+    public static class SvodEntityManagerModel { public static __Entity GetEntity(Allabex.Core.__NullOnly ctx, DataSource dataSource, string entityName) { return null; } }
+}

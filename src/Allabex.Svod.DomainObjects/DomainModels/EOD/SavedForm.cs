@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainModels.EOD.SavedForm
+{
+    public class SavedFormExportModel : __SimpleModelBase
+    {
+        public class SavedFormsExportContext
+        {
+            public List<Allabex.Svod.Utils.Structures.Report.SavedForm.ISavedFormInfo> SavedForms { get; set; }
+            public int ExportFormat { get; set; }
+            public bool PackToArchive { get; set; }
+            public string Path { get; set; }
+            public string RelativePath { get; set; }
+            public Allabex.Svod.Utils.Enums.SaveFormChildExportMode WithChildren { get; set; }
+            public bool OneFile { get; set; }
+            public bool ExportFiles { get; set; }
+        }
+        [Serializable]
+        public class SavedFormsExportResult
+        {
+            public List<string> CreatedFiles { get { return null; } }
+            public string Protocol { get { return null; } }
+            public string ExportedFile { get { return null; } }
+        }
+        public Allabex.Svod.DomainModels.SvodDataSourcesMap DataSourcesMap { get; set; }
+        public void GetData() { }
+        public SavedFormsExportResult ExportSavedForms(Allabex.Core.__NullOnly ctx = null, SavedFormsExportContext context = null) { return null; }
+        public DataSet GetSavedFormsExportData(Allabex.Core.__NullOnly ctx, SavedFormsExportContext context) { return null; }
+        public List<Allabex.Svod.DomainObjects.MetaData.EOD.SvodEODDocument> GetExportDocuments(Allabex.Core.__NullOnly ctx, SavedFormsExportContext context, DataSet exportData) { return null; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainModels.Report.ReportCalculations
+{
+    public class __AutoFillResult { public int ErrorID { get { return 0; } } public string OutputMessage { get { return null; } } }
+    public static class ReportCalculationsModel
+    {
+        public static __AutoFillResult AutoFill(Allabex.Core.__NullOnly ctx, Allabex.Svod.DomainObjects.ModelIdentifiers.Report.ReportCalculations.SavedFormAutoFillContext context) { return null; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainModels.Utils
+{
+    public static class SvodStatistics
+    {
+        public static void SendStatistics() { }
+        public static void SaveStatistics(DataSource data, string statdata) { }
+    }
+    public static class HeatModel
+    {
+        public static string ExecuteProcedure(DataSource data, string procedureName, string parameters) { return null; }
+    }
+    public static class FormPackageModel
+    {
+        public static object GetUserPackage(DataSource data, string version) { return null; }
+    }
+    public static class LicenseHelper
+    {
+        public static string ActivateSignature(DataSource dataSource, string signature) { return null; }
+        public static string CheckActivate(DataSource dataSource) { return null; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainObjects
+{
+    public class Period
+    {
+        public Period(byte periodType, int periodNumber, int year) { }
+        public string PeriodFullName { get { return null; } }
+    }
+    public class SvodPostgreSQLAccess : Allabex.Core.Data.Client.__DbAccess { }
+}

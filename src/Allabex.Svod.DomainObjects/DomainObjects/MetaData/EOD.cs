@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainObjects.MetaData.EOD
+{
+    public class SvodEODDocument
+    {
+        public DataTable ExportInfo { get { return null; } }
+        public object ToJson() { return null; }
+    }
+    [AttributeUsage(AttributeTargets.Class)]
+    public class EodRegistrationAttribute : Attribute { public static void Register() { } }
+}

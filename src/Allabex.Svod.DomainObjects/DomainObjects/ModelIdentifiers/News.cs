@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainObjects.ModelIdentifiers.News
+{
+    public class NewsIdentifier : IOutcomeIdentifier
+    {
+        public int UserLink { get; set; }
+        public byte ClientType { get; set; }
+        public bool CheckOperative { get; set; }
+    }
+}

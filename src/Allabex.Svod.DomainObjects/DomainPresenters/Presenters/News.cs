@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainPresenters.Presenters.News
+{
+    public class NewsPresenter : __PresenterBase { public Allabex.Svod.DomainModels.News.NewsModel SimpleModel { get { return null; } } }
+    public class NewsPresenter2 : __PresenterBase { }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.DomainPresenters.Tasks
+{
+    public static class PlannerTasks
+    {
+        public static void FillSavedFormAttributesFromPlanner(Allabex.Core.__NullOnly ctx, DataSource dataSource, Allabex.Svod.DomainModels.Report.SavedForm.ReportModel.NewReportDescription description, DataTable attributes, DataSet dictAttributes) { }
+    }
+    public static class NavigatorTasks { public static void OpenBaseDictionaryList(DataSource dataSource, Allabex.Core.__NullOnly p2, string dictionaryName) { } }
+    public static class SavedFormTasks
+    {
+        public static void OpenSavedFormByHyperLink(Allabex.Svod.DomainModels.Options.Reporting.PrintOptionsModel printOptions, string hrefValue, DataSource dataSource) { }
+    }
+    public static class EgrulTasks
+    {
+        public static object GetMacroAnswerFromEGRUL(Allabex.Core.__NullOnly ctx, string serviceUrl, string searchCode, string licenseKey, string modeBP) { return null; }
+    }
+}

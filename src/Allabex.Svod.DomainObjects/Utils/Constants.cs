@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.Utils.Constants
+{
+    public static class SvodConstants
+    {
+        public const string LINK_BUDGET = "LINK_BUDGET";
+        public const string LINK_ORGANIZATION = "LINK_ORGANIZATION";
+        public const string LINK_FORM = "LINK_FORM";
+        public const string PERIOD_TYPE = "PERIOD_TYPE";
+        public const string PERIOD_NUMBER = "PERIOD_NUMBER";
+        public const string YEAR = "YEAR";
+        public static int GetFakeLink() { return 0; }
+    }
+}

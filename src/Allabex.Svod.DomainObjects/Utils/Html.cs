@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.Utils.Html
+{
+    public static class SvodHtmlProtocol
+    {
+        public static StringBuilder GetHtmlProtocol(DataTable table, Dictionary<string, string> columnCaptions, string title) { return null; }
+    }
+}

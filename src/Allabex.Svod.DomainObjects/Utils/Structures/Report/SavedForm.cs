@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Allabex.Core.Data;
+using Allabex.Core.Identifiers;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+
+namespace Allabex.Svod.Utils.Structures.Report.SavedForm
+{
+    public interface ISavedFormInfo { }
+    public class SavedFormOpenInfo : ISavedFormInfo
+    {
+        public int SavedFormLink { get; set; }
+        public DataSource DataSource { get; set; }
+    }
+    public class SavedFormCreationResult
+    {
+        public int ErrorID { get { return 0; } }
+        public int? SavedFormLink { get { return null; } }
+        public string OutputMessage { get { return null; } }
+    }
+    public class ReportHyperLinkValue { }
+    public class ReportTableCell { public int TableLink { get { return 0; } } }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Reflection;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+
+namespace Allabex.Core.DomainModels.Storage
+{
+    public abstract class __DictionaryStorageKey { }
+    public class DictionaryStorage
+    {
+        public static DictionaryStorage Current { get { return null; } }
+        public static void Put(__DictionaryStorageKey key, DataSet data) { }
+        public DataSet Get(__DictionaryStorageKey key) { return null; }
+    }
+    public class ModelKey
+    {
+        public object AdditionalKeyPart { get { return null; } }
+        public Allabex.Core.Identifiers.IOutcomeIdentifier OutcomeID { get { return null; } }
+    }
+    public static class ModelSeeker
+    {
+        public static IEnumerable<ModelKey> FindModelKeys<T>() { return null; }
+        public static T FindModel<T>(ModelKey key) { return default(T); }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Reflection;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+
+namespace Allabex.Core.Web.Utils
+{
+    public static class WebPathHelper
+    {
+        public static string ClientCalculationsPath { get { return null; } }
+        public static string ExportTempPath { get { return null; } }
+        public static string ExportOutputRelativePath { get { return null; } }
+        public static string ImportTempPath { get { return null; } }
+        public static string ApplicationPhysicalPath { get { return null; } }
+    }
+    public static class PlatformPageHelper
+    {
+        public static Dictionary<string, object> GetUsedResourceIcons() { return null; }
+        public static void DeclareNoCache(Page page) { }
+    }
+}
