@@ -13,10 +13,10 @@ namespace Allabex.Svod.DomainModels
 {
     public class SvodDataSourcesMap
     {
-        public void Fill(Allabex.Core.__NullOnly ctx = null, DataSource dataSource = null, bool flag = false) { }
+        public void Fill(Allabex.Core.Tasks.TaskState state = null, DataSource dataSource = null, bool flag = false) { }
         public Dictionary<int, DataSource> AllDataSources { get { return null; } }
     }
-    public class SvodAuthenticationModel : __SimpleModelBase
+    public class SvodAuthenticationModel : SimpleModelBase
     {
         public static void SetUserOptions() { }
         public static void TrySubstituteDatabase(Allabex.Core.Security.AuthorizeEventArgs e) { }

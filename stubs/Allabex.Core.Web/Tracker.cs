@@ -1,16 +1,49 @@
+// Заглушка платформы Allabex.Core.Tracker: трекер ошибок и счетчик периодов.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.UI;
 
 namespace Allabex.Core.Tracker
 {
-    public class PeriodTracker { public PeriodTracker(TimeSpan period) { } public bool Hit() { return false; } }
-    public abstract class IssueTracker { public static IssueTracker Current { get; set; } }
-    public class BundledIssue { public string UserMessage { get; set; } public string TechnicalDetails { get; set; } }
+    /// <summary>
+    /// Отмечает прохождение периода: Hit истинен не чаще раза за период
+    /// </summary>
+    public class PeriodTracker
+    {
+        private readonly TimeSpan m_period;
+        private DateTime m_last = DateTime.MinValue;
+
+        public PeriodTracker(TimeSpan period)
+        {
+            m_period = period;
+        }
+
+        public bool Hit()
+        {
+            lock (this)
+            {
+                var now = DateTime.Now;
+                if (now - m_last < m_period)
+                {
+                    return false;
+                }
+                m_last = now;
+                return true;
+            }
+        }
+    }
+
+    public abstract class IssueTracker
+    {
+        public static IssueTracker Current { get; set; }
+
+        public abstract string ReportIssue(BundledIssue issue);
+
+        public abstract DataTable GetIssues();
+    }
+
+    public class BundledIssue
+    {
+        public string UserMessage { get; set; }
+        public string TechnicalDetails { get; set; }
+    }
 }

@@ -1,26 +1,85 @@
+// Заглушка платформы Allabex.Core.Utils: строки, пути и адреса приложения.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Reflection;
+using System.Configuration;
+using System.IO;
 using System.Text;
 using System.Web;
-using System.Web.UI;
+using System.Web.Hosting;
 
 namespace Allabex.Core.Utils
 {
     public static class StringHelper
     {
-        public static bool ParseBoolean(string value) { return false; }
-        public static string ConvertToBase64String(string text, Encoding encoding) { return null; }
+        /// <summary>
+        /// true/1/yes/да - истина, остальное - ложь
+        /// </summary>
+        public static bool ParseBoolean(string value)
+        {
+            switch ((value ?? string.Empty).Trim().ToLowerInvariant())
+            {
+                case "true":
+                case "1":
+                case "yes":
+                case "да":
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public static string ConvertToBase64String(string text, Encoding encoding)
+        {
+            return Convert.ToBase64String(encoding.GetBytes(text));
+        }
     }
-    public static class Utils { public static bool ConvertToBool(object value) { return false; } }
-    public static class __ObjectExtensions { public static bool IsNullOrDBNullOrEmpty(this object value) { return false; } }
-    public static class PathHelper { public static string ApplicationDataPath { get { return null; } } }
+
+    public static class Utils
+    {
+        public static bool ConvertToBool(object value)
+        {
+            return value != null && value != DBNull.Value && (value is bool ? (bool)value : StringHelper.ParseBoolean(value.ToString()));
+        }
+    }
+
+    public static class ObjectExtensions
+    {
+        public static bool IsNullOrDBNullOrEmpty(this object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0;
+        }
+    }
+
+    public static class PathHelper
+    {
+        /// <summary>
+        /// Каталог данных приложения: настройка ApplicationDataPath или App_Data сайта
+        /// </summary>
+        public static string ApplicationDataPath
+        {
+            get
+            {
+                var path = ConfigurationManager.AppSettings["ApplicationDataPath"];
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(HostingEnvironment.ApplicationPhysicalPath ?? AppDomain.CurrentDomain.BaseDirectory, "App_Data");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+    }
+
     public static class UriHelper
     {
-        public static Uri GetApplicationVirtualPath() { return null; }
-        public static string GetRelativeToHost(string virtualPath) { return null; }
+        public static Uri GetApplicationVirtualPath()
+        {
+            var request = HttpContext.Current.Request;
+            return new Uri(request.Url, VirtualPathUtility.AppendTrailingSlash(request.ApplicationPath));
+        }
+
+        public static string GetRelativeToHost(string virtualPath)
+        {
+            return VirtualPathUtility.ToAbsolute(virtualPath, HostingEnvironment.ApplicationVirtualPath ?? "/");
+        }
     }
 }

@@ -12,5 +12,5 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 namespace Allabex.Svod.DomainModels.Dictionary
 {
     public class __Entity { }
-    public static class SvodEntityManagerModel { public static __Entity GetEntity(Allabex.Core.__NullOnly ctx, DataSource dataSource, string entityName) { return null; } }
+    public static class SvodEntityManagerModel { public static __Entity GetEntity(Allabex.Core.Tasks.TaskState state, DataSource dataSource, string entityName) { return null; } }
 }

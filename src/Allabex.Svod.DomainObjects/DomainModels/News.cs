@@ -11,11 +11,11 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainModels.News
 {
-    public class NewsModel : __SimpleModelBase
+    public class NewsModel : SimpleModelBase
     {
         public static bool HasCachedCommonNews { get { return false; } }
         public DataSet GetNewsCountForAllUsers() { return null; }
         public bool CheckNews() { return false; }
     }
-    public class NewsModel2 : __SimpleModelBase { public DataSet GetAllNewsCount() { return null; } }
+    public class NewsModel2 : SimpleModelBase { public DataSet GetAllNewsCount() { return null; } }
 }

@@ -1,15 +1,31 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.IO;
-using System.Text;
-using System.Xml;
-using Allabex.Core.Data;
-using Allabex.Core.Identifiers;
-using Allabex.Core.DomainModels.Abstract;
-using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+using System.Linq;
 
 namespace Allabex.Svod.DomainModels.Options
 {
-    public static class SvodOptionsModel { public static T GetValue<T>(DataSet options, string optionName, T defaultValue) { return defaultValue; } }
+    /// <summary>
+    /// Настройки комплекса
+    /// </summary>
+    public static class SvodOptionsModel
+    {
+        /// <summary>
+        /// Значение настройки из набора (NAME, VALUE); нет значения - значение по умолчанию
+        /// </summary>
+        public static T GetValue<T>(DataSet options, string optionName, T defaultValue)
+        {
+            var row = options == null || options.Tables.Count == 0 ? null
+                : options.Tables[0].Rows.Cast<DataRow>().FirstOrDefault(r => string.Equals(r["NAME"] as string, optionName, StringComparison.OrdinalIgnoreCase));
+            var value = row == null ? null : row["VALUE"] as string;
+            if (string.IsNullOrEmpty(value))
+            {
+                return defaultValue;
+            }
+            if (typeof(T) == typeof(bool))
+            {
+                return (T)(object)Allabex.Core.Utils.Utils.ConvertToBool(value);
+            }
+            return (T)Convert.ChangeType(value, typeof(T));
+        }
+    }
 }

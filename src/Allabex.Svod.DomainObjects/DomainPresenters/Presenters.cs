@@ -11,7 +11,10 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters
 {
-    public class BaseSvodSimplePresenter<TModel, TView> : __PresenterBase { }
-    public class MQPresenter : __PresenterBase { }
-    public class UserContactFormPresenter : __PresenterBase { }
+    public class BaseSvodSimplePresenter<TModel, TView> : PresenterBase where TModel : SimpleModelBase
+    {
+        protected override Type ModelType { get { return typeof(TModel); } }
+    }
+    public class MQPresenter : PresenterBase { }
+    public class UserContactFormPresenter : PresenterBase { }
 }

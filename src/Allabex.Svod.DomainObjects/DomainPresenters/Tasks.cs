@@ -13,7 +13,7 @@ namespace Allabex.Svod.DomainPresenters.Tasks
 {
     public static class PlannerTasks
     {
-        public static void FillSavedFormAttributesFromPlanner(Allabex.Core.__NullOnly ctx, DataSource dataSource, Allabex.Svod.DomainModels.Report.SavedForm.ReportModel.NewReportDescription description, DataTable attributes, DataSet dictAttributes) { }
+        public static void FillSavedFormAttributesFromPlanner(Allabex.Core.Tasks.TaskState state, DataSource dataSource, Allabex.Svod.DomainModels.Report.SavedForm.ReportModel.NewReportDescription description, DataTable attributes, DataSet dictAttributes) { }
     }
     public static class NavigatorTasks { public static void OpenBaseDictionaryList(DataSource dataSource, Allabex.Core.__NullOnly p2, string dictionaryName) { } }
     public static class SavedFormTasks
@@ -22,6 +22,6 @@ namespace Allabex.Svod.DomainPresenters.Tasks
     }
     public static class EgrulTasks
     {
-        public static object GetMacroAnswerFromEGRUL(Allabex.Core.__NullOnly ctx, string serviceUrl, string searchCode, string licenseKey, string modeBP) { return null; }
+        public static object GetMacroAnswerFromEGRUL(Allabex.Core.Tasks.TaskState state, string serviceUrl, string searchCode, string licenseKey, string modeBP) { return null; }
     }
 }

@@ -1,15 +1,23 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.IO;
-using System.Text;
-using System.Xml;
-using Allabex.Core.Data;
-using Allabex.Core.Identifiers;
-using Allabex.Core.DomainModels.Abstract;
-using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+using Allabex.Core.Serialization.Json;
+using Allabex.Svod.Utils.Structures.EOD.EBudget;
 
 namespace Allabex.Svod.Web.Converters
 {
-    public class EbudgetReportConverter : Allabex.Core.Serialization.Json.JavaScriptConverter { }
+    /// <summary>
+    /// Отчет для ВИП.Бюджет в JSON
+    /// </summary>
+    public class EbudgetReportConverter : JavaScriptConverter
+    {
+        public override IEnumerable<Type> SupportedTypes
+        {
+            get { return new[] { typeof(EbudgetReport) }; }
+        }
+
+        public override IDictionary<string, object> Serialize(object obj)
+        {
+            throw new NotImplementedException("S17");
+        }
+    }
 }

@@ -11,6 +11,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Meta.DomainControllers.Presenters
 {
-    public class ClusterStatePresenter : __PresenterBase { }
-    public class ServiceMonitorPresenter : __PresenterBase { }
+    public class ClusterStatePresenter : PresenterBase { }
+    public class ServiceMonitorPresenter : PresenterBase { }
 }

@@ -1,11 +1,18 @@
+// Заглушка платформы Allabex.Core.Chips.Oracle: клиента Oracle здесь нет, доступ регистрируется выключенным.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
 using System.Data.Common;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.UI;
+using Allabex.Core.Data;
+using Allabex.Core.Data.Client;
 
-namespace Allabex.Core.Chips.Oracle { public class OracleAccess : Allabex.Core.Data.Client.__DbAccess { } }
+namespace Allabex.Core.Chips.Oracle
+{
+    public class OracleAccess : DbAccess
+    {
+        public override DataSourceTypes DataSourceType { get { return DataSourceTypes.Oracle; } }
+
+        public override DbConnection CreateConnection(ConnectionSettings settings)
+        {
+            throw new NotSupportedException("Клиент Oracle не установлен");
+        }
+    }
+}

@@ -1,11 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.UI;
+// Заглушка платформы Allabex.Core.Chips.Redis: сервера Redis нет, сессии остаются в памяти процесса (SessionStore).
+namespace Allabex.Core.Chips.Redis
+{
+    public static class Redis
+    {
+        public static void Register() { }
+    }
+}
 
-namespace Allabex.Core.Chips.Redis { public static class Redis { public static void Register() { } } }
+namespace Allabex.Core.Chips.Redis.StackExchange
+{
+    public static class RedisSe
+    {
+        public static void Register() { }
+    }
+}

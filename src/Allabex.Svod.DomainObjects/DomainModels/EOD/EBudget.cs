@@ -11,7 +11,7 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainModels.EOD.EBudget
 {
-    public class EbudgetModel : __SimpleModelBase
+    public class EbudgetModel : SimpleModelBase
     {
         public const string ID_EBUDGET_MODEL = "ID_EBUDGET_MODEL";
         public Allabex.Svod.Utils.Structures.EOD.EBudget.EbudgetReport GetReportData(Allabex.Svod.Utils.Structures.EOD.EBudget.EbudgetReportParams reportParams) { return null; }

@@ -56,7 +56,7 @@ namespace Allabex.Svod.DomainModels.EOD.SUR
     public class __Out4 { public string MessageID { get { return null; } } public PutRPNSanitaryControlOutputDataInner TKMVContent { get { return null; } } public int ResponseLink { get { return 0; } } }
     public class __Out6 { public string MessageID { get { return null; } } public PutFTSFinalDecisionOutputDataInner TKMVContent { get { return null; } } public int ResponseLink { get { return 0; } } }
     public class SurXmlWriter : XmlTextWriter { public SurXmlWriter(string prefix, TextWriter writer) : base(writer) { } }
-    public class SURModel : __SimpleModelBase
+    public class SURModel : SimpleModelBase
     {
         public static Encoding Encoding { get { return null; } }
         public XmlDocument ValidateXml(SurSettings settings, RequestInfo info, string xml) { return null; }

@@ -11,7 +11,7 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainModels.EOD.SavedForm
 {
-    public class SavedFormExportModel : __SimpleModelBase
+    public class SavedFormExportModel : SimpleModelBase
     {
         public class SavedFormsExportContext
         {
@@ -33,8 +33,8 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
         }
         public Allabex.Svod.DomainModels.SvodDataSourcesMap DataSourcesMap { get; set; }
         public void GetData() { }
-        public SavedFormsExportResult ExportSavedForms(Allabex.Core.__NullOnly ctx = null, SavedFormsExportContext context = null) { return null; }
-        public DataSet GetSavedFormsExportData(Allabex.Core.__NullOnly ctx, SavedFormsExportContext context) { return null; }
-        public List<Allabex.Svod.DomainObjects.MetaData.EOD.SvodEODDocument> GetExportDocuments(Allabex.Core.__NullOnly ctx, SavedFormsExportContext context, DataSet exportData) { return null; }
+        public SavedFormsExportResult ExportSavedForms(Allabex.Core.Tasks.TaskState state = null, SavedFormsExportContext context = null) { return null; }
+        public DataSet GetSavedFormsExportData(Allabex.Core.Tasks.TaskState state, SavedFormsExportContext context) { return null; }
+        public List<Allabex.Svod.DomainObjects.MetaData.EOD.SvodEODDocument> GetExportDocuments(Allabex.Core.Tasks.TaskState state, SavedFormsExportContext context, DataSet exportData) { return null; }
     }
 }

@@ -11,5 +11,5 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainModels.Options.Reporting
 {
-    public class PrintOptionsModel : __SimpleModelBase { }
+    public class PrintOptionsModel : SimpleModelBase { }
 }

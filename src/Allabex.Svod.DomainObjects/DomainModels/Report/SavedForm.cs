@@ -26,7 +26,7 @@ namespace Allabex.Svod.DomainModels.Report.SavedForm
             public int TaskLink { get; set; }
             public int SavedFormLink { get; set; }
         }
-        public static Allabex.Svod.Utils.Structures.Report.SavedForm.SavedFormCreationResult CreateNewReport(Allabex.Core.__NullOnly ctx, DataSource dataSource, NewReportDescription description) { return null; }
+        public static Allabex.Svod.Utils.Structures.Report.SavedForm.SavedFormCreationResult CreateNewReport(Allabex.Core.Tasks.TaskState state, DataSource dataSource, NewReportDescription description) { return null; }
         public Allabex.Svod.Utils.Structures.Report.SavedForm.ReportTableCell BuildTableCell(Allabex.Svod.Utils.Structures.Report.SavedForm.ReportHyperLinkValue hyperLink) { return null; }
         public void Store() { }
     }

@@ -11,6 +11,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Admin
 {
-    public class UserAdmPresenter : __PresenterBase { }
-    public class SvodMonitorPresenter : __PresenterBase { }
+    public class UserAdmPresenter : PresenterBase { }
+    public class SvodMonitorPresenter : PresenterBase { }
 }

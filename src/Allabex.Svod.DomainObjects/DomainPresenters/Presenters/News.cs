@@ -11,6 +11,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.News
 {
-    public class NewsPresenter : __PresenterBase { public Allabex.Svod.DomainModels.News.NewsModel SimpleModel { get { return null; } } }
-    public class NewsPresenter2 : __PresenterBase { }
+    public class NewsPresenter : PresenterBase { public Allabex.Svod.DomainModels.News.NewsModel SimpleModel { get { return null; } } }
+    public class NewsPresenter2 : PresenterBase { }
 }

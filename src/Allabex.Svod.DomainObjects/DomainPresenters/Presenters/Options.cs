@@ -9,4 +9,4 @@ using Allabex.Core.Identifiers;
 using Allabex.Core.DomainModels.Abstract;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
-namespace Allabex.Svod.DomainPresenters.Presenters.Options { public class SvodOptionsPresenter : __PresenterBase { } }
+namespace Allabex.Svod.DomainPresenters.Presenters.Options { public class SvodOptionsPresenter : PresenterBase { } }

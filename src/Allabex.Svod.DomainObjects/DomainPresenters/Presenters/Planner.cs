@@ -11,6 +11,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Planner
 {
-    public class PlanningTasksPresenter : __PresenterBase { }
-    public class NotCreatedReportsShowPresenter : __PresenterBase { }
+    public class PlanningTasksPresenter : PresenterBase { }
+    public class NotCreatedReportsShowPresenter : PresenterBase { }
 }

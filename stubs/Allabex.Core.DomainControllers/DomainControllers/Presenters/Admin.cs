@@ -11,5 +11,5 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Meta.DomainControllers.Presenters.Admin
 {
-    public class UserPresenter2 : __PresenterBase { public static void SetUserDetails() { } }
+    public class UserPresenter2 : PresenterBase { public static void SetUserDetails() { } }
 }

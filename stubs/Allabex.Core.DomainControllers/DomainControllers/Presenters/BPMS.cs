@@ -11,6 +11,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Meta.DomainControllers.Presenters.BPMS
 {
-    public class BPMSPresenter : __PresenterBase { }
-    public class BPMSTreePresenter : __PresenterBase { }
+    public class BPMSPresenter : PresenterBase { }
+    public class BPMSTreePresenter : PresenterBase { }
 }

@@ -10,5 +10,5 @@ using System.Web.UI;
 
 namespace Allabex.Core.DomainControllers.Presenters.Debugging
 {
-    public class ModelStorageMonitorPresenter : Allabex.Core.DomainControllers.Abstract.SimplePresenters.__PresenterBase { }
+    public class ModelStorageMonitorPresenter : Allabex.Core.DomainControllers.Abstract.SimplePresenters.PresenterBase { }
 }

@@ -9,4 +9,4 @@ using Allabex.Core.Identifiers;
 using Allabex.Core.DomainModels.Abstract;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
-namespace Allabex.Meta.DomainControllers.Presenters.MailManager { public class MailGroupPresenter : __PresenterBase { } }
+namespace Allabex.Meta.DomainControllers.Presenters.MailManager { public class MailGroupPresenter : PresenterBase { } }

@@ -1,0 +1,15 @@
+using System;
+using System.Data;
+using Allabex.Core.Data;
+using Allabex.Core.Tasks;
+
+namespace Allabex.Svod.DomainModels.Abstract
+{
+    public static partial class LoadDataModel2
+    {
+        public static DataTable GetDictForms()
+        {
+            throw new NotImplementedException("W13");
+        }
+    }
+}
