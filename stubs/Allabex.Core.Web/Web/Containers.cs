@@ -1,12 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.UI;
 
 namespace Allabex.Core.Web.Containers
 {

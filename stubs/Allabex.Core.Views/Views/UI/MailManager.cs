@@ -1,11 +1,3 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.UI;
 
 namespace Allabex.Core.Views.UI.MailManager { public interface IMailGroupView { } }
