@@ -1,8 +1,19 @@
-using System;
+using Allabex.Core.DomainModels.Storage;
 
 namespace Allabex.Svod.DomainModels.Storage
 {
-    public class CommonNewsStorageKey : Allabex.Core.DomainModels.Storage.__DictionaryStorageKey { public static CommonNewsStorageKey Instance { get { return null; } } }
-    public class CommonSocialNewsStorageKey : Allabex.Core.DomainModels.Storage.__DictionaryStorageKey { public static CommonSocialNewsStorageKey Instance { get { return null; } } }
-    public class ProtocolStorageKey : Allabex.Core.DomainModels.Storage.__DictionaryStorageKey { public static ProtocolStorageKey Instance { get { return null; } } }
+    /// <summary>
+    /// Непрочитанные новости пользователей (LINK, COUNT)
+    /// </summary>
+    public class CommonNewsStorageKey : StorageKey { public static CommonNewsStorageKey Instance { get; } = new CommonNewsStorageKey(); }
+
+    /// <summary>
+    /// Непрочитанные новости ленты пользователей (LINK, COUNT)
+    /// </summary>
+    public class CommonSocialNewsStorageKey : StorageKey { public static CommonSocialNewsStorageKey Instance { get; } = new CommonSocialNewsStorageKey(); }
+
+    /// <summary>
+    /// Протоколы ошибок пользователей (USER_LINK, PROTOCOL)
+    /// </summary>
+    public class ProtocolStorageKey : StorageKey { public static ProtocolStorageKey Instance { get; } = new ProtocolStorageKey(); }
 }

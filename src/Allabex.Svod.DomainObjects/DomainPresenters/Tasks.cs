@@ -4,9 +4,18 @@ using Allabex.Core.Data;
 
 namespace Allabex.Svod.DomainPresenters.Tasks
 {
+    /// <summary>
+    /// Задачи планировщика отчетов
+    /// </summary>
     public static class PlannerTasks
     {
-        public static void FillSavedFormAttributesFromPlanner(Allabex.Core.Tasks.TaskState state, DataSource dataSource, Allabex.Svod.DomainModels.Report.SavedForm.ReportModel.NewReportDescription description, DataTable attributes, DataSet dictAttributes) { }
+        /// <summary>
+        /// Значения атрибутов создаваемого отчета из тайминга (LINK_ATTRIBUTE, VALUE)
+        /// </summary>
+        public static void FillSavedFormAttributesFromPlanner(Allabex.Core.Tasks.TaskState state, DataSource dataSource, Allabex.Svod.DomainModels.Report.SavedForm.ReportModel.NewReportDescription description, DataTable attributes, DataSet dictAttributes)
+        {
+            description.AttributeEditTable = attributes;
+        }
     }
     public static class NavigatorTasks { public static void OpenBaseDictionaryList(DataSource dataSource, Allabex.Core.__NullOnly p2, string dictionaryName) { } }
     public static class SavedFormTasks

@@ -1,5 +1,3 @@
-using System;
-using System.Data;
 using Allabex.Core.Data;
 using Allabex.Core.Tasks;
 
@@ -7,9 +5,13 @@ namespace Allabex.Svod.DomainModels.Abstract
 {
     public static partial class SaveDataModel
     {
+        /// <summary>
+        /// Сохраняет примечание к отчету от имени текущего пользователя
+        /// </summary>
         public static void SaveReportNote(TaskState state, DataSource dataSource, int savedFormLink, int noteType, string note)
         {
-            throw new NotImplementedException("G3");
+            DbHelper.Execute(dataSource, @"insert into saved_form_notes (link_saved_form, note_type, note, link_user)
+values (@p0, @p1, @p2, (select link from users where login = current_user))", savedFormLink, noteType, note);
         }
     }
 }

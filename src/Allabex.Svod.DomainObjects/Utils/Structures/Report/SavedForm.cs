@@ -9,11 +9,15 @@ namespace Allabex.Svod.Utils.Structures.Report.SavedForm
         public int SavedFormLink { get; set; }
         public DataSource DataSource { get; set; }
     }
+
+    /// <summary>
+    /// Результат создания отчета: ErrorID 0 - создан с LINK SavedFormLink, иначе причина в OutputMessage
+    /// </summary>
     public class SavedFormCreationResult
     {
-        public int ErrorID { get { return 0; } }
-        public int? SavedFormLink { get { return null; } }
-        public string OutputMessage { get { return null; } }
+        public int ErrorID { get; set; }
+        public int? SavedFormLink { get; set; }
+        public string OutputMessage { get; set; }
     }
     public class ReportHyperLinkValue { }
     public class ReportTableCell { public int TableLink { get { return 0; } } }
