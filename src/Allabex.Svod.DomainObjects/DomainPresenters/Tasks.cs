@@ -4,9 +4,6 @@ using Allabex.Core.Data;
 
 namespace Allabex.Svod.DomainPresenters.Tasks
 {
-    /// <summary>
-    /// Задачи планировщика отчетов
-    /// </summary>
     public static class PlannerTasks
     {
         /// <summary>

@@ -2,9 +2,6 @@ using System.Threading;
 
 namespace Allabex.Svod.Utils.Constants
 {
-    /// <summary>
-    /// Константы комплекса: имена колонок
-    /// </summary>
     public static class SvodConstants
     {
         private static int m_fakeLink;

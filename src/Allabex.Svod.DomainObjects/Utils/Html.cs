@@ -1,34 +1,24 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Net;
+using System.Linq;
+using System.Security;
 using System.Text;
 
 namespace Allabex.Svod.Utils.Html
 {
-    /// <summary>
-    /// Протоколы в HTML
-    /// </summary>
     public static class SvodHtmlProtocol
     {
         /// <summary>
-        /// Протокол: заголовок и таблица строк с колонками из columnCaptions (колонка - заголовок)
+        /// Протокол в HTML: заголовок и таблица колонок columnCaptions (колонка - заголовок)
         /// </summary>
         public static StringBuilder GetHtmlProtocol(DataTable table, Dictionary<string, string> columnCaptions, string title)
         {
-            var html = new StringBuilder("<h3>").Append(WebUtility.HtmlEncode(title)).Append("</h3><table><tr>");
-            foreach (var caption in columnCaptions.Values)
-            {
-                html.Append("<th>").Append(WebUtility.HtmlEncode(caption)).Append("</th>");
-            }
+            var html = new StringBuilder($"<h3>{SecurityElement.Escape(title)}</h3><table><tr><th>{string.Join("</th><th>", columnCaptions.Values.Select(SecurityElement.Escape))}</th></tr>");
             foreach (DataRow row in table.Rows)
             {
-                html.Append("</tr><tr>");
-                foreach (var column in columnCaptions.Keys)
-                {
-                    html.Append("<td>").Append(WebUtility.HtmlEncode(row[column].ToString())).Append("</td>");
-                }
+                html.Append($"<tr><td>{string.Join("</td><td>", columnCaptions.Keys.Select(c => SecurityElement.Escape(row[c].ToString())))}</td></tr>");
             }
-            return html.Append("</tr></table>");
+            return html.Append("</table>");
         }
     }
 }

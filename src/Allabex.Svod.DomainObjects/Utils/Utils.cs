@@ -5,9 +5,6 @@ using System.Linq;
 
 namespace Allabex.Svod.Utils.Utils
 {
-    /// <summary>
-    /// Статусы отчетов
-    /// </summary>
     public static class SavedFormStatusUtils
     {
         /// <summary>

@@ -5,9 +5,6 @@ using System.Data;
 
 namespace Allabex.Core.DomainModels.Storage
 {
-    /// <summary>
-    /// Ключ общего хранилища справочных данных
-    /// </summary>
     public abstract class StorageKey { }
 
     /// <summary>

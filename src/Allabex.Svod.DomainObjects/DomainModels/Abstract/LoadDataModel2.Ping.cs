@@ -11,7 +11,7 @@ namespace Allabex.Svod.DomainModels.Abstract
         private const string Me = "(select link from users where login = current_user)";
 
         /// <summary>
-        /// Логин текущего пользователя, если время его работы по расписанию закончилось; иначе null
+        /// Логин пользователя, время работы которого по расписанию закончилось, иначе null
         /// </summary>
         public static string UserScheduleCheck()
         {
@@ -20,7 +20,7 @@ and not exists (select 1 from user_schedules where link_user = {Me} and localtim
         }
 
         /// <summary>
-        /// Причина принудительного выхода пользователя, назначенного оператором; иначе null
+        /// Причина принудительного выхода, назначенного оператором, иначе null
         /// </summary>
         public static string ForcedLogoutCheck(TaskState state, DataSource dataSource, string login)
         {
@@ -28,49 +28,37 @@ and not exists (select 1 from user_schedules where link_user = {Me} and localtim
         }
 
         /// <summary>
-        /// Отчеты таймингов пользователя, срок создания которых наступил (таблица 0), и атрибуты этих отчетов (таблица 1)
+        /// Отчеты таймингов пользователя, срок создания которых наступил, и их атрибуты
         /// </summary>
         public static DataSet CheckReportsOnStart(TaskState state, DataSource dataSource)
         {
-            var result = DbHelper.Query(dataSource, $@"
-select t.link as ""LINK_TIMING"", t.name as timing_name, tf.link as link_timing_form, t.create_saved_forms::int as ""CREATE_SAVED_FORMS"",
-  t.link_group as ""LINK_GROUP"", tf.link_form as ""LINK_FORM"", f.code as ""FORM_CODE"", tf.link_organization as ""LINK_ORGANIZATION"",
-  o.name as ""ORGANIZATION_NAME"", tf.link_budget as ""LINK_BUDGET"", b.name as ""BUDGET_NAME"", tf.period_type::int as ""PERIOD_TYPE"",
-  tf.period_number as ""PERIOD_NUMBER"", tf.year as ""YEAR"", s.link as ""LINK_SAVED_FORM"", (s.link is not null)::int as ""STATUS"",
-  (not exists (select 1 from saved_form_cells where link_saved_form = s.link))::int as ""IS_EMPTY"",
-  exists (select 1 from timing_form_attributes where link_timing_form = tf.link) as has_attributes
-from timings t join timing_forms tf on tf.link_timing = t.link join forms f on f.link = tf.link_form
-join organizations o on o.link = tf.link_organization join budgets b on b.link = tf.link_budget
-left join lateral (select link from saved_forms where link_form = tf.link_form and link_organization = tf.link_organization
-  and link_budget = tf.link_budget and period_type = tf.period_type and period_number = tf.period_number and year = tf.year
-  order by version desc limit 1) s on true
-where t.link_user = {Me} and tf.date_begin <= current_date");
-            var attributes = DbHelper.Table(dataSource, $@"
-select tf.link_timing as ""LINK_TIMING"", tf.link_form as ""LINK_FORM"", tf.link as link_timing_form, a.link_attribute as ""LINK_ATTRIBUTE"", a.value as ""VALUE""
-from timing_form_attributes a join timing_forms tf on tf.link = a.link_timing_form join timings t on t.link = tf.link_timing where t.link_user = {Me}");
+            var result = DbHelper.Query(dataSource, $@"select t.*, t.link as link_timing, t.link as link_timing_form, t.name as timing_name,
+f.code as form_code, o.name as organization_name, b.name as budget_name, s.link as link_saved_form, (s.link is not null)::int as status,
+(not exists (select 1 from saved_form_cells where link_saved_form = s.link))::int as is_empty,
+exists (select 1 from timing_attributes where link_timing = t.link) as has_attributes
+from timings t join forms f on f.link = t.link_form join organizations o on o.link = t.link_organization join budgets b on b.link = t.link_budget
+left join lateral (select link from saved_forms where (link_form, link_organization, link_budget, period_type, period_number, year)
+ = (t.link_form, t.link_organization, t.link_budget, t.period_type, t.period_number, t.year) order by version desc limit 1) s on true
+where t.link_user = {Me} and t.date_begin <= current_date");
+            var attributes = DbHelper.Table(dataSource, $@"select a.*, a.link_timing as link_timing_form, t.link_form
+from timing_attributes a join timings t on t.link = a.link_timing where t.link_user = {Me}");
             attributes.TableName = "attributes";
             result.SafetyAddTable(attributes);
             return result;
         }
 
-        /// <summary>
-        /// Справочник атрибутов отчетов (LINK, CODE, NAME, DEFAULT_VALUE)
-        /// </summary>
         public static DataSet GetDictAttributes(TaskState state, DataSource dataSource)
         {
-            return DbHelper.Query(dataSource, @"select link as ""LINK"", code as ""CODE"", name as ""NAME"", default_value as ""DEFAULT_VALUE"" from attributes");
+            return DbHelper.Query(dataSource, "select * from attributes");
         }
 
-        /// <summary>
-        /// Справочник статусов отчетов (LINK, NAME)
-        /// </summary>
         public static DataSet GetDictSavedFormStatuses(TaskState state, DataSource dataSource)
         {
-            return DbHelper.Query(dataSource, @"select link as ""LINK"", name as ""NAME"" from saved_form_statuses order by link");
+            return DbHelper.Query(dataSource, "select * from saved_form_statuses order by link");
         }
 
         /// <summary>
-        /// Состояние календаря бухгалтера: 0 - нет срочных задач, 1 - срок задачи наступает в течение суток, 2 - срок задачи прошел
+        /// Календарь бухгалтера: 0 - нет срочных задач, 1 - срок наступает в течение суток, 2 - срок прошел
         /// </summary>
         public static int GetPlanningStatus(TaskState state, DataSource dataSource)
         {
@@ -79,7 +67,7 @@ from planning_tasks where status = 0 and (link_user is null or link_user = {Me})
         }
 
         /// <summary>
-        /// Число отчетов, направленных текущему пользователю на проверку и еще не принятых
+        /// Число отчетов на проверке, направленных пользователю
         /// </summary>
         public static int GetDocumentsForCheckCount()
         {

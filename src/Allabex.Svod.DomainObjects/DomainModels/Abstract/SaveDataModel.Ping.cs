@@ -10,8 +10,7 @@ namespace Allabex.Svod.DomainModels.Abstract
         /// </summary>
         public static void SaveReportNote(TaskState state, DataSource dataSource, int savedFormLink, int noteType, string note)
         {
-            DbHelper.Execute(dataSource, @"insert into saved_form_notes (link_saved_form, note_type, note, link_user)
-values (@p0, @p1, @p2, (select link from users where login = current_user))", savedFormLink, noteType, note);
+            DbHelper.Execute(dataSource, "insert into saved_form_notes select @p0, @p1, @p2, link from users where login = current_user", savedFormLink, noteType, note);
         }
     }
 }
