@@ -1,18 +1,55 @@
-using System;
+// Заглушка платформы Allabex.Core.Configuration: раздел <platform> web.config.
+using System.Configuration;
 
 namespace Allabex.Core.Configuration
 {
-    public class CustomSettings<TSettings, TSection> where TSection : System.Configuration.ConfigurationSection
+    /// <summary>
+    /// Настройки из раздела конфигурации; Create читает раздел с именем "platform"
+    /// </summary>
+    public class CustomSettings<TSettings, TSection> where TSection : ConfigurationSection, new()
     {
-        public static void Create() { }
-        public static TSection Config { get { return null; } }
+        private static TSection m_config;
+
+        public static void Create()
+        {
+            m_config = (TSection)ConfigurationManager.GetSection("platform") ?? new TSection();
+        }
+
+        public static TSection Config
+        {
+            get
+            {
+                if (m_config == null)
+                {
+                    Create();
+                }
+                return m_config;
+            }
+        }
     }
+
     public class SystemSettings : CustomSettings<SystemSettings, PlatformConfigSection> { }
-    public enum __AuthorizationType { A0, A1, A2, A3, A4 }
-    public class PlatformConfigSection : System.Configuration.ConfigurationSection
+
+    public enum AuthorizationType { Forms, Windows, Certificate, Mixed, Esia }
+
+    public class PlatformConfigSection : ConfigurationSection
     {
-        public __AuthorizationType AuthorizationType { get { return 0; } }
-        public bool IsNavigatorExclusive { get { return false; } }
-        public string UserApplicationName { get { return null; } }
+        [ConfigurationProperty("authorizationType", DefaultValue = AuthorizationType.Forms)]
+        public AuthorizationType AuthorizationType
+        {
+            get { return (AuthorizationType)this["authorizationType"]; }
+        }
+
+        [ConfigurationProperty("isNavigatorExclusive", DefaultValue = false)]
+        public bool IsNavigatorExclusive
+        {
+            get { return (bool)this["isNavigatorExclusive"]; }
+        }
+
+        [ConfigurationProperty("userApplicationName", DefaultValue = "Свод-СМАРТ")]
+        public string UserApplicationName
+        {
+            get { return (string)this["userApplicationName"]; }
+        }
     }
 }

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.WinCrypto: службы подписи (подпись выполняет криптомодуль в браузере).
 using System;
 
 namespace Allabex.Core.WinCrypto

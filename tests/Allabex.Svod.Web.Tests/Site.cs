@@ -13,22 +13,25 @@ namespace Allabex.Svod.Web.Tests
     {
         private static readonly HttpClient m_client = new HttpClient { Timeout = TimeSpan.FromSeconds(120) };
 
-        public static string Url
+        /// <summary>
+        /// Каталог run/ запущенного сайта
+        /// </summary>
+        public static string RunPath
         {
             get
             {
-                var url = Environment.GetEnvironmentVariable("SVOD_URL");
-                if (string.IsNullOrEmpty(url))
+                var dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "run", "url")))
                 {
-                    var dir = AppDomain.CurrentDomain.BaseDirectory;
-                    while (!File.Exists(Path.Combine(dir, "run", "url")))
-                    {
-                        dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-                    }
-                    url = File.ReadAllText(Path.Combine(dir, "run", "url")).Trim();
+                    dir = Path.GetDirectoryName(dir.TrimEnd('/'));
                 }
-                return url.TrimEnd('/') + "/";
+                return Path.Combine(dir, "run");
             }
+        }
+
+        public static string Url
+        {
+            get { return File.ReadAllText(Path.Combine(RunPath, "url")).Trim(); }
         }
 
         /// <summary>

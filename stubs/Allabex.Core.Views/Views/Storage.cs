@@ -1,15 +1,28 @@
+// Заглушка платформы Allabex.Core.Views.Storage: ключи представлений.
 using System;
+using Allabex.Core.Identifiers;
 
 namespace Allabex.Core.Views.Storage
 {
+    /// <summary>
+    /// Ключ представления: объект, идентификатор модели, номер и тип (интерфейс) представления
+    /// </summary>
     public class ViewStorageKey
     {
-        public ViewStorageKey(Allabex.Core.Identifiers.EntityIdentifier entity, Allabex.Core.Identifiers.IOutcomeIdentifier outcomeId, Type viewType) { }
-        public ViewStorageKey(Allabex.Core.Identifiers.EntityIdentifier entity, Allabex.Core.Identifiers.IOutcomeIdentifier outcomeId, int index, Type viewType) { }
+        public ViewStorageKey(EntityIdentifier entity, IOutcomeIdentifier outcomeId, Type viewType) : this(entity, outcomeId, 0, viewType) { }
+
+        public ViewStorageKey(EntityIdentifier entity, IOutcomeIdentifier outcomeId, int index, Type viewType)
+        {
+            OutcomeID = outcomeId;
+            ViewType = viewType;
+        }
+
+        public IOutcomeIdentifier OutcomeID { get; private set; }
+        public Type ViewType { get; private set; }
     }
+
     public class ViewProfileSettingsKey : ViewStorageKey
     {
         public ViewProfileSettingsKey() : base(null, null, null) { }
-        public Allabex.Core.Identifiers.IOutcomeIdentifier OutcomeID { get { return null; } }
     }
 }

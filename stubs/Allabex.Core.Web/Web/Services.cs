@@ -71,10 +71,8 @@ namespace Allabex.Core.Web.Services
             {
                 WebApplication.Current.UserSessionID = SessionID;
             }
-            using (var reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding))
-            {
-                m_requestedJson = reader.ReadToEnd();
-            }
+            m_requestedJson = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding).ReadToEnd();
+            context.Request.InputStream.Position = 0;
 
             var run = GetType().GetMethod("Run", BindingFlags.Public | BindingFlags.Instance);
             var pi = run.GetParameters();
@@ -170,6 +168,25 @@ namespace Allabex.Core.Web.Services
             }
             response.ContentType = ContentType ?? contentType;
             response.Write(text);
+        }
+    }
+}
+
+namespace Allabex.Core.Web.Services
+{
+    /// <summary>
+    /// Фабрика обработчиков .asmx: класс из директивы WebService файла
+    /// </summary>
+    public class HandlerFactory : IHttpHandlerFactory
+    {
+        public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated)
+        {
+            var directive = Regex.Match(File.ReadAllText(pathTranslated), "Class=\"([^\"]+)\"");
+            return (IHttpHandler)Activator.CreateInstance(System.Web.Compilation.BuildManager.GetType(directive.Groups[1].Value, true));
+        }
+
+        public void ReleaseHandler(IHttpHandler handler)
+        {
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System;
 using System.Data;
 
@@ -9,5 +11,16 @@ namespace Allabex.Svod.DomainObjects.MetaData.EOD
         public object ToJson() { return null; }
     }
     [AttributeUsage(AttributeTargets.Class)]
-    public class EodRegistrationAttribute : Attribute { public static void Register() { } }
+    public class EodRegistrationAttribute : Attribute
+    {
+        /// <summary>
+        /// Типы документов ЭОД, помеченные атрибутом
+        /// </summary>
+        public static List<Type> DocumentTypes { get; } = new List<Type>();
+
+        public static void Register()
+        {
+            DocumentTypes.AddRange(typeof(EodRegistrationAttribute).Assembly.GetTypes().Where(t => IsDefined(t, typeof(EodRegistrationAttribute))).Except(DocumentTypes));
+        }
+    }
 }

@@ -90,6 +90,15 @@ namespace Allabex.Core.DomainControllers.Abstract.SimplePresenters
             return (T)ResolvePresenter(typeof(T), ds, modelId, outcomeId, frameType);
         }
 
+        /// <summary>
+        /// Открывает представление по умолчанию рабочего места (презентер по имени типа)
+        /// </summary>
+        public static void OpenDefaultView(ContainerViewInfo view)
+        {
+            var outcomeId = view.ViewID == null ? null : view.ViewID.OutcomeID;
+            ResolvePresenter(Type.GetType(view.PresenterTypeName, true), null, null, outcomeId, FrameType.Main).BeginOpen();
+        }
+
         public static PresenterBase ResolvePresenter(Type presenterType, DataSource ds, string modelId, IOutcomeIdentifier outcomeId, FrameType frameType)
         {
             var presenter = (PresenterBase)Activator.CreateInstance(presenterType);

@@ -7,11 +7,24 @@ namespace Allabex.Core.Views.Abstract.Frame
     public enum DefaultViewType { Initial }
     public class ContainerViewInfo
     {
-        public ContainerViewInfo(Allabex.Core.Views.Storage.ViewStorageKey key, bool flag, string presenterTypeName) { }
-        public Allabex.Core.Views.Storage.ViewStorageKey ViewID { get { return null; } }
+        public ContainerViewInfo(Allabex.Core.Views.Storage.ViewStorageKey key, bool closable, string presenterTypeName)
+        {
+            ViewID = key;
+            PresenterTypeName = presenterTypeName;
+        }
+
+        public Allabex.Core.Views.Storage.ViewStorageKey ViewID { get; private set; }
+
+        /// <summary>
+        /// Тип презентера (AssemblyQualifiedName)
+        /// </summary>
+        public string PresenterTypeName { get; private set; }
     }
     public class ContainerViewInfoList : List<ContainerViewInfo>
     {
-        public ContainerViewInfo FindNestedView(Allabex.Core.Views.Storage.ViewStorageKey key) { return null; }
+        public ContainerViewInfo FindNestedView(Allabex.Core.Views.Storage.ViewStorageKey key)
+        {
+            return Find(v => v != null && v.ViewID != null && v.ViewID.ViewType == key.ViewType);
+        }
     }
 }

@@ -2,5 +2,16 @@ using System;
 
 namespace Allabex.Core.Views.Abstract.HostContainer.Style
 {
-    public abstract class HostContainerStylist { public static void Initialize<T>() where T : HostContainerStylist, new() { } }
+    /// <summary>
+    /// Оформление контейнеров представлений (заглушка: хранит выбранный стилист)
+    /// </summary>
+    public abstract class HostContainerStylist
+    {
+        public static HostContainerStylist Current { get; private set; }
+
+        public static void Initialize<T>() where T : HostContainerStylist, new()
+        {
+            Current = new T();
+        }
+    }
 }

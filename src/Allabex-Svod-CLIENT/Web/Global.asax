@@ -1,0 +1,1 @@
+<%@ Application Inherits="Allabex.Svod.Web.Global" Language="C#" %>

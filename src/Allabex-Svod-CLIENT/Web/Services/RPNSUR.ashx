@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Allabex.Svod.Web.Services.RPNSUR.RPNSUR" %>
