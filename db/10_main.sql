@@ -13,6 +13,7 @@ create table users (
     phone text,
     is_admin boolean not null default false,
     database_type smallint not null default 0,      -- 1 - распределенная БД
+    database_name text,                             -- БД пользователя при DistributedDB
     create_date timestamp not null default now()
 );
 

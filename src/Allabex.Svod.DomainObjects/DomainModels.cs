@@ -1,3 +1,8 @@
+using Allabex.Svod.Utils.Enums;
+using Allabex.Svod.Utils;
+using Allabex.Svod.DomainModels.Options;
+using Allabex.Svod.DomainModels.Abstract;
+using Allabex.Core.Security;
 using System;
 using System.Collections.Generic;
 using Allabex.Core.Data;
@@ -10,11 +15,48 @@ namespace Allabex.Svod.DomainModels
         public void Fill(Allabex.Core.Tasks.TaskState state = null, DataSource dataSource = null, bool flag = false) { }
         public Dictionary<int, DataSource> AllDataSources { get { return null; } }
     }
+    /// <summary>
+    /// Вход пользователя в комплекс: сведения о пользователе из таблицы users по логину соединения
+    /// </summary>
     public class SvodAuthenticationModel : SimpleModelBase
     {
-        public static void SetUserOptions() { }
-        public static void TrySubstituteDatabase(Allabex.Core.Security.AuthorizeEventArgs e) { }
-        public void Login() { }
-        public void Logout() { }
+        /// <summary>
+        /// Восстанавливает пользователя сессии и его настройки
+        /// </summary>
+        public static void SetUserOptions()
+        {
+            SimpleModelProvider.ResolveModel<SvodAuthenticationModel>().Login();
+            var options = LoadDataModel2.GetCalculatedOptionsValues(null, null, "AUTO_CHECK_NEW_DOCUMENTS");
+            SvodApplication.CurrentUser.AutoCheckNewDocuments = SvodOptionsModel.GetValue(options, "AUTO_CHECK_NEW_DOCUMENTS", false);
+        }
+
+        /// <summary>
+        /// Распределенная БД: подставляет БД пользователя (users.database_name)
+        /// </summary>
+        public static void TrySubstituteDatabase(AuthorizeEventArgs e)
+        {
+            var database = DbHelper.Scalar(null, "select database_name from users where login = @p0", e.UserName) as string;
+            if (!string.IsNullOrEmpty(database))
+            {
+                e.DataBase = database;
+            }
+        }
+
+        public void Login()
+        {
+            var user = DbHelper.Table(DataSource, "select link, is_admin, database_type from users where login = current_user");
+            SvodApplication.CurrentUser = new SvodUserInfo
+            {
+                Login = DataSource.Connection.UserName,
+                UserLink = user.Rows.Count == 0 ? 0 : (int)user.Rows[0]["link"],
+                IsAdministrator = user.Rows.Count > 0 && (bool)user.Rows[0]["is_admin"],
+                DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central
+            };
+        }
+
+        public void Logout()
+        {
+            SvodApplication.CurrentUser = null;
+        }
     }
 }

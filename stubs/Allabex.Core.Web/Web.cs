@@ -6,6 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Web;
 using Allabex.Core.DomainObjects.OutcomeIdentifiers;
+using Allabex.Core.Identifiers;
+using Allabex.Core.Views.Storage;
+using Allabex.Core.Views.UI;
 using Allabex.Core.Logging;
 using Allabex.Core.Security;
 using Allabex.Core.Tasks;
@@ -70,8 +73,16 @@ namespace Allabex.Core.Web
         {
         }
 
+        /// <summary>
+        /// Представления рабочего места по умолчанию: навигатор комплекса
+        /// </summary>
         public virtual void OnPopulateDefaultViews(FrameType containerType, DefaultViewType type, ContainerViewInfoList defaultViews)
         {
+            if (containerType == FrameType.Main && type == DefaultViewType.Initial && !ApplicationContext.Current.IsAnonymousUser)
+            {
+                var key = new ViewProfileSettingsKey(new EntityIdentifier("NAVIGATION"), new NavigatorIdentifier(ApplicationContext.Current.ConnectionSettings.ComplexMask, string.Empty), typeof(INavigatorView));
+                defaultViews.Add(new ContainerViewInfo(key, false, "Allabex.Core.DomainControllers.Presenters.NavigatorPresenter, Allabex.Core.DomainControllers"));
+            }
         }
 
         public virtual void OnDescribeException(Exception ex)

@@ -7,5 +7,19 @@ namespace Allabex.Svod.Web.Options
         public static bool IsExist { get { return false; } }
         public static void Initialize() { }
     }
-    public static class SvodWebOptions { public static T Get<T>(string name) { return default(T); } }
+    /// <summary>
+    /// Настройки веб-клиента из web.config
+    /// </summary>
+    public static class SvodWebOptions
+    {
+        public static T Get<T>(string name)
+        {
+            var value = System.Configuration.ConfigurationManager.AppSettings[name];
+            if (string.IsNullOrEmpty(value))
+            {
+                return default(T);
+            }
+            return typeof(T) == typeof(bool) ? (T)(object)Allabex.Core.Utils.StringHelper.ParseBoolean(value) : (T)System.Convert.ChangeType(value, typeof(T));
+        }
+    }
 }

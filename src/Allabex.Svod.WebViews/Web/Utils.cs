@@ -1,11 +1,29 @@
+using Allabex.Svod.Utils;
 using System;
 
 namespace Allabex.Svod.Web.Utils
 {
     public static class PerformanceUtils
     {
-        public static bool HasPerformanceIssues(Allabex.Core.Performance.PerformanceIssueSeverity severity) { return false; }
-        public static void SetSvodGlobals(Allabex.Core.Serialization.Json.JavaScriptObjects.JavaScriptObject globalObject) { }
+        /// <summary>
+        /// Есть проблемы производительности этой важности (настройка PerformanceIssues: перечень важностей)
+        /// </summary>
+        public static bool HasPerformanceIssues(Allabex.Core.Performance.PerformanceIssueSeverity severity)
+        {
+            return (System.Configuration.ConfigurationManager.AppSettings["PerformanceIssues"] ?? string.Empty).Contains(severity.ToString());
+        }
+
+        /// <summary>
+        /// Глобальные значения Свода для скриптов страницы
+        /// </summary>
+        public static void SetSvodGlobals(Allabex.Core.Serialization.Json.JavaScriptObjects.JavaScriptObject globalObject)
+        {
+            var user = SvodApplication.CurrentUser;
+            globalObject.Set("svodUserLink", user == null ? 0 : user.UserLink);
+            globalObject.Set("svodIsAdministrator", user != null && user.IsAdministrator);
+            globalObject.Set("svodHasNeighbors", SvodApplication.HasNeighbors);
+            globalObject.Set("svodClientCalculationsPath", SvodApplication.ClientCalculationsPath);
+        }
     }
     public static class PrintUtils { public static string RemoveRestrictedJsonChars(string text) { return null; } }
 }

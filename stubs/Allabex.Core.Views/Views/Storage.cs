@@ -21,8 +21,11 @@ namespace Allabex.Core.Views.Storage
         public Type ViewType { get; private set; }
     }
 
+    /// <summary>
+    /// Ключ представления, настройки которого хранятся в профиле
+    /// </summary>
     public class ViewProfileSettingsKey : ViewStorageKey
     {
-        public ViewProfileSettingsKey() : base(null, null, null) { }
+        public ViewProfileSettingsKey(EntityIdentifier entity, IOutcomeIdentifier outcomeId, Type viewType) : base(entity, outcomeId, viewType) { }
     }
 }

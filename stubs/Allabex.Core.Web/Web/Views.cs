@@ -206,6 +206,8 @@ namespace Allabex.Core.Web.Views
             }
             var views = new ContainerViewInfoList();
             PlatformGlobal.Current.OnPopulateDefaultViews(FrameType.Main, DefaultViewType.Initial, views);
+            PlatformGlobal.Current.OnPopulateDefaultViews(FrameType.Web, DefaultViewType.Initial, views);
+            PlatformGlobal.Current.OnPopulateDefaultViews(FrameType.Frameset, DefaultViewType.Additional, views);
             foreach (var view in views.Where(v => v != null))
             {
                 Type.GetType("Allabex.Core.DomainControllers.Abstract.SimplePresenters.DomainProvider, Allabex.Core.DomainControllers", true)

@@ -1,8 +1,29 @@
+using Allabex.Core.DomainModels.Abstract;
+using System.Data;
 using System;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Planner
 {
     public class PlanningTasksPresenter : PresenterBase { }
-    public class NotCreatedReportsShowPresenter : PresenterBase { }
+    /// <summary>
+    /// Отчеты по таймингам, не созданные автоматически
+    /// </summary>
+    public class NotCreatedReportsShowPresenter : BaseSvodSimplePresenter<NotCreatedReportsModel, Allabex.Svod.Views.UI.Planner.INotCreatedReportsShowView> { }
+
+    public class NotCreatedReportsModel : SimpleModelBase
+    {
+        public override void GetData()
+        {
+            var reports = new DataSet();
+            var sourcesMap = new Allabex.Svod.DomainModels.SvodDataSourcesMap();
+            sourcesMap.Fill();
+            foreach (var dataSource in sourcesMap.AllDataSources.Values)
+            {
+                var rows = Allabex.Svod.DomainModels.Abstract.LoadDataModel2.CheckReportsOnStart(null, dataSource).Tables[0];
+                reports.Merge(rows.Select("[STATUS] = 0 AND [CREATE_SAVED_FORMS] = 0 AND [LINK_GROUP] IS NULL"));
+            }
+            Data = reports;
+        }
+    }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Allabex.Core.Views.Abstract.Frame
 {
     public enum FrameType { Main, Web, Frameset, Document, Dialog }
-    public enum DefaultViewType { Initial }
+    public enum DefaultViewType { Initial, Additional }
     public class ContainerViewInfo
     {
         public ContainerViewInfo(Allabex.Core.Views.Storage.ViewStorageKey key, bool closable, string presenterTypeName)
