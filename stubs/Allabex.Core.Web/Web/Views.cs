@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Web;
 using System.Web.UI;
 using Allabex.Core.Collections;
+using Allabex.Core.Configuration;
 using Allabex.Core.Data;
 using Allabex.Core.Data.Client;
 using Allabex.Core.Exceptions;
@@ -175,6 +176,45 @@ namespace Allabex.Core.Web.Views
         protected virtual object OnDebugEvent(string eventId)
         {
             return null;
+        }
+
+        [AjaxMethod]
+        public void About()
+        {
+            ChooseBox.Show(SystemSettings.Config.UserApplicationName + " " + ApplicationContext.Current.ApplicationVersion, "О программе", ChooseBoxButtons.OK, ChooseIcons.Info);
+        }
+
+        /// <summary>
+        /// Справка: открывает раздел (help, setupClient, setupServer)
+        /// </summary>
+        [AjaxMethod]
+        public void Help(string topic)
+        {
+            AjaxMethodResult.Current.AddServerMessage(AjaxServerMessageType.OpenView, null, null, "HelpView", topic);
+        }
+
+        [AjaxMethod]
+        public void SetTheme(string name)
+        {
+            ApplicationContext.Current.UserSession["WebTheme"] = name;
+            ApplicationContext.Current.UserSession["MainToolbar"] = null;
+        }
+
+        /// <summary>
+        /// Смена пароля логина пользователя (PostgreSQL)
+        /// </summary>
+        [AjaxMethod]
+        public void ChangePassword(string password)
+        {
+            var settings = ApplicationContext.Current.ConnectionSettings;
+            using (var connection = DataProvider.GetOpenConnection(new CommandArguments(new DataSource { Connection = settings })))
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = string.Format("alter role current_user password '{0}'", password.Replace("'", "''"));
+                command.ExecuteNonQuery();
+            }
+            settings.Password = password;
+            ChooseBox.Show("Пароль изменен");
         }
 
         /// <summary>

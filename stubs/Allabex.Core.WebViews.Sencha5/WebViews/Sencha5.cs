@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
+using Allabex.Core;
 using Allabex.Core.Web.Ajax;
 using Allabex.Core.Web.Containers;
 using Allabex.Core.Web.Views;
@@ -13,11 +14,11 @@ namespace Allabex.Core.WebViews.Sencha5
     public static class WebThemesHelper
     {
         /// <summary>
-        /// Тема оформления (настройка WebTheme, по умолчанию Crisp)
+        /// Тема оформления: выбранная в сессии, иначе настройка WebTheme (по умолчанию Crisp)
         /// </summary>
         public static WebTheme GetCurrentTheme()
         {
-            return new WebTheme { Name = ConfigurationManager.AppSettings["WebTheme"] ?? "Crisp" };
+            return new WebTheme { Name = ApplicationContext.Current.UserSession["WebTheme"] as string ?? ConfigurationManager.AppSettings["WebTheme"] ?? "Crisp" };
         }
     }
 

@@ -1,0 +1,1 @@
+// Заглушка отрисовщика Sencha5 (страницы рисует сервер простым HTML): SqlQueryManagerView.js
