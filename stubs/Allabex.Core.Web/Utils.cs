@@ -52,6 +52,14 @@ namespace Allabex.Core.Utils
     public static class PathHelper
     {
         /// <summary>
+        /// Корень приложения (вне сайта - каталог сборок; System.Web здесь не трогается: он переключил бы настройки)
+        /// </summary>
+        public static string ApplicationPath
+        {
+            get { return (string)AppDomain.CurrentDomain.GetData(".appPath") ?? AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        /// <summary>
         /// Каталог данных приложения: настройка ApplicationDataPath или App_Data сайта
         /// </summary>
         public static string ApplicationDataPath
@@ -61,7 +69,7 @@ namespace Allabex.Core.Utils
                 var path = ConfigurationManager.AppSettings["ApplicationDataPath"];
                 if (string.IsNullOrEmpty(path))
                 {
-                    path = Path.Combine(HostingEnvironment.ApplicationPhysicalPath ?? AppDomain.CurrentDomain.BaseDirectory, "App_Data");
+                    path = Path.Combine(ApplicationPath, "App_Data");
                 }
                 Directory.CreateDirectory(path);
                 return path;

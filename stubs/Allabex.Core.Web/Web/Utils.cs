@@ -44,7 +44,7 @@ namespace Allabex.Core.Web.Utils
 
         public static string ApplicationPhysicalPath
         {
-            get { return (HostingEnvironment.ApplicationPhysicalPath ?? AppDomain.CurrentDomain.BaseDirectory).TrimEnd('/', '\\'); }
+            get { return PathHelper.ApplicationPath.TrimEnd('/', '\\'); }
         }
     }
 

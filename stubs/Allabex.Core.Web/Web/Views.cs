@@ -58,12 +58,20 @@ namespace Allabex.Core.Web.Views
             {
                 Response.ContentType = "application/json";
                 Response.Write(InvokeAjaxMethod(method, new StreamReader(Request.InputStream).ReadToEnd()));
-                Context.ApplicationInstance.CompleteRequest();
-                m_ajax = true;
+                Complete();
             }
         }
 
-        private bool m_ajax;
+        private bool m_completed;
+
+        /// <summary>
+        /// Ответ готов: страница дальше не рисуется
+        /// </summary>
+        protected void Complete()
+        {
+            Context.ApplicationInstance.CompleteRequest();
+            m_completed = true;
+        }
 
         /// <summary>
         /// Вызывает Ajax-метод страницы; ошибка описывается приложением (OnDescribeException)
@@ -113,6 +121,10 @@ namespace Allabex.Core.Web.Views
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            if (m_completed)
+            {
+                return;
+            }
             var globals = new JavaScriptObject();
             OnGlobalObjectCreated(globals);
             var html = new StringWriter();
@@ -137,7 +149,7 @@ namespace Allabex.Core.Web.Views
 
         protected override void Render(HtmlTextWriter writer)
         {
-            if (!m_ajax)
+            if (!m_completed)
             {
                 base.Render(writer);
             }
@@ -230,7 +242,7 @@ namespace Allabex.Core.Web.Views
             if (ApplicationContext.Current.IsAnonymousUser && Request.QueryString["method"] == null)
             {
                 Response.Redirect("Outcast.aspx", false);
-                Context.ApplicationInstance.CompleteRequest();
+                Complete();
             }
             base.OnInit(e);
         }
