@@ -13,8 +13,33 @@ namespace Allabex.Svod.DomainPresenters.Tasks
     {
         public static void OpenSavedFormByHyperLink(Allabex.Svod.DomainModels.Options.Reporting.PrintOptionsModel printOptions, string hrefValue, DataSource dataSource) { }
     }
+    /// <summary>
+    /// Запросы к сервису ЕГРЮЛ
+    /// </summary>
     public static class EgrulTasks
     {
-        public static object GetMacroAnswerFromEGRUL(Allabex.Core.Tasks.TaskState state, string serviceUrl, string searchCode, string licenseKey, string modeBP) { return null; }
+        /// <summary>
+        /// Сведения об организации по ИНН или ОГРН от сервиса ЕГРЮЛ по адресу serviceUrl или ошибка сервиса
+        /// </summary>
+        public static object GetMacroAnswerFromEGRUL(Allabex.Core.Tasks.TaskState state, string serviceUrl, string searchCode, string licenseKey, string modeBP)
+        {
+            var url = string.Format("{0}?searchCode={1}&licenseKey={2}&modeBP={3}", serviceUrl, Uri.EscapeDataString(searchCode), Uri.EscapeDataString(licenseKey ?? ""), modeBP);
+            string json;
+            try
+            {
+                using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    json = client.DownloadString(url);
+                }
+            }
+            catch (System.Net.WebException ex) when (ex.Response != null)
+            {
+                using (var reader = new System.IO.StreamReader(ex.Response.GetResponseStream(), System.Text.Encoding.UTF8))
+                {
+                    json = reader.ReadToEnd();
+                }
+            }
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<EgrulAnswer>(json);
+        }
     }
 }
