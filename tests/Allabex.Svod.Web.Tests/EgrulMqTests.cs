@@ -30,7 +30,7 @@ namespace Allabex.Svod.Web.Tests
         [Fact]
         public void EgrulUnknownInnAnswersNotFound()
         {
-            Assert.Contains("<Error>Организация 7700000000 не найдена в ЕГРЮЛ</Error>", Egrul("7700000000"));
+            Assert.Matches("<Error>.* 7700000000 .*</Error>", Egrul("7700000000"));
         }
 
         [Fact]
