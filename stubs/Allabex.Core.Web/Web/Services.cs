@@ -158,7 +158,7 @@ namespace Allabex.Core.Web.Services
                 if (declared.Success)
                 {
                     response.ContentEncoding = Encoding.GetEncoding(declared.Groups[1].Value);
-                    contentType = "text/xml";
+                    contentType = "text/xml; charset=" + declared.Groups[1].Value;
                 }
             }
             else
