@@ -1,10 +1,16 @@
 using System;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Svod.Utils.Structures.Report.SavedForm;
 
 namespace Allabex.Svod.DomainModels.Report
 {
-    public class ReportTableModel
+    public class ReportTableModel : SimpleModelBase
     {
-        public void ProcessHyperLink(Allabex.Svod.Utils.Structures.Report.SavedForm.ReportTableCell cell) { }
-        public void Store() { }
+        public ReportTableCell ActiveCell { get; private set; }
+
+        public void ProcessHyperLink(ReportTableCell cell)
+        {
+            ActiveCell = cell;
+        }
     }
 }

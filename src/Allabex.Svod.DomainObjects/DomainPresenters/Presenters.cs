@@ -9,5 +9,8 @@ namespace Allabex.Svod.DomainPresenters.Presenters
         protected override Type ModelType { get { return typeof(TModel); } }
     }
     public class MQPresenter : PresenterBase { }
-    public class UserContactFormPresenter : PresenterBase { }
+    public class UserContactFormPresenter : PresenterBase
+    {
+        protected override Type ModelType => typeof(Allabex.Svod.DomainModels.Desktop.UserContactFormModel);
+    }
 }

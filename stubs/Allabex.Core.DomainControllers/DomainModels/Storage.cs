@@ -11,14 +11,4 @@ namespace Allabex.Core.DomainModels.Storage
         public static void Put(__DictionaryStorageKey key, DataSet data) { }
         public DataSet Get(__DictionaryStorageKey key) { return null; }
     }
-    public class ModelKey
-    {
-        public object AdditionalKeyPart { get { return null; } }
-        public Allabex.Core.Identifiers.IOutcomeIdentifier OutcomeID { get { return null; } }
-    }
-    public static class ModelSeeker
-    {
-        public static IEnumerable<ModelKey> FindModelKeys<T>() { return null; }
-        public static T FindModel<T>(ModelKey key) { return default(T); }
-    }
 }

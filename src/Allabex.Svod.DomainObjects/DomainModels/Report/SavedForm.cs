@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Allabex.Core.Data;
+using Allabex.Core.DomainModels.Abstract;
+using Allabex.Svod.DomainModels.Abstract;
+using Allabex.Svod.DomainObjects.ModelIdentifiers.Report.SavedForm;
+using Allabex.Svod.Utils.Structures.Report.SavedForm;
 
 namespace Allabex.Svod.DomainModels.Report.SavedForm
 {
-    public class ReportModel
+    public class ReportModel : SimpleModelBase
     {
         public class NewReportDescription
         {
@@ -21,7 +25,27 @@ namespace Allabex.Svod.DomainModels.Report.SavedForm
             public int SavedFormLink { get; set; }
         }
         public static Allabex.Svod.Utils.Structures.Report.SavedForm.SavedFormCreationResult CreateNewReport(Allabex.Core.Tasks.TaskState state, DataSource dataSource, NewReportDescription description) { return null; }
-        public Allabex.Svod.Utils.Structures.Report.SavedForm.ReportTableCell BuildTableCell(Allabex.Svod.Utils.Structures.Report.SavedForm.ReportHyperLinkValue hyperLink) { return null; }
-        public void Store() { }
+        /// <summary>
+        /// Отчет ReportIdentifier: реквизиты и ячейки
+        /// </summary>
+        public override void GetData()
+        {
+            var data = DbHelper.Query(DataSource, @"select f.link as ""LINK_FORM"", f.name as ""NAME"", o.name as ""ORGANIZATION"", s.year as ""YEAR"", s.period_number as ""PERIOD""
+from saved_forms s join forms f on f.link = s.link_form join organizations o on o.link = s.link_organization where s.link = @p0;
+select row_code as ""ROW"", column_code as ""COLUMN"", value as ""VALUE"" from saved_form_cells where link_saved_form = @p0 order by 1, 2", ((ReportIdentifier)OutcomeID).SavedFormLink);
+            if (data.Tables[0].Rows.Count == 0)
+            {
+                throw new ArgumentException("Отчет не найден");
+            }
+            Data = data;
+        }
+
+        /// <summary>
+        /// Ячейка отчета, на которую указывает гиперссылка
+        /// </summary>
+        public ReportTableCell BuildTableCell(ReportHyperLinkValue hyperLink)
+        {
+            return new ReportTableCell { TableLink = (int)Data.Tables[0].Rows[0]["LINK_FORM"], Row = hyperLink?.Row, Column = hyperLink?.Column };
+        }
     }
 }

@@ -15,6 +15,16 @@ namespace Allabex.Svod.Utils.Structures.Report.SavedForm
         public int? SavedFormLink { get { return null; } }
         public string OutputMessage { get { return null; } }
     }
-    public class ReportHyperLinkValue { }
-    public class ReportTableCell { public int TableLink { get { return 0; } } }
+    public class ReportHyperLinkValue
+    {
+        public string Row { get; set; }
+        public string Column { get; set; }
+    }
+
+    public class ReportTableCell
+    {
+        public int TableLink { get; set; }
+        public string Row { get; set; }
+        public string Column { get; set; }
+    }
 }
