@@ -6,96 +6,93 @@ using Allabex.Core;
 using Allabex.Core.Data;
 using Allabex.Core.Data.Client;
 using Allabex.Core.Web.Ajax;
+using Allabex.Svod.Web;
 using Xunit;
 
-namespace Allabex.Svod.Web.Tests
+public class Workspace2Tests
 {
-    public class Workspace2Tests
+    static readonly string U = "w2" + DateTime.Now.Ticks, L = Allabex.Core.Utils.PathHelper.ApplicationDataPath + "/Logs/log1900010";
+    static readonly int F;
+    readonly WorkspaceView V = new WorkspaceView();
+
+    static AjaxServerMessage M => AjaxMethodResult.Current.Messages.Last();
+
+    static Workspace2Tests()
     {
-        static readonly string U = "w2" + DateTime.Now.Ticks, L = Path.Combine(Core.Utils.PathHelper.ApplicationDataPath, "Logs", "log1900010");
-        static readonly int F;
-        readonly WorkspaceView V = new WorkspaceView();
-
-        static AjaxServerMessage M => AjaxMethodResult.Current.Messages.Last();
-
-        static Workspace2Tests()
-        {
-            ApplicationContext.Current = new Core.Web.WebApplicationContext();
-            DataProvider.RegisterDbAccess<DomainObjects.SvodPostgreSQLAccess>(true);
-            var k = DataProvider.GetOpenConnection(null).CreateCommand();
-            k.CommandText = $@"create role {U} login password 'p' in role svod_users; insert into users(login, name) values('{U}', '{U}');
+        ApplicationContext.Current = new Allabex.Core.Web.WebApplicationContext();
+        DataProvider.RegisterDbAccess<Allabex.Svod.DomainObjects.SvodPostgreSQLAccess>(true);
+        var k = DataProvider.GetOpenConnection(null).CreateCommand();
+        k.CommandText = $@"create role {U} login password 'p' in role svod_users; insert into users(login, name) values('{U}', '{U}');
 insert into forms(code, name) values('{U}', '{U}'); insert into organizations(name) values('o');
 insert into saved_forms(link_form, link_organization, period_type, period_number, year) select currval('forms_link_seq'), currval('organizations_link_seq'), 1, 1, 1 from generate_series(1, 2);
 insert into ws_report_checks select link, currval('users_link_seq') from saved_forms where link_form = currval('forms_link_seq');
 insert into ws_news(title) values('{U}'), ('{U}'); insert into ws_events_log(event) values('{U}'), ('{U}');
 insert into ws_planning_tasks(name, link_user, due_date) select '{U}', currval('users_link_seq'), now() from generate_series(1, 2);
 insert into options values('REPORTS_CALENDAR_AT_END', currval('users_link_seq'), '1'); select currval('saved_forms_link_seq')::int";
-            F = (int)k.ExecuteScalar();
-            File.WriteAllText(L + "1.txt", "a");
-            File.WriteAllText(L + "2.txt", "bb");
-        }
-
-        public Workspace2Tests()
-        {
-            WebApplication.Current.UserSessionID = U;
-            ApplicationContext.Current.ConnectionSettings = ConnectionSettings.FromConfig(U, "p");
-            AjaxMethodResult.Reset();
-        }
-
-        [Theory]
-        [InlineData("OpenSocialNews", 2)]
-        [InlineData("EventsLog", 2)]
-        [InlineData("DocumentsForCheck", 2)]
-        [InlineData("OpenPlanningTasks", 2)]
-        [InlineData("UsersList", 1)]
-        [InlineData("OpenUserContactForm", 1)]
-        [InlineData("ServerDiagnostics", 1)]
-        public void Screen(string command, int rows)
-        {
-            typeof(WorkspaceView).GetMethod(command).Invoke(V, null);
-            Assert.Equal(rows, ((DataSet)M.Args[1]).Tables[0].Select().Count(r => r.ItemArray.Contains(U)));
-        }
-
-        [Fact]
-        public void ModelStorage()
-        {
-            V.ProcessHyperLink(F);
-            V.ModelStorage();
-            Assert.Contains("Отчет " + F, ((DataSet)M.Args[1]).Tables[0].Select().Select(r => r[1]));
-        }
-
-        [Fact]
-        public void ProcessHyperLink()
-        {
-            V.ProcessHyperLink(F);
-            V.ProcessHyperLink(0);
-            Assert.Equal("SavedFormView", AjaxMethodResult.Current.Messages[0].Name);
-            Assert.Equal("Не удалось перейти к отчету", M.Args[0]);
-        }
-
-        [Fact]
-        public void CheckNotSubmittedReports() => Assert.True(V.CheckNotSubmittedReports());
-
-        [Fact]
-        public void GetSvodLogList() => Assert.Equal(new[] { "log19000102.txt2", "log19000101.txt1" },
-            V.GetSvodLogList().Select(d => d["FileName"] + "" + d["Size"]).Where(s => s.StartsWith("log1900")));
-
-        [Fact]
-        public void CreateLogZipFile()
-        {
-            Assert.Equal("x.zip", V.CreateLogZipFile(L + "1.txt", "x.txt"));
-            Assert.Equal("", V.CreateLogZipFile(L + "0.txt", "y.txt"));
-        }
-
-        [Fact]
-        public void RestartApplicationPool()
-        {
-            var domain = AppDomain.CreateDomain(U, null, AppDomain.CurrentDomain.SetupInformation);
-            domain.DoCallBack(Restart);
-            System.Threading.Thread.Sleep(3000);
-            Assert.Throws<AppDomainUnloadedException>(() => domain.DoCallBack(Restart));
-        }
-
-        static void Restart() => new WorkspaceView().RestartApplicationPool();
+        F = (int)k.ExecuteScalar();
+        File.WriteAllText(L + "1.txt", "a");
+        File.WriteAllText(L + "2.txt", "bb");
     }
+
+    public Workspace2Tests()
+    {
+        WebApplication.Current.UserSessionID = U;
+        ApplicationContext.Current.ConnectionSettings = ConnectionSettings.FromConfig(U, "p");
+        AjaxMethodResult.Reset();
+    }
+
+    [Theory]
+    [InlineData("OpenSocialNews", 2)]
+    [InlineData("EventsLog", 2)]
+    [InlineData("DocumentsForCheck", 2)]
+    [InlineData("OpenPlanningTasks", 2)]
+    [InlineData("UsersList", 1)]
+    [InlineData("OpenUserContactForm", 1)]
+    [InlineData("ServerDiagnostics", 1)]
+    public void Screen(string command, int n)
+    {
+        typeof(WorkspaceView).GetMethod(command).Invoke(V, null);
+        Assert.Equal(n, ((DataSet)M.Args[1]).Tables[0].Select().Count(r => r.ItemArray.Contains(U)));
+    }
+
+    [Fact]
+    public void ModelStorage()
+    {
+        V.ProcessHyperLink(F);
+        V.ModelStorage();
+        Assert.Contains("Отчет " + F, ((DataSet)M.Args[1]).Tables[0].Select().Select(r => r[1]));
+    }
+
+    [Fact]
+    public void ProcessHyperLink()
+    {
+        V.ProcessHyperLink(F);
+        V.ProcessHyperLink(0);
+        Assert.Equal(new[] { "SavedFormView", "Ошибка перехода" }, AjaxMethodResult.Current.Messages.Select(m => m.Name));
+    }
+
+    [Fact]
+    public void CheckNotSubmittedReports() => Assert.True(V.CheckNotSubmittedReports());
+
+    [Fact]
+    public void GetSvodLogList() => Assert.Equal(new[] { "log19000102.txt2", "log19000101.txt1" },
+        V.GetSvodLogList().Select(d => d["FileName"] + "" + d["Size"]).Where(s => s.StartsWith("log1900")));
+
+    [Fact]
+    public void CreateLogZipFile()
+    {
+        Assert.Equal("x.zip", V.CreateLogZipFile(L + "1.txt", "x.txt"));
+        Assert.Equal("", V.CreateLogZipFile(L + "0.txt", "y.txt"));
+    }
+
+    [Fact]
+    public void RestartApplicationPool()
+    {
+        var d = AppDomain.CreateDomain(U, null, AppDomain.CurrentDomain.SetupInformation);
+        d.DoCallBack(Restart);
+        System.Threading.Thread.Sleep(3000);
+        Assert.Throws<AppDomainUnloadedException>(() => d.DoCallBack(Restart));
+    }
+
+    static void Restart() => new WorkspaceView().RestartApplicationPool();
 }
