@@ -30,6 +30,7 @@ insert into ws_news(title) values('{U}'), ('{U}'); insert into ws_events_log(eve
 insert into ws_planning_tasks(name, link_user, due_date) select '{U}', currval('users_link_seq'), now() from generate_series(1, 2);
 insert into options values('REPORTS_CALENDAR_AT_END', currval('users_link_seq'), '1'); select currval('saved_forms_link_seq')::int";
         F = (int)k.ExecuteScalar();
+        Directory.CreateDirectory(Path.GetDirectoryName(L));
         File.WriteAllText(L + "1.txt", "a");
         File.WriteAllText(L + "2.txt", "bb");
     }
