@@ -2,16 +2,15 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using Allabex.Core;
-using Allabex.Core.Data;
 using Allabex.Core.Data.Client;
 using Allabex.Core.Web.Ajax;
 using Allabex.Svod.Web;
+using Allabex.Svod.Web.Tests;
 using Xunit;
 
 public class Workspace2Tests
 {
-    static readonly string U = "w2" + DateTime.Now.Ticks, L = Allabex.Core.Utils.PathHelper.ApplicationDataPath + "/Logs/log1900010";
+    static readonly string U = InProcess.CreateUser(false), L = Allabex.Core.Utils.PathHelper.ApplicationDataPath + "/Logs/log1900010";
     static readonly int F;
     readonly WorkspaceView V = new WorkspaceView();
 
@@ -19,28 +18,21 @@ public class Workspace2Tests
 
     static Workspace2Tests()
     {
-        ApplicationContext.Current = new Allabex.Core.Web.WebApplicationContext();
-        DataProvider.RegisterDbAccess<Allabex.Svod.DomainObjects.SvodPostgreSQLAccess>(true);
+        _ = InProcess.Global;
         var k = DataProvider.GetOpenConnection(null).CreateCommand();
-        k.CommandText = $@"create role {U} login password 'p' in role svod_users; insert into users(login, name) values('{U}', '{U}');
-insert into forms(code, name) values('{U}', '{U}'); insert into organizations(name) values('o');
+        k.CommandText = $@"insert into forms(code, name) values('{U}', '{U}'); insert into organizations(name) values('o');
 insert into saved_forms(link_form, link_organization, period_type, period_number, year) select currval('forms_link_seq'), currval('organizations_link_seq'), 1, 1, 1 from generate_series(1, 2);
-insert into ws_report_checks select link, currval('users_link_seq') from saved_forms where link_form = currval('forms_link_seq');
+insert into ws_report_checks select s.link, u.link from saved_forms s, users u where link_form = currval('forms_link_seq') and login = '{U}';
 insert into ws_news(title) values('{U}'), ('{U}'); insert into ws_events_log(event) values('{U}'), ('{U}');
-insert into ws_planning_tasks(name, link_user, due_date) select '{U}', currval('users_link_seq'), now() from generate_series(1, 2);
-insert into options values('REPORTS_CALENDAR_AT_END', currval('users_link_seq'), '1'); select currval('saved_forms_link_seq')::int";
+insert into ws_planning_tasks(name, link_user, due_date) select login, link, now() from users, generate_series(1, 2) where login = '{U}';
+insert into options select 'REPORTS_CALENDAR_AT_END', link, '1' from users where login = '{U}'; select currval('saved_forms_link_seq')::int";
         F = (int)k.ExecuteScalar();
         Directory.CreateDirectory(Path.GetDirectoryName(L));
         File.WriteAllText(L + "1.txt", "a");
         File.WriteAllText(L + "2.txt", "bb");
     }
 
-    public Workspace2Tests()
-    {
-        WebApplication.Current.UserSessionID = U;
-        ApplicationContext.Current.ConnectionSettings = ConnectionSettings.FromConfig(U, "p");
-        AjaxMethodResult.Reset();
-    }
+    public Workspace2Tests() => InProcess.Session(U);
 
     [Theory]
     [InlineData("OpenSocialNews", 2)]
@@ -53,7 +45,7 @@ insert into options values('REPORTS_CALENDAR_AT_END', currval('users_link_seq'),
     public void Screen(string command, int n)
     {
         typeof(WorkspaceView).GetMethod(command).Invoke(V, null);
-        Assert.Equal(n, ((DataSet)M.Args[1]).Tables[0].Select().Count(r => r.ItemArray.Contains(U)));
+        Assert.Equal(n, ((DataSet)M.Args[1]).Tables[0].Select().Count(r => string.Join("|", r.ItemArray).Contains(U)));
     }
 
     [Fact]
