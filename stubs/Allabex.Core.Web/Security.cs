@@ -1,4 +1,8 @@
 using System;
+using System.Configuration;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace Allabex.Core.Security
 {
@@ -8,5 +12,39 @@ namespace Allabex.Core.Security
         public static void RegisterWinCryptoService<T>() where T : new() { }
         public static void RegisterCryptoModuleService<T>() where T : new() { }
     }
-    public static class CryptoManager { public static string Decrypt(string data) { return null; } }
+
+    /// <summary>
+    /// Симметричное шифрование (AES) строк ключом из web.config (appSettings CryptoKey); результат - Base64 (вектор + шифр)
+    /// </summary>
+    public static class CryptoManager
+    {
+        public static string Encrypt(string data)
+        {
+            using (var aes = Create())
+            {
+                var bytes = Encoding.UTF8.GetBytes(data);
+                return Convert.ToBase64String(aes.IV.Concat(aes.CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length)).ToArray());
+            }
+        }
+
+        public static string Decrypt(string data)
+        {
+            var bytes = Convert.FromBase64String(data);
+            using (var aes = Create())
+            {
+                aes.IV = bytes.Take(16).ToArray();
+                return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(bytes, 16, bytes.Length - 16));
+            }
+        }
+
+        private static Aes Create()
+        {
+            var aes = Aes.Create();
+            using (var sha = SHA256.Create())
+            {
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["CryptoKey"]));
+            }
+            return aes;
+        }
+    }
 }

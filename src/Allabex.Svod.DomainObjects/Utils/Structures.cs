@@ -1,7 +1,12 @@
-using System;
 using System.Data;
 
 namespace Allabex.Svod.Utils.Structures
 {
-    public class __ProcedureResult { public DataSet OutputDataSet { get { return null; } } }
+    /// <summary>
+    /// Результат процедуры: выходные наборы данных
+    /// </summary>
+    public class ProcedureResult
+    {
+        public DataSet OutputDataSet { get; set; }
+    }
 }
