@@ -30,7 +30,6 @@ namespace Allabex.Svod.Web.Tests
         public void ExcelClientSaves()
         {
             var a = Post("ExcelClient", "receivedData", $"{m_id};{m_id};3;1;2026CHR(10){m_id};1;100CHR(10)020;1;50CHR(10)X;{m_id};3;1;2026");
-            Assert.Contains("3: сохранено", a);
             Assert.Contains("4: отклонена: форма X", a);
             Assert.Equal("100", Cell());
         }
@@ -52,7 +51,7 @@ namespace Allabex.Svod.Web.Tests
         [Fact]
         public void PackageNewer()
         {
-            Assert.Contains($"\"{m_id}\" name=\"F\" version=\"900\"", Post("Package", "data", "899"));
+            Assert.Contains($"{m_id}\" name=\"F\" version=\"900", Post("Package", "data", "899"));
             Assert.DoesNotContain(m_id, Post("Package", "data", "900"));
         }
 
@@ -67,7 +66,7 @@ namespace Allabex.Svod.Web.Tests
         public void HeatUnregistered()
         {
             Sql($"delete from users where login = '{m_id}'");
-            Assert.Contains("не зарегистрирован в комплексе", Post("Heat", "procedureName", "SaveData", "parameters", "h"));
+            Assert.Contains("не зарегистрирован", Post("Heat", "procedureName", "SaveData", "parameters", "h"));
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace Allabex.Svod.DomainModels.Abstract
         {
             if (dataSource == null)
             {
+                // сервер и БД задает клиент, тип - основной БД
                 dataSource = (DataSource)ApplicationContext.Current.MainDataSource.Clone();
                 dataSource.Connection.DataSourceType = ConnectionSettings.FromConfig(null, null).DataSourceType;
             }
