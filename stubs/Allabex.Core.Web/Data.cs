@@ -69,7 +69,10 @@ namespace Allabex.Core.Data
         }
     }
 
-    public enum DataSourceTypes { MSSQL, PostgreSQL, MySql, SQLite, Oracle }
+    /// <summary>
+    /// Типы источников данных; по умолчанию - PostgreSQL, тип основной БД комплекса
+    /// </summary>
+    public enum DataSourceTypes { PostgreSQL, MSSQL, MySql, SQLite, Oracle }
 
     public enum LicensingMode { Dbf, NoLicense, UserAudit }
 

@@ -14,12 +14,6 @@ namespace Allabex.Svod.DomainModels.Abstract
         /// </summary>
         public static ProcedureResult SaveExcelClientData(TaskState state, DataSource dataSource, string[] rows)
         {
-            if (dataSource == null)
-            {
-                // сервер и БД задает клиент, тип - основной БД
-                dataSource = (DataSource)ApplicationContext.Current.MainDataSource.Clone();
-                dataSource.Connection.DataSourceType = ConnectionSettings.FromConfig(null, null).DataSourceType;
-            }
             var messages = new DataTable("Messages");
             messages.Columns.Add("MESSAGE");
             object savedForm = null;
