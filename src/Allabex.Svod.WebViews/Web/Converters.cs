@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Allabex.Core.Serialization.Json;
 using Allabex.Svod.Utils.Structures.EOD.EBudget;
 
 namespace Allabex.Svod.Web.Converters
 {
     /// <summary>
-    /// Отчет для ВИП.Бюджет в JSON
+    /// Отчет для ВИП.Бюджет в JSON: columns (name, caption), rows, error
     /// </summary>
     public class EbudgetReportConverter : JavaScriptConverter
     {
@@ -17,7 +19,14 @@ namespace Allabex.Svod.Web.Converters
 
         public override IDictionary<string, object> Serialize(object obj)
         {
-            throw new NotImplementedException("S17");
+            var report = (EbudgetReport)obj;
+            var table = report.DataTable;
+            return new Dictionary<string, object>
+            {
+                { "columns", report.Columns.Select(c => new { name = c.Key, caption = c.Value }).ToList() },
+                { "rows", table == null ? new List<Dictionary<string, object>>() : table.Rows.Cast<DataRow>().Select(r => table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => r[c])).ToList() },
+                { "error", report.ExceptionMessage }
+            };
         }
     }
 }

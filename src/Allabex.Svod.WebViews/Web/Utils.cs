@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace Allabex.Svod.Web.Utils
 {
@@ -7,5 +8,14 @@ namespace Allabex.Svod.Web.Utils
         public static bool HasPerformanceIssues(Allabex.Core.Performance.PerformanceIssueSeverity severity) { return false; }
         public static void SetSvodGlobals(Allabex.Core.Serialization.Json.JavaScriptObjects.JavaScriptObject globalObject) { }
     }
-    public static class PrintUtils { public static string RemoveRestrictedJsonChars(string text) { return null; } }
+    public static class PrintUtils
+    {
+        /// <summary>
+        /// Текст без кавычек, обратной косой черты и переводов строк - для значения JSON
+        /// </summary>
+        public static string RemoveRestrictedJsonChars(string text)
+        {
+            return Regex.Replace(Regex.Replace(text ?? string.Empty, @"[""\\]", string.Empty), @"\s+", " ").Trim();
+        }
+    }
 }

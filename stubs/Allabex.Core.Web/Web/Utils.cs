@@ -7,8 +7,15 @@ namespace Allabex.Core.Web.Utils
     public static class WebPathHelper
     {
         public static string ClientCalculationsPath { get { return null; } }
-        public static string ExportTempPath { get { return null; } }
-        public static string ExportOutputRelativePath { get { return null; } }
+        /// <summary>
+        /// Каталог файлов выгрузки: Export в каталоге данных приложения
+        /// </summary>
+        public static string ExportTempPath { get { return System.IO.Path.Combine(Allabex.Core.Utils.PathHelper.ApplicationDataPath, ExportOutputRelativePath); } }
+
+        /// <summary>
+        /// Каталог выгрузки относительно каталога данных приложения
+        /// </summary>
+        public static string ExportOutputRelativePath { get { return "Export"; } }
         public static string ImportTempPath { get { return null; } }
         public static string ApplicationPhysicalPath { get { return null; } }
     }

@@ -1,15 +1,31 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
 using Allabex.Core.DomainModels.Abstract;
+using Allabex.Core.Tasks;
+using Allabex.Svod.DomainModels.Abstract;
+using Allabex.Svod.DomainObjects.MetaData.EOD;
+using Allabex.Svod.DomainObjects.ModelIdentifiers.Report.TaskList;
+using Allabex.Svod.Utils.Structures.Report.SavedForm;
+using Allabex.Svod.Utils.Utils;
 
 namespace Allabex.Svod.DomainModels.EOD.SavedForm
 {
+    /// <summary>
+    /// Выгрузка отчетов в файлы: формат 1 - XML обмена, 11 - текст с табуляциями в windows-1251
+    /// </summary>
     public class SavedFormExportModel : SimpleModelBase
     {
+        /// <summary>
+        /// Параметры выгрузки
+        /// </summary>
         public class SavedFormsExportContext
         {
-            public List<Allabex.Svod.Utils.Structures.Report.SavedForm.ISavedFormInfo> SavedForms { get; set; }
+            public List<ISavedFormInfo> SavedForms { get; set; }
             public int ExportFormat { get; set; }
             public bool PackToArchive { get; set; }
             public string Path { get; set; }
@@ -18,17 +34,114 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
             public bool OneFile { get; set; }
             public bool ExportFiles { get; set; }
         }
+
+        /// <summary>
+        /// Результат выгрузки: созданные файлы и протокол
+        /// </summary>
         [Serializable]
         public class SavedFormsExportResult
         {
-            public List<string> CreatedFiles { get { return null; } }
-            public string Protocol { get { return null; } }
-            public string ExportedFile { get { return null; } }
+            public List<string> CreatedFiles { get; } = new List<string>();
+            public string Protocol { get; set; }
+
+            /// <summary>
+            /// Последний созданный файл
+            /// </summary>
+            public string ExportedFile => CreatedFiles.LastOrDefault();
         }
-        public Allabex.Svod.DomainModels.SvodDataSourcesMap DataSourcesMap { get; set; }
-        public void GetData() { }
-        public SavedFormsExportResult ExportSavedForms(Allabex.Core.Tasks.TaskState state = null, SavedFormsExportContext context = null) { return null; }
-        public DataSet GetSavedFormsExportData(Allabex.Core.Tasks.TaskState state, SavedFormsExportContext context) { return null; }
-        public List<Allabex.Svod.DomainObjects.MetaData.EOD.SvodEODDocument> GetExportDocuments(Allabex.Core.Tasks.TaskState state, SavedFormsExportContext context, DataSet exportData) { return null; }
+
+        /// <summary>
+        /// Источники данных комплекса
+        /// </summary>
+        public SvodDataSourcesMap DataSourcesMap { get; set; }
+
+        /// <summary>
+        /// Загружает отчеты идентификатора; нет отчета - исключение
+        /// </summary>
+        public override void GetData()
+        {
+            var id = (SavedFormsDictionaryIdentifier)OutcomeID;
+            Data = Load(id.ObjectLinks ?? id.SavedForms.Select(f => f.SavedFormLink).ToList());
+        }
+
+        /// <summary>
+        /// Выгружает отчеты в файлы каталога context.Path
+        /// </summary>
+        public SavedFormsExportResult ExportSavedForms(TaskState state = null, SavedFormsExportContext context = null)
+        {
+            var result = new SavedFormsExportResult();
+            var format = context.ExportFormat;
+            if (format != 1 && format != 11)
+            {
+                result.Protocol = $"Формат выгрузки {format} не поддерживается";
+                return result;
+            }
+            Directory.CreateDirectory(context.Path);
+            var protocol = new StringBuilder();
+            foreach (var doc in GetExportDocuments(state, context, GetSavedFormsExportData(state, context)))
+            {
+                var h = doc.ExportInfo.Rows[0];
+                var file = Path.Combine(context.Path, $"{h["form"]}_{h["organization"]}_{h["year"]}_{h["periodType"]}_{h["periodNumber"]}_{h["LINK_SAVED_FORM"]}");
+                if (format == 1)
+                {
+                    var report = new XElement("report",
+                        h.Table.Columns.Cast<DataColumn>().Where(c => c.Ordinal > 0 && h[c] != DBNull.Value).Select(c => new XAttribute(c.ColumnName, h[c])),
+                        doc.Cells.Select(c => new XElement("cell", new XAttribute("row", c["ROW"]), new XAttribute("column", c["COLUMN"]), c["VALUE"])));
+                    File.WriteAllText(file += ".xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + report);
+                }
+                else
+                {
+                    var lines = new[] { $"{h["form"]}\t{h["organization"]}\t{h["periodType"]}\t{h["periodNumber"]}\t{h["year"]}" }
+                        .Concat(doc.Cells.Select(c => $"{c["ROW"]}\t{c["COLUMN"]}\t{c["VALUE"]}"));
+                    File.WriteAllLines(file += ".txt", lines, Encoding.GetEncoding(1251));
+                }
+                result.CreatedFiles.Add(file);
+                protocol.AppendLine($"Отчет {h["LINK_SAVED_FORM"]} выгружен в файл {Path.GetFileName(file)}");
+            }
+            result.Protocol = protocol.ToString();
+            return result;
+        }
+
+        /// <summary>
+        /// Заголовки (таблица 0) и ячейки (таблица 1) отчетов выгрузки
+        /// </summary>
+        public DataSet GetSavedFormsExportData(TaskState state, SavedFormsExportContext context)
+        {
+            return Load(context.SavedForms.Select(f => f.SavedFormLink).ToList());
+        }
+
+        /// <summary>
+        /// Документы обмена по данным выгрузки
+        /// </summary>
+        public List<SvodEODDocument> GetExportDocuments(TaskState state, SavedFormsExportContext context, DataSet exportData)
+        {
+            var cells = exportData.Tables[1].Rows.Cast<DataRow>().ToLookup(c => c["LINK_SAVED_FORM"]);
+            return exportData.Tables[0].Rows.Cast<DataRow>().Select(h => new SvodEODDocument(h, cells[h["LINK_SAVED_FORM"]])).ToList();
+        }
+
+        private DataSet Load(List<int> links)
+        {
+            var array = links.ToArray();
+            var result = new DataSet();
+            foreach (var sql in new[] { @"
+select sf.link as ""LINK_SAVED_FORM"", sf.exchange_guid::text as guid, f.code as form, sf.version, o.code as organization, o.inn, o.oktmo,
+    b.code as budget, sf.period_type as ""periodType"", sf.period_number as ""periodNumber"", sf.year
+from saved_forms sf join forms f on f.link = sf.link_form join organizations o on o.link = sf.link_organization
+    left join budgets b on b.link = sf.link_budget
+where sf.link = any(@p0) order by 1", @"
+select link_saved_form as ""LINK_SAVED_FORM"", row_code as ""ROW"", column_code as ""COLUMN"", value as ""VALUE""
+from saved_form_cells where link_saved_form = any(@p0) order by 2, 3" })
+            {
+                var table = DbHelper.Table(DataSource, sql, array);
+                table.TableName += result.Tables.Count;
+                result.SafetyAddTable(table);
+            }
+            var missing = array.Except(result.Tables[0].Rows.Cast<DataRow>().Select(r => (int)r["LINK_SAVED_FORM"])).ToList();
+            if (missing.Count > 0)
+            {
+                throw new InvalidOperationException("Не найдены отчеты: " + string.Join(", ", missing));
+            }
+            return result;
+        }
     }
 }
