@@ -1,14 +1,7 @@
--- Выгрузка и ВИП.Бюджет: дополнительные источники данных комплекса, создание и удаление пользователей.
+-- Выгрузка и ВИП.Бюджет. Дополнительные БД комплекса (SvodDataSourcesMap: под тем же логином)
+create table data_sources (link serial primary key, server text not null, database_name text not null);
 
--- Дополнительные БД комплекса (SvodDataSourcesMap: основная - 0, эти - под своими link, тем же логином)
-create table data_sources (
-    link serial primary key,
-    name text not null,
-    server text not null,
-    database_name text not null
-);
-
--- Пользователь: логин PostgreSQL в группе svod_users и строка users (вызывает служебный логин с CREATEROLE)
+-- Пользователь: логин в группе svod_users и строка users (вызывает служебный логин с CREATEROLE)
 create function svod_user_create(p_login text, p_password text, p_note text, p_name text, p_post text, p_email text, p_phone text)
 returns void language plpgsql as $$
 begin

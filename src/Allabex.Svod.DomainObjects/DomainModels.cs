@@ -9,20 +9,13 @@ using Allabex.Svod.DomainModels.Abstract;
 namespace Allabex.Svod.DomainModels
 {
     /// <summary>
-    /// Источники данных комплекса: основная БД (0) и дополнительные из таблицы data_sources
+    /// Источники данных: основная БД (0) и БД таблицы data_sources под тем же логином
     /// </summary>
     [Serializable]
     public class SvodDataSourcesMap
     {
-        /// <summary>
-        /// Источники по номерам
-        /// </summary>
         public Dictionary<int, DataSource> AllDataSources { get; } = new Dictionary<int, DataSource>();
 
-        /// <summary>
-        /// Заполняет карту: основная БД (dataSource, null - ApplicationContext) под номером 0, если withMain,
-        /// и дополнительные БД под тем же логином
-        /// </summary>
         public void Fill(Allabex.Core.Tasks.TaskState state = null, DataSource dataSource = null, bool withMain = true)
         {
             var main = dataSource ?? ApplicationContext.Current.MainDataSource;
@@ -30,12 +23,12 @@ namespace Allabex.Svod.DomainModels
             {
                 AllDataSources[0] = main;
             }
-            foreach (DataRow row in DbHelper.Table(main, "select link, server, database_name from data_sources order by link").Rows)
+            foreach (DataRow row in DbHelper.Table(main, "select link, server, database_name from data_sources").Rows)
             {
                 var source = (DataSource)main.Clone();
-                source.Id = (int)row["link"];
-                source.Connection.Server = (string)row["server"];
-                source.Connection.DataBase = (string)row["database_name"];
+                source.Id = (int)row[0];
+                source.Connection.Server = (string)row[1];
+                source.Connection.DataBase = (string)row[2];
                 AllDataSources[source.Id] = source;
             }
         }

@@ -8,13 +8,9 @@ namespace Allabex.Core.Web.Utils
     {
         public static string ClientCalculationsPath { get { return null; } }
         /// <summary>
-        /// Каталог файлов выгрузки: Export в каталоге данных приложения
+        /// Каталоги выгрузки: полный и относительно каталога данных приложения
         /// </summary>
         public static string ExportTempPath { get { return System.IO.Path.Combine(Allabex.Core.Utils.PathHelper.ApplicationDataPath, ExportOutputRelativePath); } }
-
-        /// <summary>
-        /// Каталог выгрузки относительно каталога данных приложения
-        /// </summary>
         public static string ExportOutputRelativePath { get { return "Export"; } }
         public static string ImportTempPath { get { return null; } }
         public static string ApplicationPhysicalPath { get { return null; } }

@@ -1,4 +1,3 @@
-using System.Data;
 using System.Text.RegularExpressions;
 using Allabex.Core.Data;
 using Allabex.Core.DomainModels.Abstract;
@@ -16,34 +15,27 @@ namespace Allabex.Svod.DomainModels.EOD.EBudget
         public const string ID_EBUDGET_MODEL = "ID_EBUDGET_MODEL";
 
         /// <summary>
-        /// Отчеты формы (код без "export") организации за период "ГГГГ-N" (N - номер периода по периодичности формы), новые первыми
+        /// Отчеты формы (код без "export") организации за период "ГГГГ-N" (N - номер периода формы), новые первыми
         /// </summary>
         public EbudgetReport GetReportData(EbudgetReportParams reportParams)
         {
             var period = reportParams.Period.Split('-');
             var report = new EbudgetReport();
-            var data = DbHelper.Table(DataSource, @"
-select sf.link as ""LINK_SAVED_FORM"", f.name as ""FORM"", o.name as ""ORGANIZATION"", s.name as ""STATUS"", sf.version as ""VERSION"", sf.create_date as ""CREATE_DATE""
-from saved_forms sf join forms f on f.link = sf.link_form join organizations o on o.link = sf.link_organization join saved_form_statuses s on s.link = sf.status
-where f.code = @p0 and o.code = @p1 and sf.year = @p2 and sf.period_number = @p3 order by sf.version desc, 1 desc",
+            var data = DbHelper.Table(DataSource, @"select sf.link as ""LINK_SAVED_FORM"", f.name as ""FORM"", o.name as ""ORGANIZATION"", s.name as ""STATUS"", sf.version as ""VERSION""
+from saved_forms sf join forms f on f.link = link_form join organizations o on o.link = link_organization join saved_form_statuses s on s.link = status
+where f.code = @p0 and o.code = @p1 and year = @p2 and period_number = @p3 order by 5 desc, 1 desc",
                 Regex.Replace(reportParams.Code, "_?export", "", RegexOptions.IgnoreCase), reportParams.OrgCode, int.Parse(period[0]), int.Parse(period[1]));
             data.TableName = "Data";
             report.Data.SafetyAddTable(data);
-            foreach (var column in new[] { "LINK_SAVED_FORM:Отчет", "FORM:Форма", "ORGANIZATION:Организация", "STATUS:Статус", "VERSION:Версия", "CREATE_DATE:Дата создания" })
+            foreach (var column in new[] { "LINK_SAVED_FORM:Отчет", "FORM:Форма", "ORGANIZATION:Организация", "STATUS:Статус", "VERSION:Версия" })
             {
                 report.AddColumn(column.Split(':')[0], column.Split(':')[1]);
             }
-            var info = report.Data.Tables.Add("Info");
-            foreach (var name in new[] { "ORG_CODE", "CODE", "PERIOD", "INFO" })
-            {
-                info.Columns.Add(name);
-            }
-            info.Rows.Add(reportParams.OrgCode, reportParams.Code, reportParams.Period, reportParams.Info);
             return report;
         }
 
         /// <summary>
-        /// Команда Cmd под служебным логином: add - логин БД (группа svod_users) и строка users, delete - удаление; ответ - итог
+        /// Команда под служебным логином: add - логин БД (группа svod_users) и строка users, delete - удаление
         /// </summary>
         public object ProcessUsersCommand(EbudgetUsersParams userParams)
         {

@@ -20,9 +20,6 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
     /// </summary>
     public class SavedFormExportModel : SimpleModelBase
     {
-        /// <summary>
-        /// Параметры выгрузки
-        /// </summary>
         public class SavedFormsExportContext
         {
             public List<ISavedFormInfo> SavedForms { get; set; }
@@ -34,29 +31,17 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
             public bool OneFile { get; set; }
             public bool ExportFiles { get; set; }
         }
-
-        /// <summary>
-        /// Результат выгрузки: созданные файлы и протокол
-        /// </summary>
         [Serializable]
         public class SavedFormsExportResult
         {
             public List<string> CreatedFiles { get; } = new List<string>();
             public string Protocol { get; set; }
-
-            /// <summary>
-            /// Последний созданный файл
-            /// </summary>
             public string ExportedFile => CreatedFiles.LastOrDefault();
         }
+        public Allabex.Svod.DomainModels.SvodDataSourcesMap DataSourcesMap { get; set; }
 
         /// <summary>
-        /// Источники данных комплекса
-        /// </summary>
-        public SvodDataSourcesMap DataSourcesMap { get; set; }
-
-        /// <summary>
-        /// Загружает отчеты идентификатора; нет отчета - исключение
+        /// Отчеты идентификатора; нет отчета - исключение
         /// </summary>
         public override void GetData()
         {
@@ -65,7 +50,7 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
         }
 
         /// <summary>
-        /// Выгружает отчеты в файлы каталога context.Path
+        /// Выгружает отчеты в каталог context.Path; другой формат - ошибка в протоколе
         /// </summary>
         public SavedFormsExportResult ExportSavedForms(TaskState state = null, SavedFormsExportContext context = null)
         {
@@ -81,22 +66,21 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
             foreach (var doc in GetExportDocuments(state, context, GetSavedFormsExportData(state, context)))
             {
                 var h = doc.ExportInfo.Rows[0];
-                var file = Path.Combine(context.Path, $"{h["form"]}_{h["organization"]}_{h["year"]}_{h["periodType"]}_{h["periodNumber"]}_{h["LINK_SAVED_FORM"]}");
+                var file = Path.Combine(context.Path, $"{h["form"]}_{h["organization"]}_{h[0]}");
                 if (format == 1)
                 {
                     var report = new XElement("report",
                         h.Table.Columns.Cast<DataColumn>().Where(c => c.Ordinal > 0 && h[c] != DBNull.Value).Select(c => new XAttribute(c.ColumnName, h[c])),
-                        doc.Cells.Select(c => new XElement("cell", new XAttribute("row", c["ROW"]), new XAttribute("column", c["COLUMN"]), c["VALUE"])));
+                        doc.Cells.Select(c => new XElement("cell", new XAttribute("row", c[1]), new XAttribute("column", c[2]), c[3])));
                     File.WriteAllText(file += ".xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + report);
                 }
                 else
                 {
-                    var lines = new[] { $"{h["form"]}\t{h["organization"]}\t{h["periodType"]}\t{h["periodNumber"]}\t{h["year"]}" }
-                        .Concat(doc.Cells.Select(c => $"{c["ROW"]}\t{c["COLUMN"]}\t{c["VALUE"]}"));
-                    File.WriteAllLines(file += ".txt", lines, Encoding.GetEncoding(1251));
+                    File.WriteAllLines(file += ".txt", new[] { $"{h["form"]}\t{h["organization"]}\t{h["periodType"]}\t{h["periodNumber"]}\t{h["year"]}" }
+                        .Concat(doc.Cells.Select(c => $"{c[1]}\t{c[2]}\t{c[3]}")), Encoding.GetEncoding(1251));
                 }
                 result.CreatedFiles.Add(file);
-                protocol.AppendLine($"Отчет {h["LINK_SAVED_FORM"]} выгружен в файл {Path.GetFileName(file)}");
+                protocol.AppendLine($"Отчет {h[0]} выгружен в файл {Path.GetFileName(file)}");
             }
             result.Protocol = protocol.ToString();
             return result;
@@ -110,34 +94,27 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
             return Load(context.SavedForms.Select(f => f.SavedFormLink).ToList());
         }
 
-        /// <summary>
-        /// Документы обмена по данным выгрузки
-        /// </summary>
         public List<SvodEODDocument> GetExportDocuments(TaskState state, SavedFormsExportContext context, DataSet exportData)
         {
-            var cells = exportData.Tables[1].Rows.Cast<DataRow>().ToLookup(c => c["LINK_SAVED_FORM"]);
-            return exportData.Tables[0].Rows.Cast<DataRow>().Select(h => new SvodEODDocument(h, cells[h["LINK_SAVED_FORM"]])).ToList();
+            var cells = exportData.Tables[1].Rows.Cast<DataRow>().ToLookup(c => c[0]);
+            return exportData.Tables[0].Rows.Cast<DataRow>().Select(h => new SvodEODDocument(h, cells[h[0]])).ToList();
         }
 
         private DataSet Load(List<int> links)
         {
-            var array = links.ToArray();
             var result = new DataSet();
-            foreach (var sql in new[] { @"
-select sf.link as ""LINK_SAVED_FORM"", sf.exchange_guid::text as guid, f.code as form, sf.version, o.code as organization, o.inn, o.oktmo,
-    b.code as budget, sf.period_type as ""periodType"", sf.period_number as ""periodNumber"", sf.year
-from saved_forms sf join forms f on f.link = sf.link_form join organizations o on o.link = sf.link_organization
-    left join budgets b on b.link = sf.link_budget
-where sf.link = any(@p0) order by 1", @"
-select link_saved_form as ""LINK_SAVED_FORM"", row_code as ""ROW"", column_code as ""COLUMN"", value as ""VALUE""
+            foreach (var sql in new[] { @"select sf.link as ""LINK_SAVED_FORM"", exchange_guid as guid, f.code as form, sf.version, o.code as organization, inn, oktmo,
+b.code as budget, sf.period_type as ""periodType"", period_number as ""periodNumber"", year
+from saved_forms sf join forms f on f.link = link_form join organizations o on o.link = link_organization left join budgets b on b.link = link_budget
+where sf.link = any(@p0) order by 1", @"select link_saved_form as ""LINK_SAVED_FORM"", row_code as ""ROW"", column_code as ""COLUMN"", value as ""VALUE""
 from saved_form_cells where link_saved_form = any(@p0) order by 2, 3" })
             {
-                var table = DbHelper.Table(DataSource, sql, array);
+                var table = DbHelper.Table(DataSource, sql, links.ToArray());
                 table.TableName += result.Tables.Count;
                 result.SafetyAddTable(table);
             }
-            var missing = array.Except(result.Tables[0].Rows.Cast<DataRow>().Select(r => (int)r["LINK_SAVED_FORM"])).ToList();
-            if (missing.Count > 0)
+            var missing = links.Except(result.Tables[0].Rows.Cast<DataRow>().Select(r => (int)r[0]));
+            if (missing.Any())
             {
                 throw new InvalidOperationException("Не найдены отчеты: " + string.Join(", ", missing));
             }

@@ -6,7 +6,7 @@ using System.Linq;
 namespace Allabex.Svod.DomainObjects.MetaData.EOD
 {
     /// <summary>
-    /// Документ обмена: заголовок отчета (ExportInfo, одна строка с LINK_SAVED_FORM и атрибутами формата обмена) и его ячейки
+    /// Документ обмена: заголовок отчета (ExportInfo: LINK_SAVED_FORM и атрибуты XML обмена) и ячейки
     /// </summary>
     public class SvodEODDocument
     {
@@ -17,16 +17,8 @@ namespace Allabex.Svod.DomainObjects.MetaData.EOD
             Cells = cells.ToList();
         }
 
-        /// <summary>
-        /// Заголовок отчета
-        /// </summary>
         public DataTable ExportInfo { get; }
-
-        /// <summary>
-        /// Ячейки (ROW, COLUMN, VALUE)
-        /// </summary>
         public List<DataRow> Cells { get; }
-
         /// <summary>
         /// Документ для JSON: атрибуты заголовка и ячейки
         /// </summary>

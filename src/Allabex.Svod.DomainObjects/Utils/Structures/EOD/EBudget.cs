@@ -5,54 +5,27 @@ using System.Data;
 namespace Allabex.Svod.Utils.Structures.EOD.EBudget
 {
     /// <summary>
-    /// Отчет для ВИП.Бюджет: таблицы Data (строки) и Info (параметры запроса), столбцы с заголовками, ошибка
+    /// Отчет для ВИП.Бюджет: таблицы Data и Info, столбцы (имя - заголовок), ошибка
     /// </summary>
     public class EbudgetReport
     {
-        public EbudgetReport()
-        {
-        }
-
-        public EbudgetReport(Exception ex)
-        {
-            ExceptionMessage = ex.Message;
-        }
-
+        public EbudgetReport() { }
+        public EbudgetReport(Exception ex) { ExceptionMessage = ex.Message; }
         public DataSet Data { get; } = new DataSet();
         public DataTable DataTable => Data.Tables["Data"];
         public DataTable InfoTable => Data.Tables["Info"];
-
-        /// <summary>
-        /// Столбцы: имя - заголовок
-        /// </summary>
         public Dictionary<string, string> Columns { get; } = new Dictionary<string, string>();
         public string ExceptionMessage { get; set; }
-
-        public void AddColumn(string name, string caption)
-        {
-            Columns[name] = caption;
-        }
+        public void AddColumn(string name, string caption) { Columns[name] = caption; }
     }
-
-    /// <summary>
-    /// Запрос отчета: организация, код формы (с "export" - выгрузка), период "ГГГГ-N", параметры
-    /// </summary>
     public class EbudgetReportParams
     {
-        public EbudgetReportParams(string orgCode)
-        {
-            OrgCode = orgCode;
-        }
-
+        public EbudgetReportParams(string orgCode) { OrgCode = orgCode; }
         public string OrgCode { get; }
         public string Code { get; set; }
         public string Info { get; set; }
         public string Period { get; set; }
     }
-
-    /// <summary>
-    /// Команда над пользователем: Cmd add - создать, delete - удалить
-    /// </summary>
     public class EbudgetUsersParams
     {
         public string Cmd { get; set; }

@@ -3,30 +3,13 @@ using Allabex.Core.Data;
 
 namespace Allabex.Svod.Utils.Structures.Report.SavedForm
 {
+    public interface ISavedFormInfo { int SavedFormLink { get; } }
     /// <summary>
-    /// Сведения об отчете (сохраненной форме)
-    /// </summary>
-    public interface ISavedFormInfo
-    {
-        /// <summary>
-        /// LINK отчета
-        /// </summary>
-        int SavedFormLink { get; }
-    }
-
-    /// <summary>
-    /// Отчет для открытия или выгрузки: LINK и источник данных
+    /// Отчет: LINK и источник данных
     /// </summary>
     public class SavedFormOpenInfo : ISavedFormInfo
     {
-        /// <summary>
-        /// LINK отчета
-        /// </summary>
         public int SavedFormLink { get; set; }
-
-        /// <summary>
-        /// Источник данных отчета
-        /// </summary>
         public DataSource DataSource { get; set; }
     }
     public class SavedFormCreationResult
