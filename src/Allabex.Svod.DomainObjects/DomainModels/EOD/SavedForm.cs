@@ -61,7 +61,6 @@ namespace Allabex.Svod.DomainModels.EOD.SavedForm
                 result.Protocol = $"Формат выгрузки {format} не поддерживается";
                 return result;
             }
-            Directory.CreateDirectory(context.Path);
             var protocol = new StringBuilder();
             foreach (var doc in GetExportDocuments(state, context, GetSavedFormsExportData(state, context)))
             {
