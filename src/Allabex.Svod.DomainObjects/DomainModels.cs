@@ -9,7 +9,6 @@ using System.Data;
 using Allabex.Core;
 using Allabex.Core.Data;
 using Allabex.Core.DomainModels.Abstract;
-using Allabex.Svod.DomainModels.Abstract;
 
 namespace Allabex.Svod.DomainModels
 {

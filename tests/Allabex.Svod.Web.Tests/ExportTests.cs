@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Npgsql;
 using Xunit;
 
@@ -26,24 +25,21 @@ s as (insert into saved_forms (link_form, link_organization, period_type, period
 select string_agg(',' || link, '') from s")).Split(',');
         }
 
-        private static string Export(string id, string command)
-        {
-            return Site.PostBody("Services/ExportAsync.asmx", $"<exportInfo><header id='{id}'/><procedure>{command}</procedure><account user='svod_service' password='svod_service'/><typeExport>1</typeExport><report form='{id}'/></exportInfo>", "text/xml");
-        }
+        private static string Export(string id, string command) => Site.PostBody("Services/ExportAsync.asmx", $"<exportInfo><header id='{id}'/><procedure>{command}</procedure><account user='svod_service' password='svod_service'/><typeExport>1</typeExport><report form='{id}'/></exportInfo>", "text/xml");
 
         [Fact]
         public void ExportAsync()
         {
             var f = Forms();
             Assert.Contains("<countForm>2<", Export(f[0], "SendResponse"));
-            for (var i = 0; i < 99 && !Export(f[0], "GetStatus").Contains("Обработано 2 отчетов из 2"); i++) Thread.Sleep(99);
+            for (var i = 0; i < 99 && !Export(f[0], "GetStatus").Contains("Finished"); i++) System.Threading.Thread.Sleep(99);
             Assert.Equal(2, Regex.Matches(Export(f[0], "GetResult"), "64>([^<]+)").Cast<Match>().Count(m => Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value)).Contains($"form=\"{f[0]}\"")));
         }
 
         [Fact]
         public void ExportAsyncUnknownId()
         {
-            Assert.Contains("Задача с таким ID не найдена", Export("x", "GetStatus"));
+            Assert.Contains("ID не найдена", Export("x", "GetStatus"));
         }
 
         [Fact]

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 
 namespace Allabex.Svod.DomainObjects.MetaData.EOD
 {
