@@ -13,5 +13,8 @@ namespace Allabex.Svod.DomainPresenters.Presenters.News
             get { return (Allabex.Svod.DomainModels.News.NewsModel)Model; }
         }
     }
-    public class NewsPresenter2 : PresenterBase { }
+    public class NewsPresenter2 : PresenterBase
+    {
+        protected override Type ModelType => typeof(Allabex.Svod.DomainModels.Desktop.SocialNewsModel);
+    }
 }

@@ -5,7 +5,7 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Planner
 {
-    public class PlanningTasksPresenter : PresenterBase { }
+    public class PlanningTasksPresenter : BaseSvodSimplePresenter<Allabex.Svod.DomainModels.Desktop.PlanningTasksModel, Allabex.Svod.Views.UI.Planner.IPlanningTasksView> { }
     /// <summary>
     /// Отчеты по таймингам, не созданные автоматически
     /// </summary>
