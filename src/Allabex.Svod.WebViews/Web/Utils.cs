@@ -1,5 +1,6 @@
 using Allabex.Svod.Utils;
 using System;
+using System.Text.RegularExpressions;
 
 namespace Allabex.Svod.Web.Utils
 {
@@ -25,5 +26,14 @@ namespace Allabex.Svod.Web.Utils
             globalObject.Set("svodClientCalculationsPath", SvodApplication.ClientCalculationsPath);
         }
     }
-    public static class PrintUtils { public static string RemoveRestrictedJsonChars(string text) { return null; } }
+    public static class PrintUtils
+    {
+        /// <summary>
+        /// Текст без кавычек, обратной косой черты и переводов строк - для значения JSON
+        /// </summary>
+        public static string RemoveRestrictedJsonChars(string text)
+        {
+            return Regex.Replace(Regex.Replace(text ?? string.Empty, @"[""\\]", string.Empty), @"\s+", " ").Trim();
+        }
+    }
 }

@@ -1,21 +1,27 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 
 namespace Allabex.Svod.Utils.Structures.EOD.EBudget
 {
+    /// <summary>
+    /// Отчет для ВИП.Бюджет: таблицы Data и Info, столбцы (имя - заголовок), ошибка
+    /// </summary>
     public class EbudgetReport
     {
         public EbudgetReport() { }
-        public EbudgetReport(Exception ex) { }
-        public DataTable DataTable { get { return null; } }
-        public DataTable InfoTable { get { return null; } }
-        public DataSet Data { get { return null; } }
+        public EbudgetReport(Exception ex) { ExceptionMessage = ex.Message; }
+        public DataSet Data { get; } = new DataSet();
+        public DataTable DataTable => Data.Tables["Data"];
+        public DataTable InfoTable => Data.Tables["Info"];
+        public Dictionary<string, string> Columns { get; } = new Dictionary<string, string>();
         public string ExceptionMessage { get; set; }
-        public void AddColumn(string name, string caption) { }
+        public void AddColumn(string name, string caption) { Columns[name] = caption; }
     }
     public class EbudgetReportParams
     {
-        public EbudgetReportParams(string orgCode) { }
+        public EbudgetReportParams(string orgCode) { OrgCode = orgCode; }
+        public string OrgCode { get; }
         public string Code { get; set; }
         public string Info { get; set; }
         public string Period { get; set; }

@@ -3,7 +3,10 @@ using Allabex.Core.Data;
 
 namespace Allabex.Svod.Utils.Structures.Report.SavedForm
 {
-    public interface ISavedFormInfo { }
+    public interface ISavedFormInfo { int SavedFormLink { get; } }
+    /// <summary>
+    /// Отчет: LINK и источник данных
+    /// </summary>
     public class SavedFormOpenInfo : ISavedFormInfo
     {
         public int SavedFormLink { get; set; }
