@@ -27,14 +27,4 @@ namespace Allabex.Core.DomainModels.Storage
             return m_data.TryGetValue(key, out data) ? data : null;
         }
     }
-    public class ModelKey
-    {
-        public object AdditionalKeyPart { get { return null; } }
-        public Allabex.Core.Identifiers.IOutcomeIdentifier OutcomeID { get { return null; } }
-    }
-    public static class ModelSeeker
-    {
-        public static IEnumerable<ModelKey> FindModelKeys<T>() { return null; }
-        public static T FindModel<T>(ModelKey key) { return default(T); }
-    }
 }

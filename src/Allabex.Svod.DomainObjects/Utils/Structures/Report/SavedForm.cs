@@ -3,7 +3,10 @@ using Allabex.Core.Data;
 
 namespace Allabex.Svod.Utils.Structures.Report.SavedForm
 {
-    public interface ISavedFormInfo { }
+    public interface ISavedFormInfo { int SavedFormLink { get; } }
+    /// <summary>
+    /// Отчет: LINK и источник данных
+    /// </summary>
     public class SavedFormOpenInfo : ISavedFormInfo
     {
         public int SavedFormLink { get; set; }
@@ -19,6 +22,16 @@ namespace Allabex.Svod.Utils.Structures.Report.SavedForm
         public int? SavedFormLink { get; set; }
         public string OutputMessage { get; set; }
     }
-    public class ReportHyperLinkValue { }
-    public class ReportTableCell { public int TableLink { get { return 0; } } }
+    public class ReportHyperLinkValue
+    {
+        public string Row { get; set; }
+        public string Column { get; set; }
+    }
+
+    public class ReportTableCell
+    {
+        public int TableLink { get; set; }
+        public string Row { get; set; }
+        public string Column { get; set; }
+    }
 }
