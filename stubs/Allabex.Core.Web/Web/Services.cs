@@ -69,7 +69,9 @@ namespace Allabex.Core.Web.Services
             WebApplication.BeginRequest(context);
             if (!string.IsNullOrEmpty(SessionID))
             {
+                // общая сессия сервисов: логин прежнего запроса не переходит в этот
                 WebApplication.Current.UserSessionID = SessionID;
+                ApplicationContext.Current.ConnectionSettings = null;
             }
             m_requestedJson = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding).ReadToEnd();
             context.Request.InputStream.Position = 0;

@@ -19,13 +19,13 @@ namespace Allabex.Svod.DomainModels.Abstract
             using (var reader = command.ExecuteReader())
             {
                 var result = new DataSet();
-                do
+                while (!reader.IsClosed)
                 {
+                    // Load переходит к следующему набору строк сам
                     var table = new DataTable("Table" + (result.Tables.Count == 0 ? string.Empty : result.Tables.Count.ToString()));
                     table.Load(reader);
                     result.Tables.Add(table);
                 }
-                while (!reader.IsClosed && reader.NextResult());
                 return result;
             }
         }
