@@ -1,5 +1,6 @@
 using System;
 using Allabex.Core.Data;
+using Allabex.Svod.Utils;
 
 namespace Allabex.Svod.DomainModels.Utils
 {
@@ -18,7 +19,20 @@ namespace Allabex.Svod.DomainModels.Utils
     }
     public static class LicenseHelper
     {
-        public static string ActivateSignature(DataSource dataSource, string signature) { return null; }
-        public static string CheckActivate(DataSource dataSource) { return null; }
+        /// <summary>
+        /// Активация подписью: ключа лицензии нет, подпись не принимается
+        /// </summary>
+        public static string ActivateSignature(DataSource dataSource, string signature)
+        {
+            return "Подпись не принята: ключ лицензии отсутствует";
+        }
+
+        /// <summary>
+        /// Состояние активации комплекса
+        /// </summary>
+        public static string CheckActivate(DataSource dataSource)
+        {
+            return SvodApplication.LicenseInfo == null ? "Комплекс не активирован" : "Комплекс активирован";
+        }
     }
 }

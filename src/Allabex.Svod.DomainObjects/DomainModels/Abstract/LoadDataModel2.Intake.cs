@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using Allabex.Core.Data;
 using Allabex.Core.Tasks;
 
@@ -7,9 +6,15 @@ namespace Allabex.Svod.DomainModels.Abstract
 {
     public static partial class LoadDataModel2
     {
+        /// <summary>
+        /// Статус отчета (последней версии) по GUID обмена
+        /// </summary>
         public static string Get243NState(TaskState state, DataSource dataSource, string data)
         {
-            throw new NotImplementedException("S2");
+            Guid guid;
+            var status = Guid.TryParse(data, out guid) ? DbHelper.Scalar(dataSource, @"select s.name from saved_forms f join saved_form_statuses s on s.link = f.status
+where f.exchange_guid = @p0 order by f.version desc limit 1", guid) : null;
+            return (string)status ?? string.Format("Отчет с GUID {0} не найден", data);
         }
     }
 }
