@@ -1,6 +1,7 @@
 using System;
 using Allabex.Core.Data;
 using Allabex.Core.Tasks;
+using Allabex.Svod.EOD.Models.Utils;
 
 namespace Allabex.Svod.DomainModels.Abstract
 {
@@ -11,8 +12,11 @@ namespace Allabex.Svod.DomainModels.Abstract
         /// </summary>
         public static string Get243NState(TaskState state, DataSource dataSource, string data)
         {
-            Guid guid;
-            var status = Guid.TryParse(data, out guid) ? DbHelper.Scalar(dataSource, @"select s.name from saved_forms f join saved_form_statuses s on s.link = f.status
+            if (!EodHelper.CheckUserLink(dataSource, out var error))
+            {
+                return error;
+            }
+            var status = Guid.TryParse(data, out var guid) ? DbHelper.Scalar(dataSource, @"select s.name from saved_forms f join saved_form_statuses s on s.link = f.status
 where f.exchange_guid = @p0 order by f.version desc limit 1", guid) : null;
             return (string)status ?? string.Format("Отчет с GUID {0} не найден", data);
         }

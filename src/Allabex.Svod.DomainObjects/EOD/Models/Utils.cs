@@ -56,8 +56,7 @@ namespace Allabex.Svod.EOD.Models.Utils
         {
             var result = new ImportResult();
             var protocol = result.Protocol;
-            string message;
-            if (!EodHelper.CheckUserLink(ds, out message))
+            if (!EodHelper.CheckUserLink(ds, out var message))
             {
                 protocol.AppendLine(message);
                 return result;
@@ -76,31 +75,28 @@ namespace Allabex.Svod.EOD.Models.Utils
                     File.Delete(path);
                 }
                 Func<string, string> attr = document.DocumentElement.GetAttribute;
-                var errors = new List<string>();
                 var form = DbHelper.Scalar(ds, "select link from forms where code = @p0", attr("form"));
                 if (form == null)
                 {
-                    errors.Add("не найдена форма " + attr("form"));
+                    protocol.AppendLine("Ошибка: не найдена форма " + attr("form"));
                 }
                 var organizationName = string.IsNullOrEmpty(inn) ? attr("organization") : string.Format("ИНН {0} ОКТМО {1}", inn, oktmo);
                 var organization = DbHelper.Scalar(ds, "select link from organizations where case when @p0 = '' then code = @p2 else inn = @p0 and (@p1 = '' or oktmo = @p1) end", inn ?? "", oktmo ?? "", attr("organization"));
                 if (organization == null)
                 {
-                    errors.Add("не найдена организация " + organizationName);
+                    protocol.AppendLine("Ошибка: не найдена организация " + organizationName);
                 }
                 var budget = attr("budget") == "" ? (object)0 : DbHelper.Scalar(ds, "select link from budgets where code = @p0", attr("budget"));
                 if (budget == null)
                 {
-                    errors.Add("не найден бюджет " + attr("budget"));
+                    protocol.AppendLine("Ошибка: не найден бюджет " + attr("budget"));
                 }
-                int periodType, periodNumber, year;
-                if (!int.TryParse(attr("periodType"), out periodType) | !int.TryParse(attr("periodNumber"), out periodNumber) | !int.TryParse(attr("year"), out year))
+                if (!int.TryParse(attr("periodType"), out var periodType) | !int.TryParse(attr("periodNumber"), out var periodNumber) | !int.TryParse(attr("year"), out var year))
                 {
-                    errors.Add("не указан период");
+                    protocol.AppendLine("Ошибка: не указан период");
                 }
-                if (errors.Count > 0)
+                if (protocol.Length > 0)
                 {
-                    errors.ForEach(e => protocol.AppendLine("Ошибка: " + e));
                     return result;
                 }
                 protocol.AppendLine(string.Format("Отчет {0}, организация {1}, период {2}-{3}-{4}", attr("form"), organizationName, periodType, periodNumber, year));
@@ -113,14 +109,14 @@ and coalesce(link_budget, 0) = @p2 and period_type = @p3 and period_number = @p4
                 {
                     var version = existing == null ? 1 : (int)existing["version"] + 1;
                     link = (int)DbHelper.Scalar(ds, @"insert into saved_forms (link_form, link_organization, link_budget, period_type, period_number, year, version, exchange_guid, link_user, src_description, signatures)
-values (@p0, @p1, nullif(@p2, 0), @p3, @p4, @p5, @p6, @p7, (select link from users where login = current_user), @p8, @p9) returning link",
+values (@p0, @p1, nullif(@p2, 0), @p3, @p4, @p5, @p6, @p7, (select link from users where login = current_user), nullif(@p8, ''), nullif(@p9, '')) returning link",
                         form, organization, budget, periodType, periodNumber, year, version, guid, srcDescription, signatures);
                     message = version == 1 ? "Отчет создан" : "Создана новая версия " + version;
                 }
                 else
                 {
                     link = (int)existing["link"];
-                    DbHelper.Execute(ds, "update saved_forms set exchange_guid = @p1, src_description = coalesce(@p2, src_description), signatures = coalesce(@p3, signatures) where link = @p0",
+                    DbHelper.Execute(ds, "update saved_forms set exchange_guid = @p1, src_description = coalesce(nullif(@p2, ''), src_description), signatures = coalesce(nullif(@p3, ''), signatures) where link = @p0",
                         link, guid, srcDescription, signatures);
                     message = "Отчет обновлен, версия " + existing["version"];
                 }
@@ -132,6 +128,7 @@ values (@p0, @p1, nullif(@p2, 0), @p3, @p4, @p5, @p6, @p7, (select link from use
                     cells = DbHelper.Table(ds, "select row_code || ':' || column_code, value from saved_form_cells where link_saved_form = @p0", link)
                         .Rows.Cast<DataRow>().ToDictionary(r => (string)r[0], r => r[1] as string);
                     var totals = new Dictionary<string, string>();
+                    var broken = false;
                     foreach (DataRow ratio in DbHelper.Table(ds, "select name, row_code || ':' || column_code, terms from control_ratios where link_form = @p0 order by link", form).Rows)
                     {
                         var cell = (string)ratio[1];
@@ -144,12 +141,16 @@ values (@p0, @p1, nullif(@p2, 0), @p3, @p4, @p5, @p6, @p7, (select link from use
                         }
                         else if (Value(cells, cell) != sum)
                         {
-                            readyStatus = false;
-                            status = null;
+                            broken = true;
                             protocol.AppendLine(string.Format("Нарушено контрольное соотношение \"{0}\": {1} = {2}, сумма {3} = {4}", ratio[0], cell, Value(cells, cell), string.Join(" + ", terms), sum));
                         }
                     }
                     SaveCells(ds, link, totals);
+                    if (broken && readyStatus)
+                    {
+                        protocol.AppendLine("Отчет не принят: нарушены контрольные соотношения");
+                        readyStatus = false;
+                    }
                 }
                 status = readyStatus ? 3 : status;
                 if (status != null)
@@ -173,9 +174,7 @@ on conflict (link_saved_form, row_code, column_code) do update set value = exclu
 
         private static decimal Value(Dictionary<string, string> cells, string cell)
         {
-            string value;
-            decimal result;
-            return cells.TryGetValue(cell, out value) && decimal.TryParse((value ?? "").Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out result) ? result : 0;
+            return cells.TryGetValue(cell, out var value) && decimal.TryParse((value ?? "").Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out var result) ? result : 0;
         }
     }
 
