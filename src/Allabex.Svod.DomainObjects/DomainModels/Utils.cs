@@ -75,9 +75,26 @@ namespace Allabex.Svod.DomainModels.Utils
                 new XElement("form", new XAttribute("code", r[0]), new XAttribute("name", r[1]), new XAttribute("version", r[2]))));
         }
     }
+
+    /// <summary>
+    /// Проверка лицензии комплекса: ключа нет, активация не выполняется
+    /// </summary>
     public static class LicenseHelper
     {
-        public static string ActivateSignature(DataSource dataSource, string signature) { return null; }
-        public static string CheckActivate(DataSource dataSource) { return null; }
+        /// <summary>
+        /// Активация подписью: ключа лицензии нет, подпись не принимается
+        /// </summary>
+        public static string ActivateSignature(DataSource dataSource, string signature)
+        {
+            return "Подпись не принята: ключ лицензии отсутствует";
+        }
+
+        /// <summary>
+        /// Состояние активации комплекса
+        /// </summary>
+        public static string CheckActivate(DataSource dataSource)
+        {
+            return SvodApplication.LicenseInfo == null ? "Комплекс не активирован" : "Комплекс активирован";
+        }
     }
 }
