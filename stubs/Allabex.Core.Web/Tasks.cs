@@ -59,6 +59,11 @@ namespace Allabex.Core.Tasks
             }
         }
 
+        public IEnumerable<string> Names
+        {
+            get { return m_tasks.Keys; }
+        }
+
         /// <summary>
         /// Регистрирует задачи сборок
         /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using Allabex.Core.DomainModels.Abstract;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+using Allabex.Svod.DomainModels.Abstract;
 
 namespace Allabex.Svod.DomainPresenters.Presenters
 {
@@ -8,6 +9,22 @@ namespace Allabex.Svod.DomainPresenters.Presenters
     {
         protected override Type ModelType { get { return typeof(TModel); } }
     }
-    public class MQPresenter : PresenterBase { }
+
+    /// <summary>
+    /// Экран MQ: общие настройки MQ_*
+    /// </summary>
+    public class MQPresenter : PresenterBase
+    {
+        protected override Type ModelType => typeof(MQModel);
+    }
+
+    public class MQModel : SimpleModelBase
+    {
+        public override void GetData()
+        {
+            Data = DbHelper.Query(DataSource, "select name, value from options where link_user is null and name like 'MQ\\_%' order by name");
+        }
+    }
+
     public class UserContactFormPresenter : PresenterBase { }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Data;
 using Allabex.Core.Data;
 using Allabex.Core.Tasks;
 
@@ -7,9 +5,12 @@ namespace Allabex.Svod.DomainModels.Abstract
 {
     public static partial class SaveDataModel
     {
+        /// <summary>
+        /// Сохраняет исключение в таблицу exceptions
+        /// </summary>
         public static void SaveException(TaskState state, DataSource dataSource, string subject, string description)
         {
-            throw new NotImplementedException("W1");
+            DbHelper.Execute(dataSource, "insert into exceptions (subject, description) values (@p0, @p1)", subject, description);
         }
     }
 }

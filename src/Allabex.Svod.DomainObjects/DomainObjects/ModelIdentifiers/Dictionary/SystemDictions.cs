@@ -7,6 +7,6 @@ namespace Allabex.Svod.DomainObjects.ModelIdentifiers.Dictionary.SystemDictions
     public class BaseDictionaryIdentifier : IOutcomeIdentifier
     {
         public BaseDictionaryOpenMode OpenMode { get; set; }
-        public Allabex.Svod.DomainModels.Dictionary.__Entity Entity { get; set; }
+        public Allabex.Svod.DomainModels.Dictionary.SvodEntity Entity { get; set; }
     }
 }
