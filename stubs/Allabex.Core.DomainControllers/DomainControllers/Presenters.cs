@@ -43,3 +43,17 @@ namespace Allabex.Meta.DomainControllers.Presenters
         }
     }
 }
+
+namespace Allabex.Core.DomainControllers.Presenters
+{
+    /// <summary>
+    /// Навигатор комплекса (заглушка платформы: открывает представление навигатора с маской комплекса)
+    /// </summary>
+    public class NavigatorPresenter : Allabex.Core.DomainControllers.Abstract.SimplePresenters.PresenterBase
+    {
+        public override string ViewName
+        {
+            get { return "NavigatorView " + ((Allabex.Core.DomainObjects.OutcomeIdentifiers.NavigatorIdentifier)OutcomeID).ComplexMask; }
+        }
+    }
+}
