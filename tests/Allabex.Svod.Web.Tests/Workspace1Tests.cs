@@ -1,4 +1,3 @@
-using Allabex.Core.Tasks;
 using Allabex.Core.Tracker;
 using Allabex.Core.Web.Ajax;
 using Allabex.Svod.DomainModels.Abstract;
@@ -22,13 +21,9 @@ namespace Allabex.Svod.Web.Tests
             LoadDataModel2.GetDictForms();
             SvodApplication.CurrentUser = new SvodUserInfo();
             SvodApplication.IsTestMode = true;
-            TaskProvider.Tasks.Register(new[] { GetType().Assembly });
             foreach (var s in "AB")
                 IssueTracker.Current.ReportIssue(new BundledIssue { UserMessage = u + s });
         }
-
-        [Task("W1.Task")]
-        public static TaskState T() { return null; }
 
         [Theory]
         [InlineData("ClearProfile", "Профиль удален\"")]
@@ -37,7 +32,7 @@ namespace Allabex.Svod.Web.Tests
         [InlineData("EditUserDetails", "{0}\",\"name\":\"Тест {0}\"")]
         [InlineData("OpenOptions", "{0}\",\"value\":\"b\"")]
         [InlineData("OpenSvodMonitor", "LOGIN\":\"{0}\"")]
-        [InlineData("OpenServiceMonitor", "W1.Task")]
+        [InlineData("OpenServiceMonitor", "Svod.SendMessageQuery")]
         [InlineData("OpenUserTemplate", "{0}A.*{0}B")]
         [InlineData("OpenIssuesList", "{0}A.*{0}B")]
         [InlineData("ClusterState", "SERVER")]
