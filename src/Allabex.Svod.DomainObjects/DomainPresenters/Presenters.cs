@@ -26,5 +26,8 @@ namespace Allabex.Svod.DomainPresenters.Presenters
         }
     }
 
-    public class UserContactFormPresenter : PresenterBase { }
+    public class UserContactFormPresenter : PresenterBase
+    {
+        protected override Type ModelType => typeof(Allabex.Svod.DomainModels.Desktop.UserContactFormModel);
+    }
 }
