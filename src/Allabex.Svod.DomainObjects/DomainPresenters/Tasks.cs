@@ -1,6 +1,10 @@
 using System;
 using System.Data;
 using Allabex.Core.Data;
+using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
+using Allabex.Svod.DomainModels.Dictionary;
+using Allabex.Svod.DomainObjects.ModelIdentifiers.Dictionary.SystemDictions;
+using Allabex.Svod.DomainPresenters.Presenters.Admin;
 using Allabex.Core.DomainModels.Abstract;
 using Allabex.Core.DomainModels.Storage;
 using Allabex.Core.Web.Ajax;
@@ -20,7 +24,17 @@ namespace Allabex.Svod.DomainPresenters.Tasks
             description.AttributeEditTable = attributes;
         }
     }
-    public static class NavigatorTasks { public static void OpenBaseDictionaryList(DataSource dataSource, Allabex.Core.__NullOnly p2, string dictionaryName) { } }
+    public static class NavigatorTasks
+    {
+        /// <summary>
+        /// Открывает список справочника-сущности
+        /// </summary>
+        public static void OpenBaseDictionaryList(DataSource dataSource, Allabex.Core.Tasks.TaskState state, string dictionaryName)
+        {
+            var identifier = new BaseDictionaryIdentifier { Entity = SvodEntityManagerModel.GetEntity(state, dataSource, dictionaryName) };
+            DomainProvider.ResolvePresenter<UserAdmPresenter>(dataSource, dictionaryName, identifier).BeginOpen();
+        }
+    }
     public static class SavedFormTasks
     {
         /// <summary>
