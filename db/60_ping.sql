@@ -1,4 +1,4 @@
--- Проверки сеанса (пинг)
+-- Проверки сеанса (пинг); отчеты на проверку и календарь бухгалтера - ws_report_checks, ws_planning_tasks (80_work2.sql)
 create table news (link serial primary key, link_user int not null references users on delete cascade, title text not null,
     is_operative boolean not null default false, is_read boolean not null default false);
 -- Расписание работы: вне всех интервалов сеанс завершается
@@ -15,7 +15,3 @@ create table timings (link serial primary key, name text not null, link_user int
     link_form int references forms, link_organization int references organizations, link_budget int references budgets,
     period_type int, period_number int, year int, link_group int, create_saved_forms int default 0, date_begin date not null default current_date);
 create table timing_attributes (link_timing int references timings on delete cascade, link_attribute int references attributes, value text);
-create table reports_for_check (link_saved_form int references saved_forms on delete cascade, link_user int references users on delete cascade);
--- Календарь бухгалтера: link_user null - всем; status 1 - выполнена
-create table planning_tasks (link serial primary key, name text not null, link_user int references users on delete cascade,
-    date date not null, status int not null default 0);

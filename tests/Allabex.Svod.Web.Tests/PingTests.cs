@@ -34,8 +34,8 @@ namespace Allabex.Svod.Web.Tests
 		[Theory]
 		[InlineData("insert into user_schedules values({0},localtime+'1h',localtime+'2h')", "Warn")]
 		[InlineData("insert into forced_logouts values('{1}','zq')", "zq")]
-		[InlineData("insert into planning_tasks values(default,'z',{0},current_date-1)", "Button2")]
-		[InlineData(F + ",s as(insert into saved_forms select nextval('saved_forms_link_seq'),f.link,o.link,null,3,1,2026,2 from f,o returning link)insert into reports_for_check select link,{0} from s;insert into options values('AUTO_CHECK_NEW_DOCUMENTS',{0},'true')", ": 1)")]
+		[InlineData("insert into ws_planning_tasks values(default,'z',{0},now()-'1d'::interval)", "Button2")]
+		[InlineData(F + ",s as(insert into saved_forms select nextval('saved_forms_link_seq'),f.link,o.link,null,3,1,2026,2 from f,o returning link)insert into ws_report_checks select link,{0} from s;insert into options values('AUTO_CHECK_NEW_DOCUMENTS',{0},'true')", ": 1)")]
 		[InlineData(null, "(1)")]
 		[InlineData(null, "NewsView")]
 		public void Check(string s, string m) => Assert.Contains(m, Ping(s, s == null ? N : null));

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Allabex.Core.Data;
 using Allabex.Core.Tasks;
-using Allabex.Svod.Utils.Utils;
 
 namespace Allabex.Svod.DomainModels.Abstract
 {
@@ -32,19 +31,16 @@ and not exists (select 1 from user_schedules where link_user = {Me} and localtim
         /// </summary>
         public static DataSet CheckReportsOnStart(TaskState state, DataSource dataSource)
         {
-            var result = DbHelper.Query(dataSource, $@"select t.*, t.link as link_timing, t.link as link_timing_form, t.name as timing_name,
+            return DbHelper.Query(dataSource, $@"select t.*, t.link as link_timing, t.link as link_timing_form, t.name as timing_name,
 f.code as form_code, o.name as organization_name, b.name as budget_name, s.link as link_saved_form, (s.link is not null)::int as status,
 (not exists (select 1 from saved_form_cells where link_saved_form = s.link))::int as is_empty,
 exists (select 1 from timing_attributes where link_timing = t.link) as has_attributes
 from timings t join forms f on f.link = t.link_form join organizations o on o.link = t.link_organization join budgets b on b.link = t.link_budget
 left join lateral (select link from saved_forms where (link_form, link_organization, link_budget, period_type, period_number, year)
  = (t.link_form, t.link_organization, t.link_budget, t.period_type, t.period_number, t.year) order by version desc limit 1) s on true
-where t.link_user = {Me} and t.date_begin <= current_date");
-            var attributes = DbHelper.Table(dataSource, $@"select a.*, a.link_timing as link_timing_form, t.link_form
+where t.link_user = {Me} and t.date_begin <= current_date;
+select a.*, a.link_timing as link_timing_form, t.link_form
 from timing_attributes a join timings t on t.link = a.link_timing where t.link_user = {Me}");
-            attributes.TableName = "attributes";
-            result.SafetyAddTable(attributes);
-            return result;
         }
 
         public static DataSet GetDictAttributes(TaskState state, DataSource dataSource)
@@ -62,8 +58,8 @@ from timing_attributes a join timings t on t.link = a.link_timing where t.link_u
         /// </summary>
         public static int GetPlanningStatus(TaskState state, DataSource dataSource)
         {
-            return Convert.ToInt32(DbHelper.Scalar(dataSource, $@"select coalesce(max(case when date < current_date then 2 when date <= current_date + 1 then 1 else 0 end), 0)
-from planning_tasks where status = 0 and (link_user is null or link_user = {Me})"));
+            return Convert.ToInt32(DbHelper.Scalar(dataSource, $@"select coalesce(max(case when due_date < now() then 2 when due_date < now() + interval '1 day' then 1 else 0 end), 0)
+from ws_planning_tasks where status = 0 and (link_user is null or link_user = {Me})"));
         }
 
         /// <summary>
@@ -71,7 +67,7 @@ from planning_tasks where status = 0 and (link_user is null or link_user = {Me})
         /// </summary>
         public static int GetDocumentsForCheckCount()
         {
-            return Convert.ToInt32(DbHelper.Scalar(null, $@"select count(*) from reports_for_check c join saved_forms s on s.link = c.link_saved_form
+            return Convert.ToInt32(DbHelper.Scalar(null, $@"select count(*) from ws_report_checks c join saved_forms s on s.link = c.link_saved_form
 where s.status = 2 and c.link_user = {Me}"));
         }
     }
