@@ -12,73 +12,73 @@ using Allabex.Core.DomainModels.Abstract;
 
 namespace Allabex.Svod.DomainModels
 {
-    /// <summary>
-    /// Источники данных: основная БД (0) и БД таблицы data_sources под тем же логином
-    /// </summary>
-    [Serializable]
-    public class SvodDataSourcesMap
-    {
-        public Dictionary<int, DataSource> AllDataSources { get; } = new Dictionary<int, DataSource>();
+	/// <summary>
+	/// Источники данных: основная БД (0) и БД таблицы data_sources под тем же логином
+	/// </summary>
+	[Serializable]
+	public class SvodDataSourcesMap
+	{
+		public Dictionary<int, DataSource> AllDataSources { get; } = new Dictionary<int, DataSource>();
 
-        public void Fill(Allabex.Core.Tasks.TaskState state = null, DataSource dataSource = null, bool withMain = true)
-        {
-            var main = dataSource ?? ApplicationContext.Current.MainDataSource;
-            if (withMain)
-            {
-                AllDataSources[0] = main;
-            }
-            foreach (DataRow row in DbHelper.Table(main, "select link, server, database_name from data_sources").Rows)
-            {
-                var source = (DataSource)main.Clone();
-                source.Id = (int)row[0];
-                source.Connection.Server = (string)row[1];
-                source.Connection.DataBase = (string)row[2];
-                AllDataSources[source.Id] = source;
-            }
-        }
-    }
-    /// <summary>
-    /// Вход пользователя в комплекс: сведения о пользователе из таблицы users по логину соединения
-    /// </summary>
-    public class SvodAuthenticationModel : SimpleModelBase
-    {
-        /// <summary>
-        /// Восстанавливает пользователя сессии и его настройки
-        /// </summary>
-        public static void SetUserOptions()
-        {
-            SimpleModelProvider.ResolveModel<SvodAuthenticationModel>().Login();
-            var options = LoadDataModel2.GetCalculatedOptionsValues(null, null, "AUTO_CHECK_NEW_DOCUMENTS");
-            SvodApplication.CurrentUser.AutoCheckNewDocuments = SvodOptionsModel.GetValue(options, "AUTO_CHECK_NEW_DOCUMENTS", false);
-        }
+		public void Fill(Allabex.Core.Tasks.TaskState state = null, DataSource dataSource = null, bool withMain = true)
+		{
+			var main = dataSource ?? ApplicationContext.Current.MainDataSource;
+			if (withMain)
+			{
+				AllDataSources[0] = main;
+			}
+			foreach (DataRow row in DbHelper.Table(main, "select link, server, database_name from data_sources").Rows)
+			{
+				var source = (DataSource)main.Clone();
+				source.Id = (int)row[0];
+				source.Connection.Server = (string)row[1];
+				source.Connection.DataBase = (string)row[2];
+				AllDataSources[source.Id] = source;
+			}
+		}
+	}
+	/// <summary>
+	/// Вход пользователя в комплекс: сведения о пользователе из таблицы users по логину соединения
+	/// </summary>
+	public class SvodAuthenticationModel : SimpleModelBase
+	{
+		/// <summary>
+		/// Восстанавливает пользователя сессии и его настройки
+		/// </summary>
+		public static void SetUserOptions()
+		{
+			SimpleModelProvider.ResolveModel<SvodAuthenticationModel>().Login();
+			var options = LoadDataModel2.GetCalculatedOptionsValues(null, null, "AUTO_CHECK_NEW_DOCUMENTS");
+			SvodApplication.CurrentUser.AutoCheckNewDocuments = SvodOptionsModel.GetValue(options, "AUTO_CHECK_NEW_DOCUMENTS", false);
+		}
 
-        /// <summary>
-        /// Распределенная БД: подставляет БД пользователя (users.database_name)
-        /// </summary>
-        public static void TrySubstituteDatabase(AuthorizeEventArgs e)
-        {
-            var database = DbHelper.Scalar(null, "select database_name from users where login = @p0", e.UserName) as string;
-            if (!string.IsNullOrEmpty(database))
-            {
-                e.DataBase = database;
-            }
-        }
+		/// <summary>
+		/// Распределенная БД: подставляет БД пользователя (users.database_name)
+		/// </summary>
+		public static void TrySubstituteDatabase(AuthorizeEventArgs e)
+		{
+			var database = DbHelper.Scalar(null, "select database_name from users where login = @p0", e.UserName) as string;
+			if (!string.IsNullOrEmpty(database))
+			{
+				e.DataBase = database;
+			}
+		}
 
-        public void Login()
-        {
-            var user = DbHelper.Table(DataSource, "select link, is_admin, database_type from users where login = current_user");
-            SvodApplication.CurrentUser = new SvodUserInfo
-            {
-                Login = DataSource.Connection.UserName,
-                UserLink = user.Rows.Count == 0 ? 0 : (int)user.Rows[0]["link"],
-                IsAdministrator = user.Rows.Count > 0 && (bool)user.Rows[0]["is_admin"],
-                DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central
-            };
-        }
+		public void Login()
+		{
+			var user = DbHelper.Table(DataSource, "select link, is_admin, database_type from users where login = current_user");
+			SvodApplication.CurrentUser = new SvodUserInfo
+			{
+				Login = DataSource.Connection.UserName,
+				UserLink = user.Rows.Count == 0 ? 0 : (int)user.Rows[0]["link"],
+				IsAdministrator = user.Rows.Count > 0 && (bool)user.Rows[0]["is_admin"],
+				DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central
+			};
+		}
 
-        public void Logout()
-        {
-            SvodApplication.CurrentUser = null;
-        }
-    }
+		public void Logout()
+		{
+			SvodApplication.CurrentUser = null;
+		}
+	}
 }

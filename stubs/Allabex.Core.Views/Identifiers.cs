@@ -2,8 +2,8 @@ using System;
 
 namespace Allabex.Core.Identifiers
 {
-    public interface IOutcomeIdentifier { }
-    public class EntityIdentifier { public EntityIdentifier(string id) { } }
-    public class EmptyIdentifier : IOutcomeIdentifier { }
-    public class ViewContextIdentifier { }
+	public interface IOutcomeIdentifier { }
+	public class EntityIdentifier { public EntityIdentifier(string id) { } }
+	public class EmptyIdentifier : IOutcomeIdentifier { }
+	public class ViewContextIdentifier { }
 }

@@ -3,11 +3,11 @@ using System.Reflection;
 
 namespace Allabex.Core.Reflection
 {
-    public static class ReflectionHelper
-    {
-        public static Assembly GetAssembly(string name)
-        {
-            return Assembly.Load(name);
-        }
-    }
+	public static class ReflectionHelper
+	{
+		public static Assembly GetAssembly(string name)
+		{
+			return Assembly.Load(name);
+		}
+	}
 }

@@ -3,27 +3,27 @@ using System.Collections.Generic;
 
 namespace Allabex.Core.Tree
 {
-    public class NodeTree<T>
-    {
-        public static NodeTreeProvider<T> Provider { get; } = new NodeTreeProvider<T>();
+	public class NodeTree<T>
+	{
+		public static NodeTreeProvider<T> Provider { get; } = new NodeTreeProvider<T>();
 
-        public T Value { get; set; }
+		public T Value { get; set; }
 
-        public List<NodeTree<T>> Children { get; } = new List<NodeTree<T>>();
+		public List<NodeTree<T>> Children { get; } = new List<NodeTree<T>>();
 
-        public NodeTree<T> AddChild(T item)
-        {
-            var child = new NodeTree<T> { Value = item };
-            Children.Add(child);
-            return child;
-        }
-    }
+		public NodeTree<T> AddChild(T item)
+		{
+			var child = new NodeTree<T> { Value = item };
+			Children.Add(child);
+			return child;
+		}
+	}
 
-    public class NodeTreeProvider<T>
-    {
-        public NodeTree<T> NewTree()
-        {
-            return new NodeTree<T>();
-        }
-    }
+	public class NodeTreeProvider<T>
+	{
+		public NodeTree<T> NewTree()
+		{
+			return new NodeTree<T>();
+		}
+	}
 }

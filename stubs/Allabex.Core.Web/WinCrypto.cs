@@ -3,6 +3,6 @@ using System;
 
 namespace Allabex.Core.WinCrypto
 {
-    public class WinCryptoService { }
-    public class CryptoModuleService { }
+	public class WinCryptoService { }
+	public class CryptoModuleService { }
 }

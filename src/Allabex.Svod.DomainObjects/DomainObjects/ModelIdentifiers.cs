@@ -3,5 +3,5 @@ using Allabex.Core.Identifiers;
 
 namespace Allabex.Svod.DomainObjects.ModelIdentifiers
 {
-    public class MQIdentifier : IOutcomeIdentifier { }
+	public class MQIdentifier : IOutcomeIdentifier { }
 }

@@ -6,13 +6,13 @@ using Allabex.Core.Data.Client;
 
 namespace Allabex.Core.Chips.Oracle
 {
-    public class OracleAccess : DbAccess
-    {
-        public override DataSourceTypes DataSourceType { get { return DataSourceTypes.Oracle; } }
+	public class OracleAccess : DbAccess
+	{
+		public override DataSourceTypes DataSourceType { get { return DataSourceTypes.Oracle; } }
 
-        public override DbConnection CreateConnection(ConnectionSettings settings)
-        {
-            throw new NotSupportedException("Клиент Oracle не установлен");
-        }
-    }
+		public override DbConnection CreateConnection(ConnectionSettings settings)
+		{
+			throw new NotSupportedException("Клиент Oracle не установлен");
+		}
+	}
 }

@@ -2,15 +2,15 @@ using System;
 
 namespace Allabex.Core.DomainObjects.Nodes
 {
-    public interface INavigationItem { }
-    public enum UINodeStyle { Splitter }
-    public class ToolbarNode : INavigationItem
-    {
-        public string Code { get; set; }
-        public string Name { get; set; }
-        public string ParentCode { get; set; }
-        public string PluginName { get; set; }
-        public string PluginNameWeb { get; set; }
-        public UINodeStyle NodeStyle { get; set; }
-    }
+	public interface INavigationItem { }
+	public enum UINodeStyle { Splitter }
+	public class ToolbarNode : INavigationItem
+	{
+		public string Code { get; set; }
+		public string Name { get; set; }
+		public string ParentCode { get; set; }
+		public string PluginName { get; set; }
+		public string PluginNameWeb { get; set; }
+		public UINodeStyle NodeStyle { get; set; }
+	}
 }

@@ -2,15 +2,15 @@ using System;
 
 namespace Allabex.Core.DomainObjects.OutcomeIdentifiers
 {
-    public class NavigationTreeOutcome { public Allabex.Core.Tree.NodeTree<Allabex.Core.DomainObjects.Nodes.INavigationItem> Tree { get; set; } }
-    public class NavigatorIdentifier : Allabex.Core.Identifiers.IOutcomeIdentifier
-    {
-        public NavigatorIdentifier(string complexMask, string userName)
-        {
-            ComplexMask = complexMask;
-        }
+	public class NavigationTreeOutcome { public Allabex.Core.Tree.NodeTree<Allabex.Core.DomainObjects.Nodes.INavigationItem> Tree { get; set; } }
+	public class NavigatorIdentifier : Allabex.Core.Identifiers.IOutcomeIdentifier
+	{
+		public NavigatorIdentifier(string complexMask, string userName)
+		{
+			ComplexMask = complexMask;
+		}
 
-        public string ComplexMask { get; private set; }
-        public bool LoadExtData { get; set; }
-    }
+		public string ComplexMask { get; private set; }
+		public bool LoadExtData { get; set; }
+	}
 }

@@ -3,5 +3,5 @@ using Allabex.Core.DomainModels.Abstract;
 
 namespace Allabex.Svod.DomainModels.Options.Reporting
 {
-    public class PrintOptionsModel : SimpleModelBase { }
+	public class PrintOptionsModel : SimpleModelBase { }
 }

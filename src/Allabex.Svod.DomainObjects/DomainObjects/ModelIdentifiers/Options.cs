@@ -3,5 +3,5 @@ using Allabex.Core.Identifiers;
 
 namespace Allabex.Svod.DomainObjects.ModelIdentifiers.Options
 {
-    public class SvodOptionsIdentifier : IOutcomeIdentifier { public int UserLink { get; set; } }
+	public class SvodOptionsIdentifier : IOutcomeIdentifier { public int UserLink { get; set; } }
 }

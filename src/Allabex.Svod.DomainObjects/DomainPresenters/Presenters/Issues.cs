@@ -6,16 +6,16 @@ using Allabex.Core.Tracker;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Issues
 {
-    public class IssuesListPresenter : PresenterBase
-    {
-        protected override Type ModelType => typeof(IssuesListModel);
-    }
+	public class IssuesListPresenter : PresenterBase
+	{
+		protected override Type ModelType => typeof(IssuesListModel);
+	}
 
-    public class IssuesListModel : SimpleModelBase
-    {
-        public override void GetData()
-        {
-            (Data = new DataSet()).Tables.Add(IssueTracker.Current.GetIssues());
-        }
-    }
+	public class IssuesListModel : SimpleModelBase
+	{
+		public override void GetData()
+		{
+			(Data = new DataSet()).Tables.Add(IssueTracker.Current.GetIssues());
+		}
+	}
 }

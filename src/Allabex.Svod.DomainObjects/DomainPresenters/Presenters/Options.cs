@@ -6,19 +6,19 @@ using Allabex.Svod.DomainObjects.ModelIdentifiers.Options;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.Options
 {
-    /// <summary>
-    /// Настройки: значение пользователя, иначе общее
-    /// </summary>
-    public class SvodOptionsPresenter : PresenterBase
-    {
-        protected override Type ModelType => typeof(UserOptionsModel);
-    }
+	/// <summary>
+	/// Настройки: значение пользователя, иначе общее
+	/// </summary>
+	public class SvodOptionsPresenter : PresenterBase
+	{
+		protected override Type ModelType => typeof(UserOptionsModel);
+	}
 
-    public class UserOptionsModel : SimpleModelBase
-    {
-        public override void GetData()
-        {
-            Data = DbHelper.Query(DataSource, "select distinct on (name) name, value from options where link_user is null or link_user = @p0 order by name, link_user", ((SvodOptionsIdentifier)OutcomeID).UserLink);
-        }
-    }
+	public class UserOptionsModel : SimpleModelBase
+	{
+		public override void GetData()
+		{
+			Data = DbHelper.Query(DataSource, "select distinct on (name) name, value from options where link_user is null or link_user = @p0 order by name, link_user", ((SvodOptionsIdentifier)OutcomeID).UserLink);
+		}
+	}
 }

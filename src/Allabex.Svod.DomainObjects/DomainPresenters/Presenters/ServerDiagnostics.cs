@@ -3,8 +3,8 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Svod.DomainPresenters.Presenters.ServerDiagnostics
 {
-    public class ServerDiagnosticsPresenter : PresenterBase
-    {
-        protected override Type ModelType => typeof(Allabex.Svod.DomainModels.Desktop.ServerDiagnosticsModel);
-    }
+	public class ServerDiagnosticsPresenter : PresenterBase
+	{
+		protected override Type ModelType => typeof(Allabex.Svod.DomainModels.Desktop.ServerDiagnosticsModel);
+	}
 }

@@ -2,6 +2,6 @@ using System;
 
 namespace Allabex.Svod.Views.UI.Planner
 {
-    public interface IPlanningTasksView { }
-    public interface INotCreatedReportsShowView { }
+	public interface IPlanningTasksView { }
+	public interface INotCreatedReportsShowView { }
 }

@@ -3,6 +3,6 @@ using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 
 namespace Allabex.Meta.DomainControllers.Presenters.BPMS
 {
-    public class BPMSPresenter : PresenterBase { }
-    public class BPMSTreePresenter : PresenterBase { }
+	public class BPMSPresenter : PresenterBase { }
+	public class BPMSTreePresenter : PresenterBase { }
 }

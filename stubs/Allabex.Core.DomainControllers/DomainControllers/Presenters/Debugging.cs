@@ -7,23 +7,23 @@ using Allabex.Core.DomainModels.Storage;
 
 namespace Allabex.Core.DomainControllers.Presenters.Debugging
 {
-    public class ModelStorageMonitorPresenter : PresenterBase
-    {
-        protected override Type ModelType => typeof(ModelStorageMonitorModel);
-    }
+	public class ModelStorageMonitorPresenter : PresenterBase
+	{
+		protected override Type ModelType => typeof(ModelStorageMonitorModel);
+	}
 
-    public class ModelStorageMonitorModel : SimpleModelBase
-    {
-        public override void GetData()
-        {
-            Data = new DataSet();
-            var table = Data.Tables.Add();
-            table.Columns.Add("MODEL");
-            table.Columns.Add("IDENTIFIER");
-            foreach (var key in ModelSeeker.FindModelKeys<object>())
-            {
-                table.Rows.Add(ModelSeeker.FindModel<object>(key).GetType().Name, key.OutcomeID?.ToString());
-            }
-        }
-    }
+	public class ModelStorageMonitorModel : SimpleModelBase
+	{
+		public override void GetData()
+		{
+			Data = new DataSet();
+			var table = Data.Tables.Add();
+			table.Columns.Add("MODEL");
+			table.Columns.Add("IDENTIFIER");
+			foreach (var key in ModelSeeker.FindModelKeys<object>())
+			{
+				table.Rows.Add(ModelSeeker.FindModel<object>(key).GetType().Name, key.OutcomeID?.ToString());
+			}
+		}
+	}
 }

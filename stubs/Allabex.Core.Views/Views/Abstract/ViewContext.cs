@@ -2,5 +2,5 @@ using System;
 
 namespace Allabex.Core.Views.Abstract.ViewContext
 {
-    public class ViewContextOverride { public Allabex.Core.Views.Abstract.Frame.FrameInfo.FrameInfo FrameInfo { get; set; } }
+	public class ViewContextOverride { public Allabex.Core.Views.Abstract.Frame.FrameInfo.FrameInfo FrameInfo { get; set; } }
 }

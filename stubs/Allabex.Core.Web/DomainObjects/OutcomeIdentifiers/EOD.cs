@@ -2,16 +2,16 @@ using System;
 
 namespace Allabex.Core.DomainObjects.OutcomeIdentifiers.EOD
 {
-    /// <summary>
-    /// Тип документа ЭОД приложения
-    /// </summary>
-    public static class EODDocumentResolver
-    {
-        public static Type DocumentType { get; private set; }
+	/// <summary>
+	/// Тип документа ЭОД приложения
+	/// </summary>
+	public static class EODDocumentResolver
+	{
+		public static Type DocumentType { get; private set; }
 
-        public static void SetEODDocumentType(Type documentType)
-        {
-            DocumentType = documentType;
-        }
-    }
+		public static void SetEODDocumentType(Type documentType)
+		{
+			DocumentType = documentType;
+		}
+	}
 }

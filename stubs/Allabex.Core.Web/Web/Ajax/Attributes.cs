@@ -2,6 +2,6 @@ using System;
 
 namespace Allabex.Core.Web.Ajax.Attributes
 {
-    [AttributeUsage(AttributeTargets.Method)]
-    public class AjaxMethodAttribute : Attribute { public bool RequireSaveData { get; set; } }
+	[AttributeUsage(AttributeTargets.Method)]
+	public class AjaxMethodAttribute : Attribute { public bool RequireSaveData { get; set; } }
 }

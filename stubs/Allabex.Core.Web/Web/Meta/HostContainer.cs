@@ -2,5 +2,5 @@ using System;
 
 namespace Allabex.Core.Web.Meta.HostContainer
 {
-    public class WebHostContainerStylist : Allabex.Core.Views.Abstract.HostContainer.Style.HostContainerStylist { }
+	public class WebHostContainerStylist : Allabex.Core.Views.Abstract.HostContainer.Style.HostContainerStylist { }
 }

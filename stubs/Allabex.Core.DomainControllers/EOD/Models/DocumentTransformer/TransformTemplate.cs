@@ -2,5 +2,5 @@ using System;
 
 namespace Allabex.Core.EOD.Models.DocumentTransformer.TransformTemplate
 {
-    public interface IDocumentEditSchemaModelExtender { }
+	public interface IDocumentEditSchemaModelExtender { }
 }

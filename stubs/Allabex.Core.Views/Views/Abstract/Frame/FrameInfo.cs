@@ -2,5 +2,5 @@ using System;
 
 namespace Allabex.Core.Views.Abstract.Frame.FrameInfo
 {
-    public class FrameInfo { public string Text { get; set; } public Allabex.Core.ResourceProvider.Icon Icon { get; set; } }
+	public class FrameInfo { public string Text { get; set; } public Allabex.Core.ResourceProvider.Icon Icon { get; set; } }
 }
