@@ -23,7 +23,7 @@ public class Workspace2Tests
 		k.CommandText = $@"insert into forms(code, name) values('{U}', '{U}'); insert into organizations(name) values('o');
 insert into saved_forms(link_form, link_organization, period_type, period_number, year) select currval('forms_link_seq'), currval('organizations_link_seq'), 1, 1, 1 from generate_series(1, 2);
 insert into ws_report_checks select s.link, u.link from saved_forms s, users u where link_form = currval('forms_link_seq') and login = '{U}';
-insert into ws_news(title) values('{U}'), ('{U}'); insert into ws_events_log(event) values('{U}'), ('{U}');
+insert into news(link_user, title) select link, login from users, generate_series(1, 2) where login = '{U}'; insert into ws_events_log(event) values('{U}'), ('{U}');
 insert into ws_planning_tasks(name, link_user, due_date) select login, link, now() from users, generate_series(1, 2) where login = '{U}';
 insert into options select 'REPORTS_CALENDAR_AT_END', link, '1' from users where login = '{U}'; select currval('saved_forms_link_seq')::int";
 		F = (int)k.ExecuteScalar();

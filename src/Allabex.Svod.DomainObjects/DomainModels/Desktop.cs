@@ -19,7 +19,8 @@ namespace Allabex.Svod.DomainModels.Desktop
 
 	public class SocialNewsModel : QueryModel
 	{
-		protected override string Sql => @"select title as ""TITLE"", text as ""TEXT"", author as ""AUTHOR"", news_date as ""DATE"" from ws_news order by 4 desc";
+		protected override string Sql => @"select n.title as ""TITLE"", n.is_operative as ""OPERATIVE"", n.is_read as ""READ"" from news n
+join users u on u.link = n.link_user where u.login = current_user order by n.link desc";
 	}
 
 	public class EventsLogModel : QueryModel

@@ -28,6 +28,16 @@ namespace Allabex.Svod.DomainModels.News
 where not is_read and (is_operative or not @p0) and (@p1 = 0 or link_user = @p1) group by link_user", id.CheckOperative, id.UserLink);
 		}
 
+		/// <summary>
+		/// Непрочитанные (оперативные, если задано) новости пользователя
+		/// </summary>
+		public override void GetData()
+		{
+			var id = (NewsIdentifier)OutcomeID;
+			Data = DbHelper.Query(DataSource, @"select title as ""TITLE"", is_operative as ""OPERATIVE"" from news
+where not is_read and (is_operative or not @p0) and link_user = @p1 order by link desc", id.CheckOperative, id.UserLink);
+		}
+
 		public bool CheckNews()
 		{
 			return GetNewsCountForAllUsers().Tables[0].Rows.Count > 0;
