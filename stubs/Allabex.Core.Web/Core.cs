@@ -11,11 +11,6 @@ using Allabex.Core.Data;
 namespace Allabex.Core
 {
 	/// <summary>
-	/// Тип, которым помечен аргумент, всегда передаваемый как null (TaskState в продукте)
-	/// </summary>
-	public class __NullOnly { }
-
-	/// <summary>
 	/// Контекст приложения: сессия текущего пользователя, соединение, основная БД
 	/// </summary>
 	public class ApplicationContext
@@ -66,7 +61,7 @@ namespace Allabex.Core
 
 		public string ApplicationVersion
 		{
-			get { return (ConfigurationManager.AppSettings["ApplicationVersion"] ?? typeof(ApplicationContext).Assembly.GetName().Version.ToString()); }
+			get { return (Web.PlatformGlobal.Current != null ? Web.PlatformGlobal.Current.WebAssembly : typeof(ApplicationContext).Assembly).GetName().Version.ToString(); }
 		}
 
 		public string UserName

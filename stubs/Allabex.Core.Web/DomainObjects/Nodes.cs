@@ -3,7 +3,7 @@ using System;
 namespace Allabex.Core.DomainObjects.Nodes
 {
 	public interface INavigationItem { }
-	public enum UINodeStyle { Splitter }
+	public enum UINodeStyle { Item, Splitter }
 	public class ToolbarNode : INavigationItem
 	{
 		public string Code { get; set; }

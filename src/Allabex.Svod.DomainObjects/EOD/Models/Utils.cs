@@ -37,7 +37,7 @@ namespace Allabex.Svod.EOD.Models.Utils
 		/// <summary>
 		/// Загрузка из 1С: организация по ИНН и ОКТМО
 		/// </summary>
-		public static ImportResult ImportAndGetProtocol(DataSource dataSource, string data, string inn, string oktmo, string signature, bool checkks, int newVersion, bool readyStatus, bool calc, string tempPath, string s1, string s2, string s3, Allabex.Core.__NullOnly o)
+		public static ImportResult ImportAndGetProtocol(DataSource dataSource, string data, string inn, string oktmo, string signature, bool checkks, int newVersion, bool readyStatus, bool calc, string tempPath, string s1, string s2, string s3, Allabex.Core.Tasks.TaskState state)
 		{
 			return Import(dataSource, data, inn, oktmo, signature, checkks, newVersion, readyStatus, calc, tempPath, s1 + s2 + s3, null);
 		}
