@@ -1,7 +1,5 @@
 using System.Linq;
-using Allabex.Core.Security;
 using Allabex.Core.Views.Abstract.Frame;
-using Allabex.Svod.Utils;
 using Xunit;
 
 namespace Allabex.Svod.Web.Tests
@@ -12,9 +10,7 @@ namespace Allabex.Svod.Web.Tests
 		public void WorkspaceOpensTheNavigatorImportantNewsAndCriticalPlanningTasks()
 		{
 			var login = InProcess.CreateUser(false);
-			InProcess.Session(login);
-			SvodApplication.IsTestMode = true;
-			InProcess.Global.OnLoggedIn(new AuthorizeEventArgs(login, "pw"), false);
+			InProcess.SignIn(login);
 			var views = new ContainerViewInfoList();
 			InProcess.Global.OnPopulateDefaultViews(FrameType.Web, DefaultViewType.Initial, views);
 			InProcess.Global.OnPopulateDefaultViews(FrameType.Frameset, DefaultViewType.Additional, views);

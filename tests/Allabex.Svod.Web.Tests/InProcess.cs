@@ -61,5 +61,15 @@ namespace Allabex.Svod.Web.Tests
 			ApplicationContext.Current.UserName = login;
 			AjaxMethodResult.Reset();
 		}
+
+		/// <summary>
+		/// Вход за проверкой лицензии (режим тестирования): сессия и OnLoggedIn приложения
+		/// </summary>
+		public static void SignIn(string login)
+		{
+			Session(login);
+			Allabex.Svod.Utils.SvodApplication.IsTestMode = true;
+			Global.OnLoggedIn(new Allabex.Core.Security.AuthorizeEventArgs(login, "pw"), false);
+		}
 	}
 }

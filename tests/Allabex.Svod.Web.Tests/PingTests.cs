@@ -21,9 +21,7 @@ namespace Allabex.Svod.Web.Tests
 
 		static string Ping(string s, string u = null)
 		{
-			InProcess.Session(u = u ?? User(s));
-			SvodAuthenticationModel.SetUserOptions();
-			SvodApplication.IsTestMode = true;
+			InProcess.SignIn(u = u ?? User(s));
 			InProcess.Global.OnPingSession();
 			return string.Join("|", AjaxMethodResult.Current.Messages.Select(m => m.Name + string.Concat(m.Args)));
 		}

@@ -29,9 +29,7 @@ namespace Allabex.Svod.Web.Tests
 		public void LoggedInBehindTheLicenceCheckFillsTheUserAndRefusesAnUnregisteredLogin()
 		{
 			var login = InProcess.CreateUser(true);
-			InProcess.Session(login);
-			SvodApplication.IsTestMode = true;
-			InProcess.Global.OnLoggedIn(new AuthorizeEventArgs(login, "pw"), false);
+			InProcess.SignIn(login);
 			Assert.True(SvodApplication.CurrentUser.UserLink > 0 && SvodApplication.CurrentUser.IsAdministrator);
 
 			var stranger = InProcess.CreateUser(false, false);
@@ -47,9 +45,7 @@ namespace Allabex.Svod.Web.Tests
 		public void ToolbarHasTheMenusOfTheUser(bool admin, string code)
 		{
 			var login = InProcess.CreateUser(admin);
-			InProcess.Session(login);
-			SvodApplication.IsTestMode = true;
-			InProcess.Global.OnLoggedIn(new AuthorizeEventArgs(login, "pw"), false);
+			InProcess.SignIn(login);
 			var codes = InProcess.Global.Toolbar.Tree.Children.SelectMany(m => m.Children).Select(n => ((ToolbarNode)n.Value).Code).ToList();
 			Assert.Contains(code, codes);
 			Assert.Equal(admin, codes.Contains("MENU_SETTINGS_USER_TEMPLATE") || codes.Contains("MENU_SERVICE_SVOD_MONITOR"));
