@@ -43,13 +43,11 @@ namespace Allabex.Svod.DomainModels
 	public class SvodAuthenticationModel : SimpleModelBase
 	{
 		/// <summary>
-		/// Восстанавливает пользователя сессии и его настройки
+		/// Восстанавливает пользователя сессии с его настройками
 		/// </summary>
 		public static void SetUserOptions()
 		{
 			SimpleModelProvider.ResolveModel<SvodAuthenticationModel>().Login();
-			var options = LoadDataModel2.GetCalculatedOptionsValues(null, null, "AUTO_CHECK_NEW_DOCUMENTS");
-			SvodApplication.CurrentUser.AutoCheckNewDocuments = SvodOptionsModel.GetValue(options, "AUTO_CHECK_NEW_DOCUMENTS", false);
 		}
 
 		/// <summary>
@@ -64,6 +62,9 @@ namespace Allabex.Svod.DomainModels
 			}
 		}
 
+		/// <summary>
+		/// Пользователь сессии и его настройки
+		/// </summary>
 		public void Login()
 		{
 			var user = DbHelper.Table(DataSource, "select link, is_admin, database_type from users where login = current_user");
@@ -72,7 +73,8 @@ namespace Allabex.Svod.DomainModels
 				Login = DataSource.Connection.UserName,
 				UserLink = user.Rows.Count == 0 ? 0 : (int)user.Rows[0]["link"],
 				IsAdministrator = user.Rows.Count > 0 && (bool)user.Rows[0]["is_admin"],
-				DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central
+				DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central,
+				AutoCheckNewDocuments = SvodOptionsModel.GetValue(LoadDataModel2.GetCalculatedOptionsValues(null, DataSource, "AUTO_CHECK_NEW_DOCUMENTS"), "AUTO_CHECK_NEW_DOCUMENTS", false)
 			};
 		}
 
