@@ -78,3 +78,8 @@ create table saved_form_cells (
     value text,
     primary key (link_saved_form, row_code, column_code)
 );
+
+-- Справочники для первых отчетов (примеры README)
+insert into forms (code, name, version, period_type) values ('F001', 'Баланс учреждения', 1, 3);
+insert into organizations (code, name, inn, oktmo) values ('ORG1', 'ГБУ "Пример"', '7701000001', '45000000');
+insert into budgets (code, name) values ('B1', 'Бюджет субъекта');

@@ -7,3 +7,5 @@ create table control_ratios (
     column_code text not null,
     terms text[] not null
 );
+insert into control_ratios (link_form, name, row_code, column_code, terms)
+select link, 'Итого', '030', '1', '{010:1,020:1}' from forms where code = 'F001';
