@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Identifiers: идентификаторы сущностей, результатов и контекста представления.
 using System;
 
 namespace Allabex.Core.Identifiers

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Security: данные входа, службы подписи и шифрование AES (ключ CryptoKey).
 using System;
 using System.Configuration;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Meta.DomainControllers.Models: расширитель модели схемы редактирования документа (регистрируется в Unity).
 using System;
 
 namespace Allabex.Meta.DomainControllers.Models

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.DomainModels.Storage: общее хранилище наборов данных в памяти процесса.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

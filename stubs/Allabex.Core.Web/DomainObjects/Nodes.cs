@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.DomainObjects.Nodes: узлы панели инструментов и навигатора.
 using System;
 
 namespace Allabex.Core.DomainObjects.Nodes

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.DomainObjects.OutcomeIdentifiers: дерево навигации и идентификатор навигатора.
 using System;
 
 namespace Allabex.Core.DomainObjects.OutcomeIdentifiers

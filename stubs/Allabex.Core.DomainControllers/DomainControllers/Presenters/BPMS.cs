@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Meta.DomainControllers.Presenters.BPMS: презентеры BPMS (панель дерева процессов).
 using System;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 

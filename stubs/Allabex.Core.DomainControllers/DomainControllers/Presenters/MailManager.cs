@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Meta.DomainControllers.Presenters.MailManager: презентер группы почтового менеджера.
 using System;
 using Allabex.Core.DomainControllers.Abstract.SimplePresenters;
 

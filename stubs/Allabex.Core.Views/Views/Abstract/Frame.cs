@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Views.Abstract.Frame: типы фреймов и список представлений по умолчанию.
 using System;
 using System.Collections.Generic;
 

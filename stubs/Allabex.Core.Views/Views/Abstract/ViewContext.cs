@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Views.Abstract.ViewContext: переопределение контекста представления (сведения фрейма).
 using System;
 
 namespace Allabex.Core.Views.Abstract.ViewContext

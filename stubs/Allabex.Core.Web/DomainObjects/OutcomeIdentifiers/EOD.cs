@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.DomainObjects.OutcomeIdentifiers.EOD: тип документа ЭОД приложения.
 using System;
 
 namespace Allabex.Core.DomainObjects.OutcomeIdentifiers.EOD

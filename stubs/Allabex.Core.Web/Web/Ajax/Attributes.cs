@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Web.Ajax.Attributes: атрибут Ajax-метода страницы.
 using System;
 
 namespace Allabex.Core.Web.Ajax.Attributes

@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Web.Meta.HostContainer: стилист контейнеров представлений веб-приложения.
 using System;
 
 namespace Allabex.Core.Web.Meta.HostContainer

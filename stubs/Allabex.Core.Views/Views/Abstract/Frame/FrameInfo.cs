@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Views.Abstract.Frame.FrameInfo: заголовок и значок фрейма.
 using System;
 
 namespace Allabex.Core.Views.Abstract.Frame.FrameInfo

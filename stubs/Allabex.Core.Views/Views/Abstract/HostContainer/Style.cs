@@ -1,3 +1,4 @@
+// Заглушка платформы Allabex.Core.Views.Abstract.HostContainer.Style: выбранный стилист контейнеров представлений.
 using System;
 
 namespace Allabex.Core.Views.Abstract.HostContainer.Style
