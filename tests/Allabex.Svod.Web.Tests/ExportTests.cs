@@ -69,8 +69,8 @@ select string_agg(',' || link, '') from s")).Split(',');
 		public void Users2()
 		{
 			var u = "u" + DateTime.Now.Ticks;
-			Site.Get($"Services/Users2.asmx?ac=add&u={u}&p=p&user_name=Ли&user_post=P&user_email=e&user_phone=1");
-			Assert.Equal("Ли|P|e|1", Sql($"select concat_ws('|', name, post, email, phone) from users where login = '{u}'"));
+			Site.Get($"Services/Users2.asmx?ac=add&u={u}&p=p&user_name=Ли&user_post=P%2BQ&user_email=e&user_phone=1");
+			Assert.Equal("Ли|P+Q|e|1", Sql($"select concat_ws('|', name, post, email, phone) from users where login = '{u}'"));
 		}
 
 		[Fact]

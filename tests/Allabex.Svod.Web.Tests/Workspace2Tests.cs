@@ -76,6 +76,8 @@ insert into options select 'REPORTS_CALENDAR_AT_END', link, '1' from users where
 	{
 		Assert.Equal("x.zip", V.CreateLogZipFile(L + "1.txt", "x.txt"));
 		Assert.Equal("", V.CreateLogZipFile(L + "0.txt", "y.txt"));
+		Assert.Equal("log19000101.zip", V.CreateLogZipFile(L + "1.txt", L + "1.txt"));
+		Assert.Equal("z.zip", V.CreateLogZipFile("log19000101.txt", "z.txt"));
 	}
 
 	[Fact]

@@ -374,7 +374,7 @@ namespace Allabex.Svod.Web
         public string CreateLogZipFile(string path, string fileName)
         {
             var archivePath = Path.Combine(PathHelper.ApplicationDataPath, "ArchiveLogs");
-            var archiveName = fileName.Replace(".txt", ".zip");
+            var archiveName = Path.GetFileName(fileName).Replace(".txt", ".zip");
             try
             {
                 if (!Directory.Exists(archivePath))
@@ -383,7 +383,7 @@ namespace Allabex.Svod.Web
                 var archive = ZipFile.Create(Path.Combine(archivePath, archiveName));
                 archive.BeginUpdate();
 
-                archive.Add(path, fileName);
+                archive.Add(Path.Combine(PathHelper.ApplicationDataPath, "Logs", Path.GetFileName(path)), fileName);
                 archive.CommitUpdate();
                 archive.Close();
                 return archiveName;

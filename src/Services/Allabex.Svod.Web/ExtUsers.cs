@@ -7,7 +7,6 @@ using Allabex.Core.DomainModels.Abstract;
 using Allabex.Core.Web.Services;
 using System;
 using System.Reflection;
-using System.Web;
 using System.Web.Services;
 
 namespace Allabex.Svod.Web.Services
@@ -27,15 +26,15 @@ namespace Allabex.Svod.Web.Services
         {
             try
             {
-                var ac = HttpUtility.UrlDecode(Context.Request["ac"]?.Trim());
-                var u = HttpUtility.UrlDecode(Context.Request["u"]?.Trim());
-                var p = HttpUtility.UrlDecode(Context.Request["p"]?.Trim());
-                var note = HttpUtility.UrlDecode(Context.Request["note"]?.Trim());
+                var ac = Context.Request["ac"]?.Trim();
+                var u = Context.Request["u"]?.Trim();
+                var p = Context.Request["p"]?.Trim();
+                var note = Context.Request["note"]?.Trim();
 
-                var fio = HttpUtility.UrlDecode(Context.Request["user_name"]);
-                var post = HttpUtility.UrlDecode(Context.Request["user_post"]);
-                var email = HttpUtility.UrlDecode(Context.Request["user_email"]);
-                var phone = HttpUtility.UrlDecode(Context.Request["user_phone"]);
+                var fio = Context.Request["user_name"];
+                var post = Context.Request["user_post"];
+                var email = Context.Request["user_email"];
+                var phone = Context.Request["user_phone"];
 
                 var ebudgetUserParams = new EbudgetUsersParams
                 {
