@@ -132,8 +132,8 @@ namespace Allabex.Svod.Web
 			ICollectionStore us = ApplicationContext.Current.UserSession;
 			if (us.Contains(sessionId) && us[sessionId] is DateTime)
 			{
-				DateTime mlt = (DateTime)us[sessionId];
-				if (now.Subtract(mlt) < TimeSpan.FromMinutes(interval)) return false;
+				DateTime lastCheck = (DateTime)us[sessionId];
+				if (now.Subtract(lastCheck) < TimeSpan.FromMinutes(interval)) return false;
 			}
 			us[sessionId] = now;
 			return true;
@@ -325,8 +325,8 @@ namespace Allabex.Svod.Web
 			{
 				if (CheckNotAutoCreateReportsAtStart())
 				{
-					var planningTaskKey = new ViewStorageKey(new EntityIdentifier("ID_SHOW_NOT_CREATED_REPORTS"), new BaseDictionaryIdentifier(), typeof(INotCreatedReportsShowView));
-					defaultViews.Add(new ContainerViewInfo(planningTaskKey, true, typeof(NotCreatedReportsShowPresenter).AssemblyQualifiedName));
+					var notCreatedReportsKey = new ViewStorageKey(new EntityIdentifier("ID_SHOW_NOT_CREATED_REPORTS"), new BaseDictionaryIdentifier(), typeof(INotCreatedReportsShowView));
+					defaultViews.Add(new ContainerViewInfo(notCreatedReportsKey, true, typeof(NotCreatedReportsShowPresenter).AssemblyQualifiedName));
 				}
 
 				if (CheckPlanningTasksAtStart())
@@ -343,8 +343,8 @@ namespace Allabex.Svod.Web
 			{
 				if (!m_saveExceptions.HasValue)
 				{
-					string m = ConfigurationManager.AppSettings["SaveExceptions"];
-					m_saveExceptions = StringHelper.ParseBoolean(m);
+					string saveExceptions = ConfigurationManager.AppSettings["SaveExceptions"];
+					m_saveExceptions = StringHelper.ParseBoolean(saveExceptions);
 				}
 
 				return m_saveExceptions.Value;
@@ -377,7 +377,7 @@ namespace Allabex.Svod.Web
 				var newsIdentifier = new NewsIdentifier
 				{
 					UserLink = UserLink,
-					ClientType = (Byte)2
+					ClientType = 2
 				};
 
 				var newsPresenter = DomainProvider.ResolvePresenter<NewsPresenter>(null, newsIdentifier);
@@ -478,8 +478,8 @@ namespace Allabex.Svod.Web
 			{
 				return;
 			}
-			var results = DomainProvider.ResolvePresenter<NewsPresenter>(null, new NewsIdentifier { UserLink = UserLink, ClientType = (Byte)2, CheckOperative = true }, FrameType.Web);
-			results.BeginOpen();
+			var presenter = DomainProvider.ResolvePresenter<NewsPresenter>(null, new NewsIdentifier { UserLink = UserLink, ClientType = 2, CheckOperative = true }, FrameType.Web);
+			presenter.BeginOpen();
 		}
 
 		private static int CachedSocialNewsCount
@@ -1049,7 +1049,7 @@ namespace Allabex.Svod.Web
 					return false;
 				}
 
-				DataSet alps = new DataSet();
+				DataSet planningTasks = new DataSet();
 
 				SvodDataSourcesMap   sourcesMap = new SvodDataSourcesMap();
 				sourcesMap.Fill();
@@ -1058,10 +1058,10 @@ namespace Allabex.Svod.Web
 				{
 					DataSet timings = LoadDataModel2.PlannigTasks(null, dataSource);
 					DataSetUtils.AddColumn(timings.Tables[0], "LINK_DATABASE", typeof(Int32), dataSource.Id);
-					alps.Merge(timings);
+					planningTasks.Merge(timings);
 				}
 
-				return alps.Tables[0].AsEnumerable().Any(r => (int)r["ISTATUS"] == 0);
+				return planningTasks.Tables[0].AsEnumerable().Any(r => (int)r["ISTATUS"] == 0);
 
 			}
 			catch (Exception e)

@@ -105,10 +105,10 @@ namespace Allabex.Svod.Web
         {
             try
             {
-                var sbSubject = $"[WEB] {issue.UserMessage}";
-                var sbDescription = $"{ApplicationContext.Current.ApplicationVersion}:{issue.TechnicalDetails}";
+                var subject = $"[WEB] {issue.UserMessage}";
+                var description = $"{ApplicationContext.Current.ApplicationVersion}:{issue.TechnicalDetails}";
                 SaveDataModel.SaveException(null,
-                   ApplicationContext.Current.MainDataSource, sbSubject, sbDescription); 
+                   ApplicationContext.Current.MainDataSource, subject, description); 
                 return null;
             }
             catch
@@ -140,7 +140,7 @@ namespace Allabex.Svod.Web
         [AjaxMethod]
         public void OpenDictionaryCache()
         {
-            DictionaryCachePresenter presenter = (DictionaryCachePresenter)DomainProvider.ResolvePresenter<DictionaryCachePresenter>();
+            DictionaryCachePresenter presenter = DomainProvider.ResolvePresenter<DictionaryCachePresenter>();
             presenter.BeginOpen();
         }
 
@@ -163,7 +163,7 @@ namespace Allabex.Svod.Web
             {
                 UserLink = SvodApplication.CurrentUser.GetUserLink(OutcomeInfo.DataSource)
             };
-            SvodOptionsPresenter presenter = (SvodOptionsPresenter)DomainProvider.ResolvePresenter<SvodOptionsPresenter>(OutcomeInfo.DataSource, identifier);
+            SvodOptionsPresenter presenter = DomainProvider.ResolvePresenter<SvodOptionsPresenter>(OutcomeInfo.DataSource, identifier);
             presenter.BeginOpen();
         }
 
@@ -174,14 +174,14 @@ namespace Allabex.Svod.Web
             {
                 OpenMode = BaseDictionaryOpenMode.MultiSelect
             };
-            SvodMonitorPresenter presenter = (SvodMonitorPresenter)DomainProvider.ResolvePresenter<SvodMonitorPresenter>(OutcomeInfo.DataSource, identifier);
+            SvodMonitorPresenter presenter = DomainProvider.ResolvePresenter<SvodMonitorPresenter>(OutcomeInfo.DataSource, identifier);
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void OpenServiceMonitor()
         {
-            ServiceMonitorPresenter presenter = (ServiceMonitorPresenter)DomainProvider.ResolvePresenter<ServiceMonitorPresenter>();
+            ServiceMonitorPresenter presenter = DomainProvider.ResolvePresenter<ServiceMonitorPresenter>();
             presenter.BeginOpen();
         }
 
@@ -195,28 +195,28 @@ namespace Allabex.Svod.Web
               OpenMode = BaseDictionaryOpenMode.MultiSelect,
               Entity = SvodEntityManagerModel.GetEntity(null, OutcomeInfo.DataSource, nameDict)
             };
-            UserAdmPresenter presenter = (UserAdmPresenter)DomainProvider.ResolvePresenter<UserAdmPresenter>(OutcomeInfo.DataSource, nameDict, identifier, FrameType.Document);
+            UserAdmPresenter presenter = DomainProvider.ResolvePresenter<UserAdmPresenter>(OutcomeInfo.DataSource, nameDict, identifier, FrameType.Document);
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void OpenIssuesList()
         {
-            IssuesListPresenter presenter = (IssuesListPresenter)DomainProvider.ResolvePresenter<IssuesListPresenter>();
+            IssuesListPresenter presenter = DomainProvider.ResolvePresenter<IssuesListPresenter>();
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void ClusterState()
         {
-            var presenter = (ClusterStatePresenter)DomainProvider.ResolvePresenter<ClusterStatePresenter>();
+            var presenter = DomainProvider.ResolvePresenter<ClusterStatePresenter>();
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void MQ()
         {
-            MQPresenter presenter = (MQPresenter)DomainProvider.ResolvePresenter<MQPresenter>(null, new MQIdentifier());
+            MQPresenter presenter = DomainProvider.ResolvePresenter<MQPresenter>(null, new MQIdentifier());
             presenter.BeginOpen();
         }
 
@@ -226,14 +226,14 @@ namespace Allabex.Svod.Web
             var ds = Allabex.Svod.DomainModels.Abstract.LoadDataModel2.GetDictForms();
 
             int i = 0;
-            DateTime startXxx = DateTime.Now;
+            DateTime start = DateTime.Now;
             for (int j = 0; j < int.MaxValue; j++)
             {
-                if (DateTime.Now.Subtract(TimeSpan.FromSeconds(15)) > startXxx)
+                if (DateTime.Now.Subtract(TimeSpan.FromSeconds(15)) > start)
                     break;
 
-                var xxx = ds.Select("[CODE] like '%117%'");
-                i = i + xxx.Length;
+                var rows = ds.Select("[CODE] like '%117%'");
+                i = i + rows.Length;
             }
 
             ChooseBox.Show("Complete " + i.ToString());
@@ -242,21 +242,21 @@ namespace Allabex.Svod.Web
         [AjaxMethod]
         public void ModelStorage()
         {
-            ModelStorageMonitorPresenter presenter = (ModelStorageMonitorPresenter)DomainProvider.ResolvePresenter<ModelStorageMonitorPresenter>(null, FrameType.Document);
+            ModelStorageMonitorPresenter presenter = DomainProvider.ResolvePresenter<ModelStorageMonitorPresenter>(null, FrameType.Document);
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void ServerDiagnostics()
         {
-            var presenter = (ServerDiagnosticsPresenter)DomainProvider.ResolvePresenter<ServerDiagnosticsPresenter>();
+            var presenter = DomainProvider.ResolvePresenter<ServerDiagnosticsPresenter>();
             presenter.BeginOpen();
         }
 
         [AjaxMethod]
         public void OpenSocialNews()
         {
-            NewsPresenter2 presenter = (NewsPresenter2)DomainProvider.ResolvePresenter<NewsPresenter2>();
+            NewsPresenter2 presenter = DomainProvider.ResolvePresenter<NewsPresenter2>();
             presenter.BeginOpen();
         }
 
@@ -275,7 +275,7 @@ namespace Allabex.Svod.Web
         [AjaxMethod]
         public void DocumentsForCheck()
         {
-            ReportTaskListCheckPresenter presenter = (ReportTaskListCheckPresenter)DomainProvider.ResolvePresenter<ReportTaskListCheckPresenter>(null, "ID_REPORT_TASK_LIST_CHECK", new ReportTaskListCheckIdentifier());
+            ReportTaskListCheckPresenter presenter = DomainProvider.ResolvePresenter<ReportTaskListCheckPresenter>(null, "ID_REPORT_TASK_LIST_CHECK", new ReportTaskListCheckIdentifier());
             presenter.BeginOpen();
         }
 
@@ -319,7 +319,7 @@ namespace Allabex.Svod.Web
             {
                 OpenMode = BaseDictionaryOpenMode.MultiSelect
             };
-            PlanningTasksPresenter presenter = (PlanningTasksPresenter)DomainProvider.ResolvePresenter<PlanningTasksPresenter>(null, identifier, FrameType.Document);
+            PlanningTasksPresenter presenter = DomainProvider.ResolvePresenter<PlanningTasksPresenter>(null, identifier, FrameType.Document);
             presenter.BeginOpen(viewContextOverride: new ViewContextOverride() { FrameInfo = new FrameInfo() { Text = "Календарь бухгалтера", Icon = ResourceProvider.LoadIconFromImage("document") } });
         }
 
@@ -329,7 +329,7 @@ namespace Allabex.Svod.Web
         [AjaxMethod]
         public void OpenUserContactForm()
         {
-            UserContactFormPresenter presenter = (UserContactFormPresenter)DomainProvider.ResolvePresenter<UserContactFormPresenter>(null, FrameType.Dialog);
+            UserContactFormPresenter presenter = DomainProvider.ResolvePresenter<UserContactFormPresenter>(null, FrameType.Dialog);
             presenter.BeginOpen();
         }
 
@@ -445,8 +445,7 @@ namespace Allabex.Svod.Web
                 return null;
             }
 
-            ReportModel report = ModelSeeker.FindModel<ReportModel>(key);
-            return report;
+            return ModelSeeker.FindModel<ReportModel>(key);
         }
 
         private static bool IsReportMatches(ModelKey key, int savedFormLink)
@@ -467,8 +466,7 @@ namespace Allabex.Svod.Web
                 return null;
             }
 
-            ReportTableModel table = ModelSeeker.FindModel<ReportTableModel>(key);
-            return table;
+            return ModelSeeker.FindModel<ReportTableModel>(key);
         }
 
         private static bool IsTableMatches(ModelKey key, int savedFormLink, int tableLink)
