@@ -107,20 +107,19 @@ namespace Allabex.Svod.Web
         {
             PlatformScriptManager manager = PlatformScriptManager.GetCurrent(this.Page);
             const int priority = 100;
-            const string virtualPath = "JavaScript/httpmodule/";
-            manager.RegisterScriptInclude("lavanda_crypto.js", virtualPath + "lavanda_crypto.js", priority);
-            manager.RegisterScriptInclude("lavanda_mod.js", virtualPath + "lavanda_mod.js", priority);
-            manager.RegisterScriptInclude("lavanda_npx.js", virtualPath + "lavanda_npx.js", priority);
-            manager.RegisterScriptInclude("lavanda.js", virtualPath + "lavanda.js", priority);
-            manager.RegisterScriptInclude("signer_gui.js", virtualPath + "signer_gui.js", priority);
-            manager.RegisterScriptInclude("signer.js", virtualPath + "signer.js", priority);
+            const string httpModulePath = "JavaScript/httpmodule/";
+            manager.RegisterScriptInclude("lavanda_crypto.js", httpModulePath + "lavanda_crypto.js", priority);
+            manager.RegisterScriptInclude("lavanda_mod.js", httpModulePath + "lavanda_mod.js", priority);
+            manager.RegisterScriptInclude("lavanda_npx.js", httpModulePath + "lavanda_npx.js", priority);
+            manager.RegisterScriptInclude("lavanda.js", httpModulePath + "lavanda.js", priority);
+            manager.RegisterScriptInclude("signer_gui.js", httpModulePath + "signer_gui.js", priority);
+            manager.RegisterScriptInclude("signer.js", httpModulePath + "signer.js", priority);
 
-            const int priority1 = 100;
-            const string virtualPath1 = "JavaScript/CryptoModule/";
-            manager.RegisterScriptInclude("formSigner.js", virtualPath1 + "formSigner.js", priority1);
-            manager.RegisterScriptInclude("requestServer.js", virtualPath1 + "requestServer.js", priority1);
-            manager.RegisterScriptInclude("Initor.js", virtualPath1 + "CryptoModule.Initor.js", priority1);
-            manager.RegisterScriptInclude("DataForSignView.js", virtualPath1 + "CryptoModule.DataForSignView.js", priority1);
+            const string cryptoModulePath = "JavaScript/CryptoModule/";
+            manager.RegisterScriptInclude("formSigner.js", cryptoModulePath + "formSigner.js", priority);
+            manager.RegisterScriptInclude("requestServer.js", cryptoModulePath + "requestServer.js", priority);
+            manager.RegisterScriptInclude("Initor.js", cryptoModulePath + "CryptoModule.Initor.js", priority);
+            manager.RegisterScriptInclude("DataForSignView.js", cryptoModulePath + "CryptoModule.DataForSignView.js", priority);
         }
     }
 }

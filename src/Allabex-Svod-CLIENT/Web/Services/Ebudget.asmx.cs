@@ -29,7 +29,7 @@ namespace Allabex.Svod.Web.Services
         }
 
         /// <summary>
-        /// Получить отчет по кводу
+        /// Получить отчет по коду
         /// </summary>
         /// <param name="orgCode">Код организации</param>
         /// <param name="reportCode">Код отчета</param>

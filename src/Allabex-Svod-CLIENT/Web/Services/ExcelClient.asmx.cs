@@ -24,15 +24,15 @@ namespace Allabex.Svod.Web.Services
             {
                 try
                 {
-                    const string starString = "\r";
-                    var dataChar = receivedData.Replace("CHR(10)", starString).Replace("CHR(13)", "\n").Replace("CHR(34)", "\"").Replace("CHR(39)", "'").Replace("\r\n", starString).Replace("\n", string.Empty);
+                    const string rowSeparator = "\r";
+                    var dataText = receivedData.Replace("CHR(10)", rowSeparator).Replace("CHR(13)", "\n").Replace("CHR(34)", "\"").Replace("CHR(39)", "'").Replace("\r\n", rowSeparator).Replace("\n", string.Empty);
 
-                    var millData = dataChar.Split(Convert.ToChar(starString));
+                    var rows = dataText.Split(Convert.ToChar(rowSeparator));
 
                     InitConnectionSettings(user, password);
                     var dataSource = (DataSource)Core.ApplicationContext.Current.MainDataSource.Clone();
                     dataSource.LicensingMode = LicensingMode.NoLicense;
-                    var saveResult = SaveDataModel.SaveExcelClientData(null, dataSource, millData);
+                    var saveResult = SaveDataModel.SaveExcelClientData(null, dataSource, rows);
                     if (saveResult.OutputDataSet != null && saveResult.OutputDataSet.Tables.Count > 0)
                     {
                         var table = saveResult.OutputDataSet.Tables[0];

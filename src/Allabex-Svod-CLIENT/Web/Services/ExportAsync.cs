@@ -166,8 +166,7 @@ namespace Allabex.Svod.Web.Services
             {
                 return null;
             }
-            var procType = procedure.InnerText; 
-            return procType;
+            return procedure.InnerText;
         }
 
         private string StartExport(string xmlIn, string taskId, byte typeExport)
@@ -306,7 +305,7 @@ namespace Allabex.Svod.Web.Services
 
                     try
                     {
-                        var model = SimpleModelProvider.ResolveModel<SavedFormExportModel>(job.DataSource, (IOutcomeIdentifier)formsIdentifier);
+                        var model = SimpleModelProvider.ResolveModel<SavedFormExportModel>(job.DataSource, formsIdentifier);
                         model.DataSourcesMap = queue.DataSourcesMap;
                         model.GetData();
                         var result = model.ExportSavedForms(context: exportContext);

@@ -26,10 +26,10 @@ namespace Allabex.Svod.Web.Services.RPNSUR {
 
         #region Поля
 
-        private static string m_svodServer;
-        private static string m_svodDatabase;
-        private static string m_svodLogin;
-        private static string m_svodPassword;
+        private static string m_surServer;
+        private static string m_surDatabase;
+        private static string m_surLogin;
+        private static string m_surPassword;
         private static SurSettings m_settings;
         private static SURModel m_model;
         private static object m_lock = new object();
@@ -45,10 +45,10 @@ namespace Allabex.Svod.Web.Services.RPNSUR {
             get { return new DataSource {
                 Connection = new ConnectionSettings {
                     DataSourceType = DataSourceTypes.MySql,
-                    Server = m_svodServer,
-                    DataBase = m_svodDatabase,
-                    UserName = m_svodLogin,
-                    Password = m_svodPassword
+                    Server = m_surServer,
+                    DataBase = m_surDatabase,
+                    UserName = m_surLogin,
+                    Password = m_surPassword
                 }};
             }
         }
@@ -94,14 +94,14 @@ namespace Allabex.Svod.Web.Services.RPNSUR {
         }
 
         private void InitConnectionParams(HttpContext context) {
-            if (string.IsNullOrEmpty(m_svodServer) || string.IsNullOrEmpty(m_svodDatabase) || string.IsNullOrEmpty(m_svodLogin) || m_settings == null) {
+            if (string.IsNullOrEmpty(m_surServer) || string.IsNullOrEmpty(m_surDatabase) || string.IsNullOrEmpty(m_surLogin) || m_settings == null) {
                 lock (m_lock) {
                     var configuration = WebConfigurationManager.OpenWebConfiguration("~/web.config");
 
-                    m_svodServer = configuration.AppSettings.Settings["SURServer"].Value;
-                    m_svodDatabase = configuration.AppSettings.Settings["SURDatabase"].Value;
-                    m_svodLogin = configuration.AppSettings.Settings["SURLogin"].Value;
-                    m_svodPassword = configuration.AppSettings.Settings["SURPassword"].Value;
+                    m_surServer = configuration.AppSettings.Settings["SURServer"].Value;
+                    m_surDatabase = configuration.AppSettings.Settings["SURDatabase"].Value;
+                    m_surLogin = configuration.AppSettings.Settings["SURLogin"].Value;
+                    m_surPassword = configuration.AppSettings.Settings["SURPassword"].Value;
 
                     var priorContext = HttpContext.Current;
                     HttpContext.Current = context;
@@ -181,7 +181,7 @@ select * from smev_skk_xchange_gate where req_message_id = @messageId;", cn);
                     info.Step1MessageID = null;
                     var nodes = xdoc.GetElementsByTagName("RPNSUR:PutFTSVEDInformationTKMVContent");
                     if (nodes.Count > 0) {
-                        var xstr = $"<{"RPNSUR:PutFTSVEDInformationTKMVContent"}>{nodes[0].InnerXml}</{"RPNSUR:PutFTSVEDInformationTKMVContent"}>".Replace("RPNSUR:", string.Empty);
+                        var xstr = $"<RPNSUR:PutFTSVEDInformationTKMVContent>{nodes[0].InnerXml}</RPNSUR:PutFTSVEDInformationTKMVContent>".Replace("RPNSUR:", string.Empty);
                         var serializer = new XmlSerializer(typeof(PutFTSVEDInformationInputData));
                         var xel = XElement.Parse(xstr);
 
@@ -205,7 +205,7 @@ select * from smev_skk_xchange_gate where req_message_id = @messageId;", cn);
                     info.Step3MessageID = null;
                     nodes = xdoc.GetElementsByTagName("RPNSUR:PutFTSFactInformationTKMVContent");
                     if (nodes.Count > 0) {
-                        var xstr = $"<{"RPNSUR:PutFTSFactInformationTKMVContent"}>{nodes[0].InnerXml}</{"RPNSUR:PutFTSFactInformationTKMVContent"}>".Replace("RPNSUR:", string.Empty);
+                        var xstr = $"<RPNSUR:PutFTSFactInformationTKMVContent>{nodes[0].InnerXml}</RPNSUR:PutFTSFactInformationTKMVContent>".Replace("RPNSUR:", string.Empty);
                         var serializer = new XmlSerializer(typeof(PutFTSFactInformationInputData));
                         var xel = XElement.Parse(xstr);
 
@@ -228,7 +228,7 @@ select * from smev_skk_xchange_gate where req_message_id = @messageId;", cn);
                     info.Step4MessageID = null;
                     nodes = xdoc.GetElementsByTagName("RPNSUR:PutRPNSanitaryControlTKMVContent");
                     if (nodes.Count > 0) {
-                        var xstr = $"<{"RPNSUR:PutRPNSanitaryControlTKMVContent"}>{nodes[0].InnerXml}</{"RPNSUR:PutRPNSanitaryControlTKMVContent"}>".Replace("RPNSUR:", string.Empty);
+                        var xstr = $"<RPNSUR:PutRPNSanitaryControlTKMVContent>{nodes[0].InnerXml}</RPNSUR:PutRPNSanitaryControlTKMVContent>".Replace("RPNSUR:", string.Empty);
                         var serializer = new XmlSerializer(typeof(PutRPNSanitaryControlInputData));
                         var xel = XElement.Parse(xstr);
 
@@ -251,7 +251,7 @@ select * from smev_skk_xchange_gate where req_message_id = @messageId;", cn);
                     info.Step6MessageID = null;
                     nodes = xdoc.GetElementsByTagName("RPNSUR:PutFTSFinalDecisionTKMVContent");
                     if (nodes.Count > 0) {
-                        var xstr = $"<{"RPNSUR:PutFTSFinalDecisionTKMVContent"}>{nodes[0].InnerXml}</{"RPNSUR:PutFTSFinalDecisionTKMVContent"}>".Replace("RPNSUR:", string.Empty);
+                        var xstr = $"<RPNSUR:PutFTSFinalDecisionTKMVContent>{nodes[0].InnerXml}</RPNSUR:PutFTSFinalDecisionTKMVContent>".Replace("RPNSUR:", string.Empty);
                         var serializer = new XmlSerializer(typeof(PutFTSFinalDecisionInputData));
                         var xel = XElement.Parse(xstr);
 
