@@ -50,13 +50,13 @@ namespace IBM.WMQ
 
 		public void Put(MQMessage message)
 		{
-			File.WriteAllText(Path.Combine(m_path, Guid.NewGuid().ToString("N") + ".msg"), message.m_text.Append("\n").Append(message.m_data).ToString());
+			File.WriteAllText(Path.Combine(m_path, Guid.NewGuid().ToString("N") + ".msg"), message.m_properties.Append("\n").Append(message.m_data).ToString());
 		}
 	}
 
 	public class MQMessage
 	{
-		internal readonly StringBuilder m_text = new StringBuilder(), m_data = new StringBuilder();
+		internal readonly StringBuilder m_properties = new StringBuilder(), m_data = new StringBuilder();
 
 		public string Format
 		{
@@ -65,7 +65,7 @@ namespace IBM.WMQ
 
 		public void SetStringProperty(string name, string value)
 		{
-			m_text.AppendFormat("{0}={1}\n", name, value);
+			m_properties.AppendFormat("{0}={1}\n", name, value);
 		}
 
 		public void WriteString(string value)

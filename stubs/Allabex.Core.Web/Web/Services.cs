@@ -172,10 +172,7 @@ namespace Allabex.Core.Web.Services
 			response.Write(text);
 		}
 	}
-}
 
-namespace Allabex.Core.Web.Services
-{
 	/// <summary>
 	/// Фабрика обработчиков .asmx: класс из директивы WebService файла
 	/// </summary>
