@@ -6,13 +6,13 @@ using Xunit;
 
 namespace Allabex.Svod.Web.Tests
 {
-	public class Workspace1Tests
+	public class WorkspaceCommandTests
 	{
 		// без конструктора страницы: он переключает настройки на веб-конфигурацию
 		private readonly WorkspaceView v = (WorkspaceView)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(WorkspaceView));
 		private readonly string u = InProcess.CreateUser(false), b = InProcess.CreateUser(false);
 
-		public Workspace1Tests()
+		public WorkspaceCommandTests()
 		{
 			InProcess.Session(u);
 			var l = LoadDataModel2.GetUserLink(null, null);

@@ -8,7 +8,7 @@ using Allabex.Svod.Web;
 using Allabex.Svod.Web.Tests;
 using Xunit;
 
-public class Workspace2Tests
+public class WorkspaceScreenTests
 {
 	static readonly string U = InProcess.CreateUser(false), L = Allabex.Core.Utils.PathHelper.ApplicationDataPath + "/Logs/log1900010";
 	static readonly int F;
@@ -16,7 +16,7 @@ public class Workspace2Tests
 
 	static AjaxServerMessage M => AjaxMethodResult.Current.Messages.Last();
 
-	static Workspace2Tests()
+	static WorkspaceScreenTests()
 	{
 		_ = InProcess.Global;
 		var k = DataProvider.GetOpenConnection(null).CreateCommand();
@@ -32,7 +32,7 @@ insert into options select 'REPORTS_CALENDAR_AT_END', link, '1' from users where
 		File.WriteAllText(L + "2.txt", "bb");
 	}
 
-	public Workspace2Tests() => InProcess.Session(U);
+	public WorkspaceScreenTests() => InProcess.Session(U);
 
 	[Theory]
 	[InlineData("OpenSocialNews", 2)]
