@@ -73,7 +73,7 @@ namespace Allabex.Svod.DomainModels
 				Login = DataSource.Connection.UserName,
 				UserLink = user.Rows.Count == 0 ? 0 : (int)user.Rows[0]["link"],
 				IsAdministrator = user.Rows.Count > 0 && (bool)user.Rows[0]["is_admin"],
-				DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == 1 ? DatabaseType.Distrib : DatabaseType.Central,
+				DatabaseType = user.Rows.Count > 0 && (short)user.Rows[0]["database_type"] == (short)DatabaseType.Distrib ? DatabaseType.Distrib : DatabaseType.Central,
 				AutoCheckNewDocuments = SvodOptionsModel.GetValue(LoadDataModel2.GetCalculatedOptionsValues(null, DataSource, "AUTO_CHECK_NEW_DOCUMENTS"), "AUTO_CHECK_NEW_DOCUMENTS", false)
 			};
 		}

@@ -20,8 +20,8 @@ namespace Allabex.Svod.DomainPresenters.Presenters.Planner
 			sourcesMap.Fill();
 			foreach (var dataSource in sourcesMap.AllDataSources.Values)
 			{
-				var rows = Allabex.Svod.DomainModels.Abstract.LoadDataModel2.CheckReportsOnStart(null, dataSource).Tables[0];
-				reports.Merge(rows.Select("[STATUS] = 0 AND [CREATE_SAVED_FORMS] = 0 AND [LINK_GROUP] IS NULL"));
+				var timings = Allabex.Svod.DomainModels.Abstract.LoadDataModel2.CheckReportsOnStart(null, dataSource).Tables[0];
+				reports.Merge(timings.Select("[STATUS] = 0 AND [CREATE_SAVED_FORMS] = 0 AND [LINK_GROUP] IS NULL"));
 			}
 			Data = reports;
 		}

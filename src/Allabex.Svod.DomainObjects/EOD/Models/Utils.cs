@@ -37,9 +37,9 @@ namespace Allabex.Svod.EOD.Models.Utils
 		/// <summary>
 		/// Загрузка из 1С: организация по ИНН и ОКТМО
 		/// </summary>
-		public static ImportResult ImportAndGetProtocol(DataSource dataSource, string data, string inn, string oktmo, string signature, bool checkks, int newVersion, bool readyStatus, bool calc, string tempPath, string s1, string s2, string s3, Allabex.Core.Tasks.TaskState state)
+		public static ImportResult ImportAndGetProtocol(DataSource dataSource, string data, string inn, string oktmo, string signature, bool checkks, int newVersion, bool readyStatus, bool calc, string tempPath, string srcDescription1, string srcDescription2, string srcDescription3, Allabex.Core.Tasks.TaskState state)
 		{
-			return Import(dataSource, data, inn, oktmo, signature, checkks, newVersion, readyStatus, calc, tempPath, s1 + s2 + s3, null);
+			return Import(dataSource, data, inn, oktmo, signature, checkks, newVersion, readyStatus, calc, tempPath, srcDescription1 + srcDescription2 + srcDescription3, null);
 		}
 
 		/// <summary>
