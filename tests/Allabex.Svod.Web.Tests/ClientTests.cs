@@ -29,8 +29,9 @@ namespace Allabex.Svod.Web.Tests
 		[Fact]
 		public void ExcelClientSaves()
 		{
-			var a = Post("ExcelClient", "receivedData", $"{m_id};{m_id};3;1;2026CHR(10){m_id};1;100CHR(10)020;1;50CHR(10)X;{m_id};3;1;2026");
+			var a = Post("ExcelClient", "receivedData", $"{m_id};{m_id};3;1;2026CHR(10){m_id};1;100CHR(10)020;1;50CHR(10)X;{m_id};3;1;2026CHR(10){m_id};{m_id};3;I;2026");
 			Assert.Contains("4: отклонена: форма X", a);
+			Assert.Contains("5: отклонена: неверный формат", a);
 			Assert.Equal("100", Cell());
 		}
 

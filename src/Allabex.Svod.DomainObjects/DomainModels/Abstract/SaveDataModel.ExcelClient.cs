@@ -26,12 +26,13 @@ namespace Allabex.Svod.DomainModels.Abstract
 				string message;
 				if (f.Length == 5)
 				{
+					int periodType, period, year;
 					var form = DbHelper.Scalar(dataSource, "select link from forms where code = @p0", f[0]);
 					var org = DbHelper.Scalar(dataSource, "select link from organizations where code = @p0", f[1]);
-					savedForm = form == null || org == null ? null : DbHelper.Scalar(dataSource, "select client_saved_form(@p0, @p1, @p2, @p3, @p4)",
-						form, org, int.Parse(f[2]), int.Parse(f[3]), int.Parse(f[4]));
+					savedForm = form == null || org == null || !int.TryParse(f[2], out periodType) || !int.TryParse(f[3], out period) || !int.TryParse(f[4], out year) ? null
+						: DbHelper.Scalar(dataSource, "select client_saved_form(@p0, @p1, @p2, @p3, @p4)", form, org, periodType, period, year);
 					message = savedForm != null ? string.Format("отчет {0}", savedForm)
-						: form == null ? string.Format("отклонена: форма {0} не найдена", f[0]) : string.Format("отклонена: организация {0} не найдена", f[1]);
+						: form == null ? string.Format("отклонена: форма {0} не найдена", f[0]) : org == null ? string.Format("отклонена: организация {0} не найдена", f[1]) : "отклонена: неверный формат";
 				}
 				else if (f.Length == 3 && savedForm != null)
 				{
