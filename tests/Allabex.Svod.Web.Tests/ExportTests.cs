@@ -16,16 +16,16 @@ namespace Allabex.Svod.Web.Tests
 			return new NpgsqlCommand(sql, c).ExecuteScalar();
 		}
 
-		private static string[] Forms()
+		private static string[] Forms(string prefix = "E")
 		{
-			var c = "E" + DateTime.Now.Ticks;
+			var c = prefix + DateTime.Now.Ticks;
 			return (c + Sql($@"with f as (insert into forms (code, name) values ('{c}', '') returning link),
 o as (insert into organizations (code, name) values ('{c}', '') returning link),
 s as (insert into saved_forms (link_form, link_organization, period_type, period_number, year) select f.link, o.link, 3, 1, 2026 from f, o, generate_series(1, 2) returning link)
 select string_agg(',' || link, '') from s")).Split(',');
 		}
 
-		private static string Export(string id, string command) => Site.PostBody("Services/ExportAsync.asmx", $"<exportInfo><header id='{id}'/><procedure>{command}</procedure><account user='svod_service' password='svod_service'/><typeExport>1</typeExport><report form='{id}'/></exportInfo>", "text/xml");
+		private static string Export(string id, string command, string form = null) => Site.PostBody("Services/ExportAsync.asmx", $"<exportInfo><header id='{id}'/><procedure>{command}</procedure><account user='svod_service' password='svod_service'/><typeExport>1</typeExport><report form='{form ?? id}'/></exportInfo>", "text/xml");
 
 		[Fact]
 		public void ExportAsync()
@@ -37,9 +37,21 @@ select string_agg(',' || link, '') from s")).Split(',');
 		}
 
 		[Fact]
+		public void ExportAsyncJobError()
+		{
+			// файл отчета не создается: в коде формы каталог
+			var f = Forms("E/&");
+			var form = f[0].Replace("&", "&amp;");
+			Export(f[1], "SendResponse", form);
+			for (var i = 0; i < 99 && !Export(f[1], "GetStatus").Contains("Finished"); i++) System.Threading.Thread.Sleep(99);
+			Assert.Contains(form + "_", Export(f[1], "GetResult"));
+		}
+
+		[Fact]
 		public void ExportAsyncUnknownId()
 		{
 			Assert.Contains("ID не найдена", Export("x", "GetStatus"));
+			Assert.Contains("<error>Name cannot begin with the '&lt;'", Site.PostBody("Services/ExportAsync.asmx", "<exportInfo><</exportInfo>", "text/xml"));
 		}
 
 		[Fact]

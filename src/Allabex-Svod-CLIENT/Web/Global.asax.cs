@@ -1090,7 +1090,7 @@ namespace Allabex.Svod.Web
 				int planningStatus = 0;
 				foreach (var dataSource in sourcesMap.AllDataSources.Values)
 				{
-					planningStatus = LoadDataModel2.GetPlanningStatus(null, dataSource);
+					planningStatus = Math.Max(planningStatus, LoadDataModel2.GetPlanningStatus(null, dataSource));
 					if (planningStatus == 2)
 					{
 						break;

@@ -380,16 +380,19 @@ namespace Allabex.Svod.Web
                 if (!Directory.Exists(archivePath))
                     Directory.CreateDirectory(archivePath);
 
-                var archive = ZipFile.Create(Path.Combine(archivePath, archiveName));
-                archive.BeginUpdate();
+                using (var archive = ZipFile.Create(Path.Combine(archivePath, archiveName)))
+                {
+                    archive.BeginUpdate();
 
-                archive.Add(Path.Combine(PathHelper.ApplicationDataPath, "Logs", Path.GetFileName(path)), fileName);
-                archive.CommitUpdate();
-                archive.Close();
+                    archive.Add(Path.Combine(PathHelper.ApplicationDataPath, "Logs", Path.GetFileName(path)), fileName);
+                    archive.CommitUpdate();
+                    archive.Close();
+                }
                 return archiveName;
             }
-            catch
+            catch (Exception e)
             {
+                Loggers.Main.Error("Ошибка при создании архива журнала", e);
                 return String.Empty;
             }
         }

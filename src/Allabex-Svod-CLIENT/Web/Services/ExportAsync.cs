@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security;
 using System.Text;
 using System.Threading;
 using System.Web.Services;
@@ -93,7 +94,7 @@ namespace Allabex.Svod.Web.Services
             catch (Exception ex)
             {
                 /// ничего не надо пихать в лог. Ошибку возвращаем клиенту
-                response = "<exportInfo><error>" + ex.Message + "</error> </exportInfo>";
+                response = "<exportInfo><error>" + SecurityElement.Escape(ex.Message) + "</error> </exportInfo>";
             }
             var result = new XmlDocument();
             result.LoadXml(response);
@@ -221,7 +222,7 @@ namespace Allabex.Svod.Web.Services
             return "<exportInfo><header id=\"" + taskId + "\" exportDateTime=\"" + DateTime.Now.ToShortTimeString() + "\"/><status> "
                    + (queue != null ? queue.QueueStatus.ToString() : "n/a")
                    + "</status><statusText>"
-                   + (queue != null ? queue.Status : "Задача с таким ID не найдена")
+                   + (queue != null ? SecurityElement.Escape(queue.Status) : "Задача с таким ID не найдена")
                    + "</statusText></exportInfo>";
         }
 
@@ -264,9 +265,9 @@ namespace Allabex.Svod.Web.Services
                     prot = "Ошибка чтения экспортированных данных " + ex.Message;
                 }
                 result = result +
-                         " <item><namefile>" + filename +
+                         " <item><namefile>" + SecurityElement.Escape(filename) +
                          "</namefile><dataBase64>" + file +
-                         "</dataBase64><protocol>" + prot +
+                         "</dataBase64><protocol>" + SecurityElement.Escape(prot) +
                          "</protocol></item>";
                          
             }
@@ -322,6 +323,7 @@ namespace Allabex.Svod.Web.Services
                     ApplicationContext.Current.UserSession[queue.ID] = queue;
                     Thread.Sleep(10);
                 }
+                queue.QueueStatus = QueueStatuses.Finished;
             }
             catch (Exception ex)
             {
@@ -329,7 +331,6 @@ namespace Allabex.Svod.Web.Services
                 queue.Status = "Прервано по ошибке:" + ex.Message;
                 ApplicationContext.Current.UserSession[queue.ID] = queue;
             }
-            queue.QueueStatus = QueueStatuses.Finished;
             ApplicationContext.Current.UserSession[queue.ID] = queue;
 
         }

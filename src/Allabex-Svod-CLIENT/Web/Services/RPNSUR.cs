@@ -96,6 +96,9 @@ namespace Allabex.Svod.Web.Services.RPNSUR {
         private void InitConnectionParams(HttpContext context) {
             if (string.IsNullOrEmpty(m_surServer) || string.IsNullOrEmpty(m_surDatabase) || string.IsNullOrEmpty(m_surLogin) || m_settings == null) {
                 lock (m_lock) {
+                    if (!string.IsNullOrEmpty(m_surServer) && !string.IsNullOrEmpty(m_surDatabase) && !string.IsNullOrEmpty(m_surLogin) && m_settings != null) {
+                        return;
+                    }
                     var configuration = WebConfigurationManager.OpenWebConfiguration("~/web.config");
 
                     m_surServer = configuration.AppSettings.Settings["SURServer"].Value;
