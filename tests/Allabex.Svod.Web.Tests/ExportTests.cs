@@ -27,12 +27,17 @@ select string_agg(',' || link, '') from s")).Split(',');
 
 		private static string Export(string id, string command, string form = null) => Site.PostBody("Services/ExportAsync.asmx", $"<exportInfo><header id='{id}'/><procedure>{command}</procedure><account user='svod_service' password='svod_service'/><typeExport>1</typeExport><report form='{form ?? id}'/></exportInfo>", "text/xml");
 
+		private static void WaitFinished(string id)
+		{
+			for (var i = 0; i < 99 && !Export(id, "GetStatus").Contains("Finished"); i++) System.Threading.Thread.Sleep(99);
+		}
+
 		[Fact]
 		public void ExportAsync()
 		{
 			var f = Forms();
 			Assert.Contains("<countForm>2<", Export(f[0], "SendResponse"));
-			for (var i = 0; i < 99 && !Export(f[0], "GetStatus").Contains("Finished"); i++) System.Threading.Thread.Sleep(99);
+			WaitFinished(f[0]);
 			Assert.Equal(2, Regex.Matches(Export(f[0], "GetResult"), "64>([^<]+)").Cast<Match>().Count(m => Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value)).Contains($"form=\"{f[0]}\"")));
 		}
 
@@ -43,7 +48,7 @@ select string_agg(',' || link, '') from s")).Split(',');
 			var f = Forms("E/&");
 			var form = f[0].Replace("&", "&amp;");
 			Export(f[1], "SendResponse", form);
-			for (var i = 0; i < 99 && !Export(f[1], "GetStatus").Contains("Finished"); i++) System.Threading.Thread.Sleep(99);
+			WaitFinished(f[1]);
 			Assert.Contains(form + "_", Export(f[1], "GetResult"));
 		}
 

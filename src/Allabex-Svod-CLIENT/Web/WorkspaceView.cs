@@ -386,7 +386,6 @@ namespace Allabex.Svod.Web
 
                     archive.Add(Path.Combine(PathHelper.ApplicationDataPath, "Logs", Path.GetFileName(path)), fileName);
                     archive.CommitUpdate();
-                    archive.Close();
                 }
                 return archiveName;
             }
